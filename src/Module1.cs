@@ -1,0 +1,1172 @@
+using System;
+using ATL;
+
+internal unsafe partial class Module1
+{
+    internal static CRuntimeClass* bdx()
+    {
+        return chd();
+    }
+    internal static AFX_MSGMAP* bee(CSysazoMessageBox* b)
+    {
+        return bef();
+    }
+    internal static void beg(CSysazoMessageBox* b)
+    {
+        // -16 is GWL_STYLE. The style read here is written back unchanged before cgc runs.
+        int l = GetWindowLongW(b->m_hWnd, -16);
+        SetWindowLongW(b->m_hWnd, -16, l);
+        cgc((CWnd*)b);
+    }
+    /// <summary>
+    /// Index must lie in [0, m_nSize). Anything else throws an invalid-argument exception.
+    /// </summary>
+    internal static CWnd** bfg(ab* b, int nIndex)
+    {
+        if (nIndex >= 0 && nIndex < b->m_nSize)
+        {
+            return &b->m_pData[nIndex];
+        }
+        AfxThrowInvalidArgException();
+        return null;
+    }
+    internal static void bfh(CWnd* b)
+    {
+        EnableWindow(b->m_hWnd, 1);
+    }
+    internal static void bfi(CWnd* b)
+    {
+        EnableWindow(b->m_hWnd, 0);
+    }
+    internal static void bfj(CWnd* b, CDataExchange* pDX)
+    {
+    }
+    /// <summary>
+    /// Grows the rectangle outward by each side of lpRect. {10,10,50,50} grown by {2,3,4,5} gives
+    /// {8,7,54,55}.
+    /// </summary>
+    internal static void bfk(CRect* b, tagRECT* lpRect)
+    {
+        b->left -= lpRect->left;
+        b->top -= lpRect->top;
+        b->right += lpRect->right;
+        b->bottom += lpRect->bottom;
+    }
+    internal static void bfl(CButton* b, int nCheck)
+    {
+        // 241 is BM_SETCHECK, with nCheck as the new check state.
+        SendMessageW(b->m_hWnd, 241u, (uint)nCheck, 0);
+    }
+    internal static void bfm(CWnd* b, CFont* pFont, int bRedraw)
+    {
+        void* l;
+        if (pFont == null)
+        {
+            l = null;
+        }
+        else
+        {
+            l = pFont->m_hObject;
+        }
+        // 48 is WM_SETFONT. A null font sends a null handle, which makes the control use the
+        // system default font.
+        SendMessageW(b->m_hWnd, 48u, l, bRedraw);
+    }
+    internal static int bfo(CRect* b)
+    {
+        return b->bottom - b->top;
+    }
+    internal static int bfp(CRect* b)
+    {
+        return b->right - b->left;
+    }
+    /// <summary>
+    /// Shrinks the rectangle inward by each side of lpRect, the reverse of bfk. {8,7,54,55} shrunk
+    /// by {2,3,4,5} gives {10,10,50,50}.
+    /// </summary>
+    internal static void bfr(CRect* b, tagRECT* lpRect)
+    {
+        b->left += lpRect->left;
+        b->top += lpRect->top;
+        b->right -= lpRect->right;
+        b->bottom -= lpRect->bottom;
+    }
+    internal static CRect* bfs(CRect* p, int l, int t, int r, int b)
+    {
+        p->left = l;
+        p->top = t;
+        p->right = r;
+        p->bottom = b;
+        return p;
+    }
+    internal static CSize* bft(CSize* b, int initCX, int initCY)
+    {
+        b->cx = initCX;
+        b->cy = initCY;
+        return b;
+    }
+    /// <summary>
+    /// Writes or reads nCount element-sized slots as raw 4-byte units. Bit 1 of m_nMode set means
+    /// the archive is loading, so a clear bit writes. Work is split into chunks of at most
+    /// 536870911 elements, so chunk * 4 (2147483644 bytes) stays below 2^31. For example,
+    /// 600,000,000 elements go as 536870911 and then 63129089. A null array is rejected only when
+    /// nCount is nonzero, and a count of zero does nothing.
+    /// </summary>
+    internal static void bfw(CArchive* ar, CWnd** pElements, int nCount)
+    {
+        if (nCount != 0 && pElements == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        if ((ar->m_nMode & 1) == 0)
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            CWnd** pWrite = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    remaining = remaining - chunk;
+                    pWrite = (CWnd**)((int)(chunk * 4U) + (nint)pWrite);
+                } while (remaining > 0U);
+            }
+        }
+        else
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            CWnd** pRead = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    uint bytes = chunk * 4U;
+                    // A short read means the archive ended before all elements arrived, and code 3
+                    // reports that as end of file.
+                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    {
+                        AfxThrowArchiveException(3, null);
+                        break;
+                    }
+                    remaining = remaining - chunk;
+                    pRead = (CWnd**)((int)(chunk * 4U) + (nint)pRead);
+                } while (remaining > 0U);
+            }
+        }
+    }
+    /// <summary>
+    /// The count must be written or read before the elements. On load the array is resized to the
+    /// stored count first, so m_pData has room before bfw fills it.
+    /// </summary>
+    internal static void bfx(ab* b, CArchive* A_0)
+    {
+        if ((A_0->m_nMode & 1) == 0)
+        {
+            cgt(A_0, (uint)b->m_nSize);
+        }
+        else
+        {
+            uint l = cgu(A_0);
+            bfv(b, (int)l, -1);
+        }
+        bfw(A_0, b->m_pData, b->m_nSize);
+    }
+    internal static void bgb(CObject* b)
+    {
+    }
+    internal static void bge(void* p)
+    {
+        delete(p);
+    }
+    internal static void bgg(CObject* b, CArchive* ar)
+    {
+    }
+    internal static void bgh(CObject* b)
+    {
+    }
+    internal static void bgi(CObject* b, CDumpContext* dc)
+    {
+    }
+    internal static int SendMessage(HWND__* hWnd, uint Msg, uint wParam, int lParam)
+    {
+        return SendMessageW(hWnd, Msg, wParam, lParam);
+    }
+    internal static uint bgk(CSysazoVisualManager* b, int bActive)
+    {
+        return 0U;
+    }
+    internal static CRuntimeClass* bgm()
+    {
+        return cjp();
+    }
+    internal static int bgz(CSysazoVisualManager* b, CBCGPToolTipParams* @params, uint nType)
+    {
+        @params->m_bRoundedCorners = 0;
+        return 1;
+    }
+    internal static void bhj(CSysazoVisualManager* b, CBCGPHeaderCtrl* pCtrl, CDC* pDC, CRect* rect, int bIsPressed, int bIsHighlighted)
+    {
+        chw(&b->baseCBCGPVisualManagerVS2012, pCtrl, pDC, rect, bIsPressed, bIsHighlighted);
+    }
+    internal static int bhk(CSysazoVisualManager* b, CBCGPGridCtrl* pCtrl, CDC* pDC, CRect rect, int bPressed)
+    {
+        return chv(&b->baseCBCGPVisualManager2013, pCtrl, pDC, rect, bPressed);
+    }
+    internal static int bhm(CSysazoVisualManager* b)
+    {
+        return 0;
+    }
+    /// <summary>
+    /// 327 is CB_GETCURSEL, which returns -1 when nothing is selected.
+    /// </summary>
+    internal static int bhp(CComboBox* b)
+    {
+        return SendMessageW(b->m_hWnd, 327u, 0U, 0);
+    }
+    /// <summary>
+    /// True only when cho reports the strings equal, that is, returns 0.
+    /// </summary>
+    internal static bool bhq(aa* str1, char* psz2)
+    {
+        return (byte)(cho(str1, psz2) == 0 ? 1 : 0) != 0;
+    }
+    /// <summary>
+    /// Same chunked 4-byte-per-element transfer as bfw, for a button pointer array.
+    /// </summary>
+    internal static void bhy(CArchive* ar, CBCGPButton** pElements, int nCount)
+    {
+        if (nCount != 0 && pElements == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        if ((ar->m_nMode & 1) == 0)
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            CBCGPButton** pWrite = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    remaining = remaining - chunk;
+                    pWrite = (CBCGPButton**)((int)(chunk * 4U) + (nint)pWrite);
+                } while (remaining > 0U);
+            }
+        }
+        else
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            CBCGPButton** pRead = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    uint bytes = chunk * 4U;
+                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    {
+                        AfxThrowArchiveException(3, null);
+                        break;
+                    }
+                    remaining = remaining - chunk;
+                    pRead = (CBCGPButton**)((int)(chunk * 4U) + (nint)pRead);
+                } while (remaining > 0U);
+            }
+        }
+    }
+    /// <summary>
+    /// Empties the list. The walk does no per-node work, and the fields are reset before the node
+    /// blocks are released through cjk, so no pointer into freed blocks is left behind.
+    /// </summary>
+    internal static void bic(bt* b)
+    {
+        bt.CNode* pNode = b->m_pNodeHead;
+        if (pNode != null)
+        {
+            do
+            {
+                pNode = pNode->pNext;
+            } while (pNode != null);
+        }
+        b->m_nCount = 0;
+        b->m_pNodeFree = null;
+        b->m_pNodeTail = null;
+        b->m_pNodeHead = null;
+        cjk(b->m_pBlocks);
+        b->m_pBlocks = null;
+    }
+    internal static void bii(_variant_t* b)
+    {
+        VariantClear((tagVARIANT*)b);
+    }
+    internal static void bij(COleVariant* b)
+    {
+        VariantClear((tagVARIANT*)b);
+    }
+    /// <summary>
+    /// -2147024882 is E_OUTOFMEMORY. It is raised as a memory exception, and every other HRESULT as
+    /// an OLE exception.
+    /// </summary>
+    internal static void bik(int hr)
+    {
+        if (hr == -2147024882)
+        {
+            AfxThrowMemoryException();
+        }
+        AfxThrowOleException(hr);
+    }
+    internal static int CreateDirectory(char* lpPathName, _SECURITY_ATTRIBUTES* lpSecurityAttributes)
+    {
+        return CreateDirectoryW(lpPathName, lpSecurityAttributes);
+    }
+    internal static CRuntimeClass* bil()
+    {
+        return cle();
+    }
+    internal static AFX_MSGMAP* biq(CSysazoGridCtrl* b)
+    {
+        return bir();
+    }
+    internal static void bis(CSysazoGridCtrl* b)
+    {
+        bkc(&b->baseCNucleusGridCtrl);
+    }
+    internal static void biw(CSysazoGridCtrl* b, uint nFlags, CPoint point)
+    {
+        cko(&b->baseCBCGPGridCtrl, nFlags, point);
+    }
+    /// <summary>
+    /// Notifies the command window with message 1124 when the selection changes. On select, wParam
+    /// 1125 is sent only for a row that differs from m_hPreSelectedRow, so reselecting the same row
+    /// sends nothing, and nothing is sent without a command window.
+    /// </summary>
+    internal static void bix(CSysazoGridCtrl* b, CBCGPGridRange* range, int bSelect)
+    {
+        if (bSelect == 1)
+        {
+            CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+            if (pSelRow != null && pSelRow != b->m_hPreSelectedRow && b->m_hCommandWndGridCtrl != null)
+            {
+                SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1125u, pSelRow);
+                b->m_hPreSelectedRow = pSelRow;
+            }
+        }
+        else
+        {
+            // In mouse modes 1201 and 1202, wParam 1185 is sent for the deselect and the
+            // remembered row is cleared, so the next selection of any row notifies again.
+            if ((b->m_nMouseMode == 1201 || b->m_nMouseMode == 1202))
+            {
+                CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+                SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1185u, pSelRow);
+                b->m_hPreSelectedRow = null;
+            }
+            // Mode 1203 sends a selection notice (1125) even while deselecting, and remembers that
+            // row.
+            if (b->m_nMouseMode == 1203)
+            {
+                CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+                SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1125u, pSelRow);
+                b->m_hPreSelectedRow = pSelRow;
+            }
+        }
+    }
+    /// <summary>
+    /// Always returns false. The window under the cursor is only looked up.
+    /// </summary>
+    internal static bool bja(CSysazoGridCtrl* b, tagMSG* pMsg)
+    {
+        tagPOINT pt = pMsg->pt;
+        cgm(WindowFromPoint(pt));
+        return false;
+    }
+    /// <summary>
+    /// 514 is WM_LBUTTONUP, 257 is WM_KEYUP and wParam 32 is the space key. While an in-place
+    /// window is active, the message is dispatched first and the follow-up runs after it. Returning
+    /// -1 marks the message as handled, so the base grid never sees it.
+    /// </summary>
+    internal static int bjb(CSysazoGridCtrl* b, tagMSG* pMsg)
+    {
+        uint msg = pMsg->message;
+        if (msg == 514)
+        {
+            if (b->m_hInPlaceNW_HWND > 0)
+            {
+                DispatchMessageW(pMsg);
+                bja(b, pMsg);
+                return -1;
+            }
+        }
+        if (msg == 257)
+        {
+            if (pMsg->wParam == 32 && b->m_hInPlaceNW_HWND > 0)
+            {
+                DispatchMessageW(pMsg);
+                biz(b, pMsg);
+                return -1;
+            }
+        }
+        return ckg(&b->baseCBCGPGridCtrl, pMsg);
+    }
+    /// <summary>
+    /// Sends 1186 to the command window whenever an item changes. With no command window this does
+    /// nothing.
+    /// </summary>
+    internal static void bjc(CSysazoGridCtrl* b, CBCGPGridItem* pItem, int nRow, int nColumn)
+    {
+        HWND__* hCommandWnd = b->m_hCommandWndGridCtrl;
+        if (hCommandWnd != null)
+        {
+            SendMessageW(hCommandWnd, 1186u, 0U, 0);
+        }
+    }
+    /// <summary>
+    /// Returns the first node after startAfter whose value equals searchValue, or null when none
+    /// matches. A null startAfter searches from the head.
+    /// </summary>
+    internal static __POSITION* bjf(cu* b, int searchValue, __POSITION* startAfter)
+    {
+        cu.CNode* pNode;
+        if (startAfter == null)
+        {
+            pNode = b->m_pNodeHead;
+        }
+        else
+        {
+            pNode = ((cu.CNode*)startAfter)->pNext;
+        }
+        while (pNode != null)
+        {
+            int* pData = &pNode->data;
+            if (pData == null)
+            {
+                AfxThrowInvalidArgException();
+                return (__POSITION*)pNode;
+            }
+            if (*pData == searchValue)
+            {
+                return (__POSITION*)pNode;
+            }
+            pNode = pNode->pNext;
+        }
+        return null;
+    }
+    /// <summary>
+    /// Same chunked transfer as bfw, for plain ints.
+    /// </summary>
+    internal static void bjh(CArchive* ar, int* pElements, int nCount)
+    {
+        if (nCount != 0 && pElements == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        if ((ar->m_nMode & 1) == 0)
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            int* pWrite = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    remaining = remaining - chunk;
+                    pWrite = (int*)((int)(chunk * 4U) + (nint)pWrite);
+                } while (remaining > 0U);
+            }
+        }
+        else
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            int* pRead = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    uint bytes = chunk * 4U;
+                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    {
+                        AfxThrowArchiveException(3, null);
+                        break;
+                    }
+                    remaining = remaining - chunk;
+                    pRead = (int*)((int)(chunk * 4U) + (nint)pRead);
+                } while (remaining > 0U);
+            }
+        }
+    }
+    internal static void bjl(cu* b)
+    {
+        cu.CNode* pNode = b->m_pNodeHead;
+        if (pNode != null)
+        {
+            do
+            {
+                pNode = pNode->pNext;
+            } while (pNode != null);
+        }
+        b->m_nCount = 0;
+        b->m_pNodeFree = null;
+        b->m_pNodeTail = null;
+        b->m_pNodeHead = null;
+        cjk(b->m_pBlocks);
+        b->m_pBlocks = null;
+    }
+    /// <summary>
+    /// Same chunked transfer as bfw, for check-button pointers.
+    /// </summary>
+    internal static void bjo(CArchive* ar, CButtonCheckEx** pElements, int nCount)
+    {
+        if (nCount != 0 && pElements == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        if ((ar->m_nMode & 1) == 0)
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            CButtonCheckEx** pWrite = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    remaining = remaining - chunk;
+                    pWrite = (CButtonCheckEx**)((int)(chunk * 4U) + (nint)pWrite);
+                } while (remaining > 0U);
+            }
+        }
+        else
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            CButtonCheckEx** pRead = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    uint bytes = chunk * 4U;
+                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    {
+                        AfxThrowArchiveException(3, null);
+                        break;
+                    }
+                    remaining = remaining - chunk;
+                    pRead = (CButtonCheckEx**)((int)(chunk * 4U) + (nint)pRead);
+                } while (remaining > 0U);
+            }
+        }
+    }
+    internal static void bjs(cv* b)
+    {
+        cv.CNode* pNode = b->m_pNodeHead;
+        if (pNode != null)
+        {
+            do
+            {
+                pNode = pNode->pNext;
+            } while (pNode != null);
+        }
+        b->m_nCount = 0;
+        b->m_pNodeFree = null;
+        b->m_pNodeTail = null;
+        b->m_pNodeHead = null;
+        cjk(b->m_pBlocks);
+        b->m_pBlocks = null;
+    }
+    internal static CRuntimeClass* bju()
+    {
+        return cle();
+    }
+    internal static AFX_MSGMAP* bjz(CNucleusGridCtrl* b)
+    {
+        return bka();
+    }
+    internal static void bkb(CNucleusGridCtrl* b, CWnd* pWnd, CPoint point)
+    {
+    }
+    /// <summary>
+    /// Row counts from 9999 to 99998 pass 40 to clg, and 99999 or more pass 60. Below 9999, clg is
+    /// not called. clf always runs.
+    /// </summary>
+    internal static void bkc(CNucleusGridCtrl* b)
+    {
+        int nRowCount = cjv(&b->baseCBCGPGridCtrl, 0);
+        if (nRowCount > 0 && nRowCount >= 9999)
+        {
+            if (nRowCount < 99999)
+            {
+                clg(&b->baseCBCGPGridCtrl, 40, 0);
+            }
+            else
+            {
+                clg(&b->baseCBCGPGridCtrl, 60, 0);
+            }
+        }
+        clf(&b->baseCBCGPGridCtrl);
+    }
+    /// <summary>
+    /// Same filtering as the grid above, but both branches run bkf after dispatching.
+    /// </summary>
+    internal static int bkd(CNucleusGridCtrl* b, tagMSG* pMsg)
+    {
+        uint msg = pMsg->message;
+        if (msg == 514)
+        {
+            if (b->m_hInPlaceNW_HWND > 0)
+            {
+                DispatchMessageW(pMsg);
+                bkf(b, pMsg);
+                return -1;
+            }
+        }
+        if (msg == 257)
+        {
+            if (pMsg->wParam == 32 && b->m_hInPlaceNW_HWND > 0)
+            {
+                DispatchMessageW(pMsg);
+                bkf(b, pMsg);
+                return -1;
+            }
+        }
+        return ckg(&b->baseCBCGPGridCtrl, pMsg);
+    }
+    /// <summary>
+    /// Only selection sends a notice here. Deselecting leaves m_hPreSelectedRow as it was.
+    /// </summary>
+    internal static void bke(CNucleusGridCtrl* b, CBCGPGridRange* range, int bSelect)
+    {
+        if (bSelect == 1)
+        {
+            CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+            if (pSelRow != null && pSelRow != b->m_hPreSelectedRow && b->m_hCommandWndGridCtrl != null)
+            {
+                SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1125u, pSelRow);
+                b->m_hPreSelectedRow = pSelRow;
+            }
+        }
+    }
+    internal static AFX_MSGMAP* bkk(CAddModfication365App* b)
+    {
+        return bkl();
+    }
+    internal static void bkz(CAddModfication365App* b, CDC* pDCSheet, CRect rectSheetClient, uint refColor)
+    {
+        bgw(pDCSheet, rectSheetClient, refColor);
+    }
+    /// <summary>
+    /// Returns the address of the tail's data. An empty list throws an invalid-argument exception.
+    /// </summary>
+    internal static HWND__** blc(dn* b)
+    {
+        dn.CNode* pTail = b->m_pNodeTail;
+        if (pTail == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        return &pTail->data;
+    }
+    /// <summary>
+    /// Unlike the other clear routines, this one runs chb on each node's data before the blocks are
+    /// released. Keep that call ahead of cjk.
+    /// </summary>
+    internal static void bli(dp* b)
+    {
+        dp.CNode* pNode = b->m_pNodeHead;
+        if (pNode != null)
+        {
+            do
+            {
+                chb(&pNode->data);
+                pNode = pNode->pNext;
+            } while (pNode != null);
+        }
+        b->m_nCount = 0;
+        b->m_pNodeFree = null;
+        b->m_pNodeTail = null;
+        b->m_pNodeHead = null;
+        cjk(b->m_pBlocks);
+        b->m_pBlocks = null;
+    }
+    internal static uint bll(CWinApp* b)
+    {
+        return 5000U;
+    }
+    internal static void* blm(CWinApp* b)
+    {
+        return null;
+    }
+    internal static uint bln(CWinApp* b)
+    {
+        return 0U;
+    }
+    /// <summary>
+    /// Each of these returns the masked bit, 32, 16, 8, 4, 2 or 1, rather than 1. Callers must test
+    /// for nonzero, not compare with 1.
+    /// </summary>
+    internal static int blo(CWinApp* b)
+    {
+        return b->m_dwRestartManagerSupported & 32;
+    }
+    internal static int blp(CWinApp* b)
+    {
+        return b->m_dwRestartManagerSupported & 16;
+    }
+    internal static int blq(CWinApp* b)
+    {
+        return b->m_dwRestartManagerSupported & 8;
+    }
+    internal static int blr(CWinApp* b)
+    {
+        return b->m_dwRestartManagerSupported & 4;
+    }
+    internal static int bls(CWinApp* b)
+    {
+        return b->m_dwRestartManagerSupported & 2;
+    }
+    internal static int blt(CWinApp* b)
+    {
+        return b->m_dwRestartManagerSupported & 1;
+    }
+    /// <summary>
+    /// Same chunked transfer as bfw, for window handles.
+    /// </summary>
+    internal static void bmf(CArchive* ar, HWND__** pElements, int nCount)
+    {
+        if (nCount != 0 && pElements == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        if ((ar->m_nMode & 1) == 0)
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            HWND__** pWrite = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    remaining = remaining - chunk;
+                    pWrite = (HWND__**)((int)(chunk * 4U) + (nint)pWrite);
+                } while (remaining > 0U);
+            }
+        }
+        else
+        {
+            uint remaining = (uint)nCount;
+            uint chunk;
+            HWND__** pRead = pElements;
+            if ((uint)nCount > 0U)
+            {
+                do
+                {
+                    int chunkSize;
+                    if (remaining >= 536870911U)
+                    {
+                        chunkSize = 536870911;
+                    }
+                    else
+                    {
+                        chunkSize = (int)remaining;
+                    }
+                    chunk = (uint)chunkSize;
+                    uint bytes = chunk * 4U;
+                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    {
+                        AfxThrowArchiveException(3, null);
+                        break;
+                    }
+                    remaining = remaining - chunk;
+                    pRead = (HWND__**)((int)(chunk * 4U) + (nint)pRead);
+                } while (remaining > 0U);
+            }
+        }
+    }
+    internal static void bmh(dn* b)
+    {
+        dn.CNode* pNode = b->m_pNodeHead;
+        if (pNode != null)
+        {
+            do
+            {
+                pNode = pNode->pNext;
+            } while (pNode != null);
+        }
+        b->m_nCount = 0;
+        b->m_pNodeFree = null;
+        b->m_pNodeTail = null;
+        b->m_pNodeHead = null;
+        cjk(b->m_pBlocks);
+        b->m_pBlocks = null;
+    }
+    internal static void bmo(CAddModfication365Dlg* b, CDataExchange* pDX)
+    {
+        DDX_Control(pDX, 1026, &b->m_propList);
+        DDX_Control(pDX, 1020, &b->m_page_managebtn);
+    }
+    internal static AFX_MSGMAP* bmp(CAddModfication365Dlg* b)
+    {
+        return bmq();
+    }
+    /// <summary>
+    /// The radio button that starts checked follows the sheet's m_bPDBFound: 1000 when it is zero,
+    /// 1001 otherwise. m_bFromArchive is set to match, so page and sheet agree before the user
+    /// acts.
+    /// </summary>
+    internal static int bmr(CAddModfication365Dlg* b)
+    {
+        cmj(&b->baseCBCGPPropertyPage);
+        if (((CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd)))->m_bPDBFound == 0)
+        {
+            SendMessageW(cmi(&b->baseCPropertyPage, 1000)->m_hWnd, 241u, 1U, 0);
+            b->m_bFromArchive = 0;
+        }
+        else
+        {
+            SendMessageW(cmi(&b->baseCPropertyPage, 1001)->m_hWnd, 241u, 1U, 0);
+            b->m_bFromArchive = 1;
+        }
+        cmh(&b->baseCPropertyPage, 1);
+        // 128 is WM_SETICON. wParam 1 sets the big icon and 0 the small one, both from m_hIcon.
+        SendMessageW(b->baseCPropertyPage.m_hWnd, 128u, 1U, b->m_hIcon);
+        SendMessageW(b->baseCPropertyPage.m_hWnd, 128u, 0U, b->m_hIcon);
+        // Returning 1 leaves focus to the default control.
+        return 1;
+    }
+    internal static HICON__* bmt(CAddModfication365Dlg* b)
+    {
+        return b->m_hIcon;
+    }
+    /// <summary>
+    /// Copies the page's choice back to the sheet when leaving the page. Without a parent sheet,
+    /// nothing is copied and the other handler runs instead.
+    /// </summary>
+    internal static int bmv(CAddModfication365Dlg* b)
+    {
+        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        if (pSheet != null)
+        {
+            pSheet->m_bPDBFound = b->m_bFromArchive;
+            return cmc(&b->baseCPropertyPage);
+        }
+        else
+        {
+            return cmd(&b->baseCBCGPPropertyPage);
+        }
+    }
+    /// <summary>
+    /// Handlers for the two source radios. They keep m_bFromArchive and the sheet's m_bPDBFound
+    /// equal, so leaving the page later stores the same value.
+    /// </summary>
+    internal static void bmw(CAddModfication365Dlg* b)
+    {
+        cmh(&b->baseCPropertyPage, 0);
+        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        b->m_bFromArchive = 0;
+        if (pSheet != null)
+        {
+            pSheet->m_bPDBFound = 0;
+        }
+        bmy(b, false);
+    }
+    internal static void bmx(CAddModfication365Dlg* b)
+    {
+        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        b->m_bFromArchive = 1;
+        if (pSheet != null)
+        {
+            pSheet->m_bPDBFound = 1;
+        }
+        bmy(b, true);
+    }
+    internal static void bna(CAddModfication365Dlg* b, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+    {
+        cmb(&b->baseCPropertyPage, nIDCtl, lpDrawItemStruct);
+    }
+    /// <summary>
+    /// 256 is WM_KEYDOWN. Enter (13) and Escape (27) are swallowed, so pressing them on this page
+    /// does not pass them on to the base page handling.
+    /// </summary>
+    internal static int bnc(CAddModfication365Dlg* b, tagMSG* pMsg)
+    {
+        if (pMsg->message == 256)
+        {
+            uint msg = pMsg->wParam;
+            if (msg == 13 || msg == 27)
+            {
+                return 1;
+            }
+        }
+        return clz(&b->baseCBCGPPropertyPage, pMsg);
+    }
+    /// <summary>
+    /// The template id travels as a pointer whose value is the id in its low 16 bits, as with
+    /// MAKEINTRESOURCE.
+    /// </summary>
+    internal static int bnd(CDialog* b, uint nIDTemplate, CWnd* pParentWnd)
+    {
+        return bnd(b, (char*)(ushort)nIDTemplate, pParentWnd);
+    }
+    internal static CWnd* bng(CWnd* b)
+    {
+        return cgm(GetParent(b->m_hWnd));
+    }
+    internal static CRuntimeClass* bnh()
+    {
+        return cje();
+    }
+    internal static AFX_MSGMAP* bnn(CAddModif365Sheet* b)
+    {
+        return bno();
+    }
+    /// <summary>
+    /// 4362 is TVM_GETNEXTITEM. Flag 5 fetches the first visible item and 6 the next visible one,
+    /// so items under collapsed nodes are skipped. The running index is passed twice with mask 34
+    /// (TVIF_IMAGE | TVIF_SELECTEDIMAGE), giving visible items 0, 1, 2 and so on in display order.
+    /// </summary>
+    internal static CWnd* bnq(CAddModif365Sheet* b)
+    {
+        _TREEITEM* pItem;
+        int nIndex = 0;
+        CWnd* pRet = cmq(&b->baseCBCGPPropertySheet);
+        CTreeCtrl* pTree = &b->m_tree_wnd;
+        if (pTree != null && pTree->m_hWnd != null)
+        {
+            pItem = (_TREEITEM*)SendMessageW(b->m_tree_wnd.m_hWnd, 4362u, 5U, 0);
+            nIndex = 0;
+            if (pItem != null)
+            {
+                do
+                {
+                    cmp(&b->m_tree_wnd, pItem);
+                    cmo(&b->m_tree_wnd, pItem, 34U, 0, nIndex, nIndex, 0U, 0U, 0);
+                    nIndex = nIndex + 1;
+                    pItem = (_TREEITEM*)SendMessageW(b->m_tree_wnd.m_hWnd, 4362u, 6U, pItem);
+                } while (pItem != null);
+            }
+        }
+        return pRet;
+    }
+    internal static CRuntimeClass* bnu()
+    {
+        return cnj();
+    }
+    /// <summary>
+    /// Controls 1041, 1047 and 1057 are bound both as control objects and as value fields, so their
+    /// member strings are exchanged along with the controls.
+    /// </summary>
+    internal static void bnz(CArchiveDatabaseInfo* b, CDataExchange* pDX)
+    {
+        DDX_Control(pDX, 1041, &b->ftpInfoCombo);
+        DDX_Control(pDX, 1047, &b->m_tstatusinfobybtns);
+        DDX_Text(pDX, 1033, &b->m_machine_name_txt);
+        DDX_Text(pDX, 1036, &b->m_uname_txt);
+        DDX_Text(pDX, 1023, &b->m_pwd);
+        DDX_CBString(pDX, 1041, &b->m_ftp_info_cmb);
+        DDX_Text(pDX, 1057, &b->m_port_no);
+        DDX_Text(pDX, 1046, &b->m_remote_folder_txt);
+        DDX_CBString(pDX, 1047, &b->m_schedule_info_msg);
+        DDX_Control(pDX, 1057, &b->m_port_txtBox);
+    }
+    internal static AFX_MSGMAP* boa(CArchiveDatabaseInfo* b)
+    {
+        return bob();
+    }
+    /// <summary>
+    /// Same Enter and Escape swallowing as bnc, for the archive page.
+    /// </summary>
+    internal static int boh(CArchiveDatabaseInfo* b, tagMSG* pMsg)
+    {
+        if (pMsg->message == 256)
+        {
+            uint msg = pMsg->wParam;
+            if (msg == 13 || msg == 27)
+            {
+                return 1;
+            }
+        }
+        return clz(&b->baseCBCGPPropertyPage, pMsg);
+    }
+    /// <summary>
+    /// The message to the sheet is posted, not sent, so it is handled only after this method
+    /// returns.
+    /// </summary>
+    internal static int boi(CArchiveDatabaseInfo* b)
+    {
+        CAddModif365Sheet* parentSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        cnb(&parentSheet->baseCBCGPPropertySheet.baseCPropertySheet, 3);
+        PostMessageW(parentSheet->m_hWnd, 1136u, 0U, 19);
+        return cng(&b->baseCPropertyPage);
+    }
+    /// <summary>
+    /// These two handlers set controls 1036 and 1023 with 0 or 1, and set m_bManualETLScheduler to
+    /// the same value.
+    /// </summary>
+    internal static void bow(CArchiveDatabaseInfo* b)
+    {
+        cmf(cmi(&b->baseCPropertyPage, 1036), 0);
+        cmf(cmi(&b->baseCPropertyPage, 1023), 0);
+        b->m_bManualETLScheduler = 0;
+        cmh(&b->baseCPropertyPage, 1);
+    }
+    internal static void box(CArchiveDatabaseInfo* b)
+    {
+        cmf(cmi(&b->baseCPropertyPage, 1036), 1);
+        cmf(cmi(&b->baseCPropertyPage, 1023), 1);
+        b->m_bManualETLScheduler = 1;
+        cmh(&b->baseCPropertyPage, 1);
+    }
+    /// <summary>
+    /// Sets one flag for the whole group of archive controls. Controls 1036 and 1023 follow only
+    /// while checkbox 1035 is checked, read with 240 (BM_GETCHECK). When 1035 is clear, they keep
+    /// whatever state they had.
+    /// </summary>
+    internal static void boy(CArchiveDatabaseInfo* b, bool bValue)
+    {
+        cmf(cmi(&b->baseCPropertyPage, 1033), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1034), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1035), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1037), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1018), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1041), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1043), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1044), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1046), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1047), bValue ? 1 : 0);
+        cmf(cmi(&b->baseCPropertyPage, 1048), bValue ? 1 : 0);
+        if (SendMessageW(cmi(&b->baseCPropertyPage, 1035)->m_hWnd, 240u, 0U, 0) != 0)
+        {
+            cmf(cmi(&b->baseCPropertyPage, 1036), bValue ? 1 : 0);
+            cmf(cmi(&b->baseCPropertyPage, 1023), bValue ? 1 : 0);
+        }
+    }
+    /// <summary>
+    /// Only a check state of exactly 1 counts as on. An indeterminate state (2) is treated as off,
+    /// but is still stored raw in m_bsettingsFoundInDB.
+    /// </summary>
+    internal static void boz(CArchiveDatabaseInfo* b)
+    {
+        int nCheck = SendMessageW(cmi(&b->baseCPropertyPage, 1049)->m_hWnd, 240u, 0U, 0);
+        b->m_bsettingsFoundInDB = nCheck;
+        if (nCheck == 1)
+        {
+            boy(b, true);
+        }
+        else
+        {
+            boy(b, false);
+        }
+        cmh(&b->baseCPropertyPage, 1);
+    }
+    internal static void bpc(CArchiveDatabaseInfo* b)
+    {
+        HWND__* hwnd = cmi(&b->baseCPropertyPage, 1048)->m_hWnd;
+        // Stores the raw check state, 0, 1 or 2, not a count or an interval.
+        b->m_ScheduleFrequency = SendMessageW(hwnd, 240u, 0U, 0);
+        cmh(&b->baseCPropertyPage, 1);
+    }
+    internal static CRuntimeClass* bph()
+    {
+        return chd();
+    }
+    internal static void bpm(CArchiveScheduleMonthly* b, CDataExchange* pDX)
+    {
+        DDX_Control(pDX, 1041, &b->m_mthHourCtrl);
+        DDX_Control(pDX, 1042, &b->m_day_number_msg);
+    }
+}
