@@ -106,9 +106,9 @@ internal unsafe partial class Module1
         return b;
     }
     /// <summary>
-    /// Writes or reads nCount element-sized slots as raw 4-byte units. Bit 1 of m_nMode set means
-    /// the archive is loading, so a clear bit writes. Work is split into chunks of at most
-    /// 536870911 elements, so chunk * 4 (2147483644 bytes) stays below 2^31. For example,
+    /// Writes or reads nCount elements as raw bytes, sizeof the element type each (8 for a pointer
+    /// in this 64-bit build). Bit 1 of m_nMode set means the archive is loading, so a clear bit
+    /// writes. Work is split into chunks of at most 536870911 elements. For example,
     /// 600,000,000 elements go as 536870911 and then 63129089. A null array is rejected only when
     /// nCount is nonzero, and a count of zero does nothing.
     /// </summary>
@@ -137,9 +137,9 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(CWnd*));
                     remaining = remaining - chunk;
-                    pWrite = (CWnd**)((int)(chunk * 4U) + (nint)pWrite);
+                    pWrite = (CWnd**)((int)(chunk * (uint)sizeof(CWnd*)) + (nint)pWrite);
                 } while (remaining > 0U);
             }
         }
@@ -162,7 +162,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    uint bytes = chunk * 4U;
+                    uint bytes = chunk * (uint)sizeof(CWnd*);
                     // A short read means the archive ended before all elements arrived, and code 3
                     // reports that as end of file.
                     if (cgx(ar, (void*)pRead, bytes) != bytes)
@@ -171,7 +171,7 @@ internal unsafe partial class Module1
                         break;
                     }
                     remaining = remaining - chunk;
-                    pRead = (CWnd**)((int)(chunk * 4U) + (nint)pRead);
+                    pRead = (CWnd**)((int)(chunk * (uint)sizeof(CWnd*)) + (nint)pRead);
                 } while (remaining > 0U);
             }
         }
@@ -253,7 +253,7 @@ internal unsafe partial class Module1
         return (byte)(cho(str1, psz2) == 0 ? 1 : 0) != 0;
     }
     /// <summary>
-    /// Same chunked 4-byte-per-element transfer as bfw, for a button pointer array.
+    /// Same chunked transfer as bfw, sizeof the element each, for a button pointer array.
     /// </summary>
     internal static void bhy(CArchive* ar, CBCGPButton** pElements, int nCount)
     {
@@ -280,9 +280,9 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(CBCGPButton*));
                     remaining = remaining - chunk;
-                    pWrite = (CBCGPButton**)((int)(chunk * 4U) + (nint)pWrite);
+                    pWrite = (CBCGPButton**)((int)(chunk * (uint)sizeof(CBCGPButton*)) + (nint)pWrite);
                 } while (remaining > 0U);
             }
         }
@@ -305,14 +305,14 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    uint bytes = chunk * 4U;
+                    uint bytes = chunk * (uint)sizeof(CBCGPButton*);
                     if (cgx(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
                     }
                     remaining = remaining - chunk;
-                    pRead = (CBCGPButton**)((int)(chunk * 4U) + (nint)pRead);
+                    pRead = (CBCGPButton**)((int)(chunk * (uint)sizeof(CBCGPButton*)) + (nint)pRead);
                 } while (remaining > 0U);
             }
         }
@@ -577,7 +577,7 @@ internal unsafe partial class Module1
         b->m_pBlocks = null;
     }
     /// <summary>
-    /// Same chunked transfer as bfw, for check-button pointers.
+    /// Same chunked transfer as bfw, sizeof the element each, for check-button pointers.
     /// </summary>
     internal static void bjo(CArchive* ar, CButtonCheckEx** pElements, int nCount)
     {
@@ -604,9 +604,9 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(CButtonCheckEx*));
                     remaining = remaining - chunk;
-                    pWrite = (CButtonCheckEx**)((int)(chunk * 4U) + (nint)pWrite);
+                    pWrite = (CButtonCheckEx**)((int)(chunk * (uint)sizeof(CButtonCheckEx*)) + (nint)pWrite);
                 } while (remaining > 0U);
             }
         }
@@ -629,14 +629,14 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    uint bytes = chunk * 4U;
+                    uint bytes = chunk * (uint)sizeof(CButtonCheckEx*);
                     if (cgx(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
                     }
                     remaining = remaining - chunk;
-                    pRead = (CButtonCheckEx**)((int)(chunk * 4U) + (nint)pRead);
+                    pRead = (CButtonCheckEx**)((int)(chunk * (uint)sizeof(CButtonCheckEx*)) + (nint)pRead);
                 } while (remaining > 0U);
             }
         }
@@ -813,7 +813,7 @@ internal unsafe partial class Module1
         return b->m_dwRestartManagerSupported & 1;
     }
     /// <summary>
-    /// Same chunked transfer as bfw, for window handles.
+    /// Same chunked transfer as bfw, sizeof the element each, for window handles.
     /// </summary>
     internal static void bmf(CArchive* ar, HWND__** pElements, int nCount)
     {
@@ -840,9 +840,9 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(HWND__*));
                     remaining = remaining - chunk;
-                    pWrite = (HWND__**)((int)(chunk * 4U) + (nint)pWrite);
+                    pWrite = (HWND__**)((int)(chunk * (uint)sizeof(HWND__*)) + (nint)pWrite);
                 } while (remaining > 0U);
             }
         }
@@ -865,14 +865,14 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    uint bytes = chunk * 4U;
+                    uint bytes = chunk * (uint)sizeof(HWND__*);
                     if (cgx(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
                     }
                     remaining = remaining - chunk;
-                    pRead = (HWND__**)((int)(chunk * 4U) + (nint)pRead);
+                    pRead = (HWND__**)((int)(chunk * (uint)sizeof(HWND__*)) + (nint)pRead);
                 } while (remaining > 0U);
             }
         }
