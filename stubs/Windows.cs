@@ -49,7 +49,7 @@ internal unsafe partial class Module1
     internal static T* New<T>(CWndVtbl* vt) where T : unmanaged
     {
         T* p = (T*)NativeMemory.AllocZeroed((nuint)sizeof(T));
-        *(CWndVtbl**)p = vt;
+        if (vt != null) *(CWndVtbl**)p = vt;
         return p;
     }
     internal static CWndVtbl* ClassTable(void* getMessageMap, void* doDataExchange = null, void* onInitDialog = null, void* preTranslateMessage = null,
