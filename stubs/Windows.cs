@@ -24,7 +24,7 @@ internal unsafe partial class Module1
     internal static readonly List<object> Handles = new() { null, new RegKey() };
     static readonly Queue<(nint hWnd, uint msg, nuint wParam, nint lParam)> s_posted = new();
     static readonly Dictionary<string, nint> s_classes = new();
-    static readonly AFX_MODULE_STATE* s_moduleState = (AFX_MODULE_STATE*)NativeMemory.AllocZeroed(16);
+    static readonly AFX_MODULE_STATE* s_moduleState = New<AFX_MODULE_STATE>(null);
     static int s_modalResult;
     const uint AfxSig_vv = 1, AfxSig_vis = 2, AfxSig_hv = 3;
 
@@ -231,11 +231,7 @@ internal unsafe partial class Module1
     internal static CRuntimeClass* cjp() => RuntimeClass("CBCGPVisualManager2013");
     internal static CRuntimeClass* cle() => RuntimeClass("CBCGPGridCtrl");
 
-    internal static AFX_MODULE_STATE* AfxGetModuleState()
-    {
-        s_moduleState->m_hCurrentInstanceHandle = 1;
-        return s_moduleState;
-    }
+    internal static AFX_MODULE_STATE* AfxGetModuleState() => s_moduleState;
     internal static void* LoadImageW(int hInst, int name, uint type, int cx, int cy, uint fuLoad) => (void*)NewHandle(new Icon(name));
     static int IconId(nint h) => h != 0 && Handles[(int)h] is Icon icon ? icon.Id : 0;
 
