@@ -303,14 +303,17 @@ internal unsafe partial class Module1
             switch (a.Length == 0 ? "" : a[0])
             {
                 case "check":
-                    W(cmi((CWnd*)page, n)->m_hWnd).Check = int.Parse(a[2]);
-                    goto case "click";
                 case "click":
-                    Send(hPage, 273, (uint)n, (nint)cmi((CWnd*)page, n)->m_hWnd);
-                    break;
                 case "text":
-                    W(cmi((CWnd*)page, n)->m_hWnd).Text = a.Length > 2 ? a[2] : "";
-                    Send(hPage, 273, 768u << 16 | (uint)n, (nint)cmi((CWnd*)page, n)->m_hWnd);
+                    HWND__* hControl = cmi((CWnd*)page, n)->m_hWnd;
+                    uint code = 0; // BN_CLICKED, or EN_CHANGE (768) after a text
+                    if (a[0] == "check") W(hControl).Check = int.Parse(a[2]);
+                    if (a[0] == "text")
+                    {
+                        W(hControl).Text = a.Length > 2 ? a[2] : "";
+                        code = 768;
+                    }
+                    Send(hPage, 273, code << 16 | (uint)n, (nint)hControl);
                     break;
                 case "key":
                     tagMSG msg = new() { hwnd = (int)hPage, message = 256, wParam = (uint)n };
