@@ -505,13 +505,15 @@ internal partial class Module1 {
     internal static unsafe AFX_MSGMAP* WaitProcessGetMessageMap(CWaitProcess* b) => cbn();
     internal static unsafe void WaitProcessNoOp(CWaitProcess* b) { }
     internal static unsafe int WaitProcessPreTranslateMessage(CWaitProcess* b, tagMSG* pMsg) {
-        // The message type is not checked here, so any message whose wParam is 13 or 27 is
-        // consumed.
-        uint key = (uint)(*(int*)((nint)pMsg + 8));
-        switch (key) {
-        case 27:
-        case 13:
-            return 1;
+        // Only a WM_KEYDOWN (256) of Enter or Escape is consumed; other messages whose wParam is
+        // 13 or 27 (a mouse message with Shift, Ctrl and the left button held) go to the base.
+        if (*(int*)((nint)pMsg + 4) == 256) {
+            uint key = (uint)(*(int*)((nint)pMsg + 8));
+            switch (key) {
+            case 27:
+            case 13:
+                return 1;
+            }
         }
         return cex((CBCGPDialog*)b, pMsg);
     }

@@ -173,6 +173,8 @@ public unsafe class StartTests
     {
         CDialog* wait = Module1.NewDialog("CWaitProcess");
         Assert.Contains("key 27 swallowed", Run(wait, "key 27"));
+        tagMSG move = new tagMSG { message = 0x200, wParam = 13 };
+        Assert.Equal(0, ((delegate*<void*, tagMSG*, int>)wait->baseCWnd.vptr->PreTranslateMessage)(wait, &move));
         Assert.Equal(1168, Module1.W(((CWnd*)((byte*)wait + 484))->m_hWnd).Id);
 
         CDialog* box = Module1.NewDialog("CSysazoMessageBox");
