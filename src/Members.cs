@@ -16,8 +16,8 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void bmy(CAddModfication365Dlg* b, bool on)
     {
-        cmf(cmi(&b->baseCPropertyPage, 1026), on ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1020), on ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1026), on ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1020), on ? 1 : 0);
     }
     /// <summary>
     /// The follow-up after a dispatched in-place message: the window under the cursor is only looked
@@ -29,7 +29,7 @@ internal unsafe partial class Module1
     }
     internal static bool bkf(CNucleusGridCtrl* b, tagMSG* pMsg)
     {
-        cgm(WindowFromPoint(pMsg->pt));
+        FromHandle(WindowFromPoint(pMsg->pt));
         return false;
     }
     /// <summary>

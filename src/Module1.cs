@@ -5,7 +5,7 @@ internal unsafe partial class Module1
 {
     internal static CRuntimeClass* bdx()
     {
-        return chd();
+        return BCGPDialogGetThisClass();
     }
     internal static AFX_MSGMAP* bee(CSysazoMessageBox* b)
     {
@@ -13,10 +13,11 @@ internal unsafe partial class Module1
     }
     internal static void beg(CSysazoMessageBox* b)
     {
-        // -16 is GWL_STYLE. The style read here is written back unchanged before cgc runs.
+        // -16 is GWL_STYLE. The style read here is written back unchanged before
+        // WndPreSubclassWindow runs.
         int l = GetWindowLongW(b->m_hWnd, -16);
         SetWindowLongW(b->m_hWnd, -16, l);
-        cgc((CWnd*)b);
+        WndPreSubclassWindow((CWnd*)b);
     }
     /// <summary>
     /// Index must lie in [0, m_nSize). Anything else throws an invalid-argument exception.
@@ -137,7 +138,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(CWnd*));
+                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(CWnd*));
                     remaining = remaining - chunk;
                     pWrite = (CWnd**)((int)(chunk * (uint)sizeof(CWnd*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -165,7 +166,7 @@ internal unsafe partial class Module1
                     uint bytes = chunk * (uint)sizeof(CWnd*);
                     // A short read means the archive ended before all elements arrived, and code 3
                     // reports that as end of file.
-                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -184,12 +185,12 @@ internal unsafe partial class Module1
     {
         if ((A_0->m_nMode & 1) == 0)
         {
-            cgt(A_0, (uint)b->m_nSize);
+            ArchiveWriteCount(A_0, (uint)b->m_nSize);
         }
         else
         {
-            uint l = cgu(A_0);
-            bfv(b, (int)l, -1);
+            uint l = ArchiveReadCount(A_0);
+            WndArraySetSize(b, (int)l, -1);
         }
         bfw(A_0, b->m_pData, b->m_nSize);
     }
@@ -219,7 +220,7 @@ internal unsafe partial class Module1
     }
     internal static CRuntimeClass* bgm()
     {
-        return cjp();
+        return BCGPVisualManager2013GetThisClass();
     }
     internal static int bgz(CSysazoVisualManager* b, CBCGPToolTipParams* @params, uint nType)
     {
@@ -228,11 +229,11 @@ internal unsafe partial class Module1
     }
     internal static void bhj(CSysazoVisualManager* b, CBCGPHeaderCtrl* pCtrl, CDC* pDC, CRect* rect, int bIsPressed, int bIsHighlighted)
     {
-        chw(&b->baseCBCGPVisualManagerVS2012, pCtrl, pDC, rect, bIsPressed, bIsHighlighted);
+        VisualManagerVS2012OnDrawHeaderCtrlBorder(&b->baseCBCGPVisualManagerVS2012, pCtrl, pDC, rect, bIsPressed, bIsHighlighted);
     }
     internal static int bhk(CSysazoVisualManager* b, CBCGPGridCtrl* pCtrl, CDC* pDC, CRect rect, int bPressed)
     {
-        return chv(&b->baseCBCGPVisualManager2013, pCtrl, pDC, rect, bPressed);
+        return VisualManager2013OnDrawGridHeaderItemBorder(&b->baseCBCGPVisualManager2013, pCtrl, pDC, rect, bPressed);
     }
     internal static int bhm(CSysazoVisualManager* b)
     {
@@ -246,11 +247,11 @@ internal unsafe partial class Module1
         return SendMessageW(b->m_hWnd, 327u, 0U, 0);
     }
     /// <summary>
-    /// True only when cho reports the strings equal, that is, returns 0.
+    /// True only when StringCompare reports the strings equal, that is, returns 0.
     /// </summary>
     internal static bool bhq(aa* str1, char* psz2)
     {
-        return (byte)(cho(str1, psz2) == 0 ? 1 : 0) != 0;
+        return (byte)(StringCompare(str1, psz2) == 0 ? 1 : 0) != 0;
     }
     /// <summary>
     /// Same chunked transfer as bfw, sizeof the element each, for a button pointer array.
@@ -280,7 +281,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(CBCGPButton*));
+                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(CBCGPButton*));
                     remaining = remaining - chunk;
                     pWrite = (CBCGPButton**)((int)(chunk * (uint)sizeof(CBCGPButton*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -306,7 +307,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * (uint)sizeof(CBCGPButton*);
-                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -319,7 +320,7 @@ internal unsafe partial class Module1
     }
     /// <summary>
     /// Empties the list. The walk does no per-node work, and the fields are reset before the node
-    /// blocks are released through cjk, so no pointer into freed blocks is left behind.
+    /// blocks are released through FreeDataChain, so no pointer into freed blocks is left behind.
     /// </summary>
     internal static void bic(bt* b)
     {
@@ -335,7 +336,7 @@ internal unsafe partial class Module1
         b->m_pNodeFree = null;
         b->m_pNodeTail = null;
         b->m_pNodeHead = null;
-        cjk(b->m_pBlocks);
+        FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
     internal static void bii(_variant_t* b)
@@ -364,7 +365,7 @@ internal unsafe partial class Module1
     }
     internal static CRuntimeClass* bil()
     {
-        return cle();
+        return BCGPGridCtrlGetThisClass();
     }
     internal static AFX_MSGMAP* biq(CSysazoGridCtrl* b)
     {
@@ -376,7 +377,7 @@ internal unsafe partial class Module1
     }
     internal static void biw(CSysazoGridCtrl* b, uint nFlags, CPoint point)
     {
-        cko(&b->baseCBCGPGridCtrl, nFlags, point);
+        BCGPGridCtrlOnLButtonDown(&b->baseCBCGPGridCtrl, nFlags, point);
     }
     /// <summary>
     /// Notifies the command window with message 1124 when the selection changes. On select, wParam
@@ -387,7 +388,7 @@ internal unsafe partial class Module1
     {
         if (bSelect == 1)
         {
-            CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+            CBCGPGridRow* pSelRow = GetCurSel(&b->baseCBCGPGridCtrl);
             if (pSelRow != null && pSelRow != b->m_hPreSelectedRow && b->m_hCommandWndGridCtrl != null)
             {
                 SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1125u, pSelRow);
@@ -400,7 +401,7 @@ internal unsafe partial class Module1
             // remembered row is cleared, so the next selection of any row notifies again.
             if ((b->m_nMouseMode == 1201 || b->m_nMouseMode == 1202))
             {
-                CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+                CBCGPGridRow* pSelRow = GetCurSel(&b->baseCBCGPGridCtrl);
                 SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1185u, pSelRow);
                 b->m_hPreSelectedRow = null;
             }
@@ -408,7 +409,7 @@ internal unsafe partial class Module1
             // row.
             if (b->m_nMouseMode == 1203)
             {
-                CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+                CBCGPGridRow* pSelRow = GetCurSel(&b->baseCBCGPGridCtrl);
                 SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1125u, pSelRow);
                 b->m_hPreSelectedRow = pSelRow;
             }
@@ -420,7 +421,7 @@ internal unsafe partial class Module1
     internal static bool bja(CSysazoGridCtrl* b, tagMSG* pMsg)
     {
         tagPOINT pt = pMsg->pt;
-        cgm(WindowFromPoint(pt));
+        FromHandle(WindowFromPoint(pt));
         return false;
     }
     /// <summary>
@@ -449,7 +450,7 @@ internal unsafe partial class Module1
                 return -1;
             }
         }
-        return ckg(&b->baseCBCGPGridCtrl, pMsg);
+        return BCGPGridCtrlPreTranslateMessage(&b->baseCBCGPGridCtrl, pMsg);
     }
     /// <summary>
     /// Sends 1186 to the command window whenever an item changes. With no command window this does
@@ -522,7 +523,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * 4U);
+                    ArchiveWrite(ar, (void*)pWrite, chunk * 4U);
                     remaining = remaining - chunk;
                     pWrite = (int*)((int)(chunk * 4U) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -548,7 +549,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * 4U;
-                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -573,7 +574,7 @@ internal unsafe partial class Module1
         b->m_pNodeFree = null;
         b->m_pNodeTail = null;
         b->m_pNodeHead = null;
-        cjk(b->m_pBlocks);
+        FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
     /// <summary>
@@ -604,7 +605,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(CButtonCheckEx*));
+                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(CButtonCheckEx*));
                     remaining = remaining - chunk;
                     pWrite = (CButtonCheckEx**)((int)(chunk * (uint)sizeof(CButtonCheckEx*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -630,7 +631,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * (uint)sizeof(CButtonCheckEx*);
-                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -655,12 +656,12 @@ internal unsafe partial class Module1
         b->m_pNodeFree = null;
         b->m_pNodeTail = null;
         b->m_pNodeHead = null;
-        cjk(b->m_pBlocks);
+        FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
     internal static CRuntimeClass* bju()
     {
-        return cle();
+        return BCGPGridCtrlGetThisClass();
     }
     internal static AFX_MSGMAP* bjz(CNucleusGridCtrl* b)
     {
@@ -670,24 +671,24 @@ internal unsafe partial class Module1
     {
     }
     /// <summary>
-    /// Row counts from 9999 to 99998 pass 40 to clg, and 99999 or more pass 60. Below 9999, clg is
-    /// not called. clf always runs.
+    /// Row counts from 9999 to 99998 pass 40 to SetRowHeaderWidth, and 99999 or more pass 60.
+    /// Below 9999, SetRowHeaderWidth is not called. AdjustLayout always runs.
     /// </summary>
     internal static void bkc(CNucleusGridCtrl* b)
     {
-        int nRowCount = cjv(&b->baseCBCGPGridCtrl, 0);
+        int nRowCount = GetRowCount(&b->baseCBCGPGridCtrl, 0);
         if (nRowCount > 0 && nRowCount >= 9999)
         {
             if (nRowCount < 99999)
             {
-                clg(&b->baseCBCGPGridCtrl, 40, 0);
+                SetRowHeaderWidth(&b->baseCBCGPGridCtrl, 40, 0);
             }
             else
             {
-                clg(&b->baseCBCGPGridCtrl, 60, 0);
+                SetRowHeaderWidth(&b->baseCBCGPGridCtrl, 60, 0);
             }
         }
-        clf(&b->baseCBCGPGridCtrl);
+        AdjustLayout(&b->baseCBCGPGridCtrl);
     }
     /// <summary>
     /// Same filtering as the grid above, but both branches run bkf after dispatching.
@@ -713,7 +714,7 @@ internal unsafe partial class Module1
                 return -1;
             }
         }
-        return ckg(&b->baseCBCGPGridCtrl, pMsg);
+        return BCGPGridCtrlPreTranslateMessage(&b->baseCBCGPGridCtrl, pMsg);
     }
     /// <summary>
     /// Only selection sends a notice here. Deselecting leaves m_hPreSelectedRow as it was.
@@ -722,7 +723,7 @@ internal unsafe partial class Module1
     {
         if (bSelect == 1)
         {
-            CBCGPGridRow* pSelRow = ckn(&b->baseCBCGPGridCtrl);
+            CBCGPGridRow* pSelRow = GetCurSel(&b->baseCBCGPGridCtrl);
             if (pSelRow != null && pSelRow != b->m_hPreSelectedRow && b->m_hCommandWndGridCtrl != null)
             {
                 SendMessageW(b->m_hCommandWndGridCtrl, 1124u, 1125u, pSelRow);
@@ -736,7 +737,7 @@ internal unsafe partial class Module1
     }
     internal static void bkz(CAddModfication365App* b, CDC* pDCSheet, CRect rectSheetClient, uint refColor)
     {
-        bgw(pDCSheet, rectSheetClient, refColor);
+        FillSheetBackground(pDCSheet, rectSheetClient, refColor);
     }
     /// <summary>
     /// Returns the address of the tail's data. An empty list throws an invalid-argument exception.
@@ -751,8 +752,8 @@ internal unsafe partial class Module1
         return &pTail->data;
     }
     /// <summary>
-    /// Unlike the other clear routines, this one runs chb on each node's data before the blocks are
-    /// released. Keep that call ahead of cjk.
+    /// Unlike the other clear routines, this one runs DestroyString on each node's data before the
+    /// blocks are released. Keep that call ahead of FreeDataChain.
     /// </summary>
     internal static void bli(dp* b)
     {
@@ -761,7 +762,7 @@ internal unsafe partial class Module1
         {
             do
             {
-                chb(&pNode->data);
+                DestroyString(&pNode->data);
                 pNode = pNode->pNext;
             } while (pNode != null);
         }
@@ -769,7 +770,7 @@ internal unsafe partial class Module1
         b->m_pNodeFree = null;
         b->m_pNodeTail = null;
         b->m_pNodeHead = null;
-        cjk(b->m_pBlocks);
+        FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
     internal static uint bll(CWinApp* b)
@@ -840,7 +841,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    cgw(ar, (void*)pWrite, chunk * (uint)sizeof(HWND__*));
+                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(HWND__*));
                     remaining = remaining - chunk;
                     pWrite = (HWND__**)((int)(chunk * (uint)sizeof(HWND__*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -866,7 +867,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * (uint)sizeof(HWND__*);
-                    if (cgx(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -891,7 +892,7 @@ internal unsafe partial class Module1
         b->m_pNodeFree = null;
         b->m_pNodeTail = null;
         b->m_pNodeHead = null;
-        cjk(b->m_pBlocks);
+        FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
     internal static void bmo(CAddModfication365Dlg* b, CDataExchange* pDX)
@@ -910,18 +911,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int bmr(CAddModfication365Dlg* b)
     {
-        cmj(&b->baseCBCGPPropertyPage);
-        if (((CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd)))->m_bPDBFound == 0)
+        BCGPPropertyPageOnInitDialog(&b->baseCBCGPPropertyPage);
+        if (((CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd)))->m_bPDBFound == 0)
         {
-            SendMessageW(cmi(&b->baseCPropertyPage, 1000)->m_hWnd, 241u, 1U, 0);
+            SendMessageW(GetDlgItem(&b->baseCPropertyPage, 1000)->m_hWnd, 241u, 1U, 0);
             b->m_bFromArchive = 0;
         }
         else
         {
-            SendMessageW(cmi(&b->baseCPropertyPage, 1001)->m_hWnd, 241u, 1U, 0);
+            SendMessageW(GetDlgItem(&b->baseCPropertyPage, 1001)->m_hWnd, 241u, 1U, 0);
             b->m_bFromArchive = 1;
         }
-        cmh(&b->baseCPropertyPage, 1);
+        SetModified(&b->baseCPropertyPage, 1);
         // 128 is WM_SETICON. wParam 1 sets the big icon and 0 the small one, both from m_hIcon.
         SendMessageW(b->baseCPropertyPage.m_hWnd, 128u, 1U, b->m_hIcon);
         SendMessageW(b->baseCPropertyPage.m_hWnd, 128u, 0U, b->m_hIcon);
@@ -938,7 +939,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int bmv(CAddModfication365Dlg* b)
     {
-        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
         if (pSheet != null)
         {
             pSheet->m_bPDBFound = b->m_bFromArchive;
@@ -946,7 +947,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            return cmd(&b->baseCBCGPPropertyPage);
+            return BCGPPropertyPageOnWizardNext(&b->baseCBCGPPropertyPage);
         }
     }
     /// <summary>
@@ -955,8 +956,8 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void bmw(CAddModfication365Dlg* b)
     {
-        cmh(&b->baseCPropertyPage, 0);
-        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        SetModified(&b->baseCPropertyPage, 0);
+        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
         b->m_bFromArchive = 0;
         if (pSheet != null)
         {
@@ -966,7 +967,7 @@ internal unsafe partial class Module1
     }
     internal static void bmx(CAddModfication365Dlg* b)
     {
-        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
+        CAddModif365Sheet* pSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
         b->m_bFromArchive = 1;
         if (pSheet != null)
         {
@@ -976,7 +977,7 @@ internal unsafe partial class Module1
     }
     internal static void bna(CAddModfication365Dlg* b, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
     {
-        cmb(&b->baseCPropertyPage, nIDCtl, lpDrawItemStruct);
+        PropertyPageOnDrawItem(&b->baseCPropertyPage, nIDCtl, lpDrawItemStruct);
     }
     /// <summary>
     /// 256 is WM_KEYDOWN. Enter (13) and Escape (27) are swallowed, so pressing them on this page
@@ -992,23 +993,23 @@ internal unsafe partial class Module1
                 return 1;
             }
         }
-        return clz(&b->baseCBCGPPropertyPage, pMsg);
+        return BCGPPropertyPagePreTranslateMessage(&b->baseCBCGPPropertyPage, pMsg);
     }
     /// <summary>
     /// The template id travels as a pointer whose value is the id in its low 16 bits, as with
     /// MAKEINTRESOURCE.
     /// </summary>
-    internal static int bnd(CDialog* b, uint nIDTemplate, CWnd* pParentWnd)
+    internal static int DialogCreate(CDialog* b, uint nIDTemplate, CWnd* pParentWnd)
     {
-        return bnd(b, (char*)(ushort)nIDTemplate, pParentWnd);
+        return DialogCreate(b, (char*)(ushort)nIDTemplate, pParentWnd);
     }
     internal static CWnd* bng(CWnd* b)
     {
-        return cgm(GetParent(b->m_hWnd));
+        return FromHandle(GetParent(b->m_hWnd));
     }
     internal static CRuntimeClass* bnh()
     {
-        return cje();
+        return BCGPPropertySheetGetThisClass();
     }
     internal static AFX_MSGMAP* bnn(CAddModif365Sheet* b)
     {
@@ -1023,7 +1024,7 @@ internal unsafe partial class Module1
     {
         _TREEITEM* pItem;
         int nIndex = 0;
-        CWnd* pRet = cmq(&b->baseCBCGPPropertySheet);
+        CWnd* pRet = BCGPPropertySheetInitNavigationControl(&b->baseCBCGPPropertySheet);
         CTreeCtrl* pTree = &b->m_tree_wnd;
         if (pTree != null && pTree->m_hWnd != null)
         {
@@ -1033,8 +1034,8 @@ internal unsafe partial class Module1
             {
                 do
                 {
-                    cmp(&b->m_tree_wnd, pItem);
-                    cmo(&b->m_tree_wnd, pItem, 34U, 0, nIndex, nIndex, 0U, 0U, 0);
+                    EnsureVisible(&b->m_tree_wnd, pItem);
+                    SetItem(&b->m_tree_wnd, pItem, 34U, 0, nIndex, nIndex, 0U, 0U, 0);
                     nIndex = nIndex + 1;
                     pItem = (_TREEITEM*)SendMessageW(b->m_tree_wnd.m_hWnd, 4362u, 6U, pItem);
                 } while (pItem != null);
@@ -1044,7 +1045,7 @@ internal unsafe partial class Module1
     }
     internal static CRuntimeClass* bnu()
     {
-        return cnj();
+        return BCGPPropertyPageGetThisClass();
     }
     /// <summary>
     /// Controls 1041, 1047 and 1057 are bound both as control objects and as value fields, so their
@@ -1080,7 +1081,7 @@ internal unsafe partial class Module1
                 return 1;
             }
         }
-        return clz(&b->baseCBCGPPropertyPage, pMsg);
+        return BCGPPropertyPagePreTranslateMessage(&b->baseCBCGPPropertyPage, pMsg);
     }
     /// <summary>
     /// The message to the sheet is posted, not sent, so it is handled only after this method
@@ -1088,10 +1089,10 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int boi(CArchiveDatabaseInfo* b)
     {
-        CAddModif365Sheet* parentSheet = (CAddModif365Sheet*)cgm(GetParent(b->baseCPropertyPage.m_hWnd));
-        cnb(&parentSheet->baseCBCGPPropertySheet.baseCPropertySheet, 3);
+        CAddModif365Sheet* parentSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
+        SetWizardButtons(&parentSheet->baseCBCGPPropertySheet.baseCPropertySheet, 3);
         PostMessageW(parentSheet->m_hWnd, 1136u, 0U, 19);
-        return cng(&b->baseCPropertyPage);
+        return PropertyPageOnWizardNext(&b->baseCPropertyPage);
     }
     /// <summary>
     /// These two handlers set controls 1036 and 1023 with 0 or 1, and set m_bManualETLScheduler to
@@ -1099,17 +1100,17 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void bow(CArchiveDatabaseInfo* b)
     {
-        cmf(cmi(&b->baseCPropertyPage, 1036), 0);
-        cmf(cmi(&b->baseCPropertyPage, 1023), 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1036), 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1023), 0);
         b->m_bManualETLScheduler = 0;
-        cmh(&b->baseCPropertyPage, 1);
+        SetModified(&b->baseCPropertyPage, 1);
     }
     internal static void box(CArchiveDatabaseInfo* b)
     {
-        cmf(cmi(&b->baseCPropertyPage, 1036), 1);
-        cmf(cmi(&b->baseCPropertyPage, 1023), 1);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1036), 1);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1023), 1);
         b->m_bManualETLScheduler = 1;
-        cmh(&b->baseCPropertyPage, 1);
+        SetModified(&b->baseCPropertyPage, 1);
     }
     /// <summary>
     /// Sets one flag for the whole group of archive controls. Controls 1036 and 1023 follow only
@@ -1118,21 +1119,21 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void boy(CArchiveDatabaseInfo* b, bool bValue)
     {
-        cmf(cmi(&b->baseCPropertyPage, 1033), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1034), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1035), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1037), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1018), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1041), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1043), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1044), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1046), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1047), bValue ? 1 : 0);
-        cmf(cmi(&b->baseCPropertyPage, 1048), bValue ? 1 : 0);
-        if (SendMessageW(cmi(&b->baseCPropertyPage, 1035)->m_hWnd, 240u, 0U, 0) != 0)
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1033), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1034), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1035), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1037), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1018), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1041), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1043), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1044), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1046), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1047), bValue ? 1 : 0);
+        EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1048), bValue ? 1 : 0);
+        if (SendMessageW(GetDlgItem(&b->baseCPropertyPage, 1035)->m_hWnd, 240u, 0U, 0) != 0)
         {
-            cmf(cmi(&b->baseCPropertyPage, 1036), bValue ? 1 : 0);
-            cmf(cmi(&b->baseCPropertyPage, 1023), bValue ? 1 : 0);
+            EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1036), bValue ? 1 : 0);
+            EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1023), bValue ? 1 : 0);
         }
     }
     /// <summary>
@@ -1141,7 +1142,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void boz(CArchiveDatabaseInfo* b)
     {
-        int nCheck = SendMessageW(cmi(&b->baseCPropertyPage, 1049)->m_hWnd, 240u, 0U, 0);
+        int nCheck = SendMessageW(GetDlgItem(&b->baseCPropertyPage, 1049)->m_hWnd, 240u, 0U, 0);
         b->m_bsettingsFoundInDB = nCheck;
         if (nCheck == 1)
         {
@@ -1151,18 +1152,18 @@ internal unsafe partial class Module1
         {
             boy(b, false);
         }
-        cmh(&b->baseCPropertyPage, 1);
+        SetModified(&b->baseCPropertyPage, 1);
     }
     internal static void bpc(CArchiveDatabaseInfo* b)
     {
-        HWND__* hwnd = cmi(&b->baseCPropertyPage, 1048)->m_hWnd;
+        HWND__* hwnd = GetDlgItem(&b->baseCPropertyPage, 1048)->m_hWnd;
         // Stores the raw check state, 0, 1 or 2, not a count or an interval.
         b->m_ScheduleFrequency = SendMessageW(hwnd, 240u, 0U, 0);
-        cmh(&b->baseCPropertyPage, 1);
+        SetModified(&b->baseCPropertyPage, 1);
     }
     internal static CRuntimeClass* bph()
     {
-        return chd();
+        return BCGPDialogGetThisClass();
     }
     internal static void bpm(CArchiveScheduleMonthly* b, CDataExchange* pDX)
     {

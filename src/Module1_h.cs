@@ -11,27 +11,27 @@ internal partial class Module1 {
         // Ids 1048 to 1078 inclusive give 31 checkboxes. 241 is BM_SETCHECK, and wParam 1 checks
         // the box.
         for (int id = 1048; id <= 1078; id++)
-            SendMessageW(*(int*)((nint)cmi((CWnd*)b, id) + 32), 241u, 1u, 0);
+            SendMessageW(*(int*)((nint)GetDlgItem((CWnd*)b, id) + 32), 241u, 1u, 0);
     }
     internal static unsafe void ArchiveScheduleMonthlyUncheckAllDays(CArchiveScheduleMonthly* b) {
         // Same 31 controls, with wParam 0 to uncheck them.
         for (int id = 1048; id <= 1078; id++)
-            SendMessageW(*(int*)((nint)cmi((CWnd*)b, id) + 32), 241u, 0u, 0);
+            SendMessageW(*(int*)((nint)GetDlgItem((CWnd*)b, id) + 32), 241u, 0u, 0);
     }
     internal static unsafe int CompareStringElements(ATL.aa* pElement1, ATL.aa* pElement2) {
         if (pElement1 == null || pElement2 == null)
             AfxThrowInvalidArgException();
-        // Returns 1 when cho reports 0, which is equality, not an ordering. A null argument throws
-        // before any compare.
-        return cho(pElement1, chg((ATL.bc*)pElement2)) == 0 ? 1 : 0;
+        // Returns 1 when StringCompare reports 0, which is equality, not an ordering. A null
+        // argument throws before any compare.
+        return StringCompare(pElement1, GetString((ATL.bc*)pElement2)) == 0 ? 1 : 0;
     }
-    internal static unsafe CRuntimeClass* ArchiveScheduleWeeklyGetBaseClass() => cnq();
+    internal static unsafe CRuntimeClass* ArchiveScheduleWeeklyGetBaseClass() => DialogGetThisClass();
     internal static unsafe void ArchiveScheduleWeeklyDoDataExchange(CArchiveScheduleWeekly* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1041, (CWnd*)((nint)b + 488));
         DDX_Control(pDX, 1047, (CWnd*)((nint)b + 1832));
     }
     internal static unsafe AFX_MSGMAP* ArchiveScheduleWeeklyGetMessageMap(CArchiveScheduleWeekly* b) => bqe();
-    internal static unsafe CRuntimeClass* AuditDatabaseInfoGetBaseClass() => cnj();
+    internal static unsafe CRuntimeClass* AuditDatabaseInfoGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void AuditDatabaseInfoDoDataExchange(CAuditDatabaseInfo* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1041, (CWnd*)((nint)b + 496));
         DDX_Text(pDX, 1033, (ATL.aa*)((nint)b + 1856));
@@ -51,36 +51,37 @@ internal partial class Module1 {
             if (key == 13u || key == 27u)
                 return 1;
         }
-        return clz((CBCGPPropertyPage*)b, pMsg);
+        return BCGPPropertyPagePreTranslateMessage((CBCGPPropertyPage*)b, pMsg);
     }
     internal static unsafe void AuditDatabaseInfoDisableCredentials(CAuditDatabaseInfo* b) {
         *(sbyte*)((nint)b + 1844) = 0;
-        cmf(cmi((CWnd*)b, 1036), 0);
-        cmf(cmi((CWnd*)b, 1023), 0);
+        EnableWindow(GetDlgItem((CWnd*)b, 1036), 0);
+        EnableWindow(GetDlgItem((CWnd*)b, 1023), 0);
         *(sbyte*)((nint)b + 1876) = 0;
     }
     internal static unsafe void AuditDatabaseInfoEnableCredentials(CAuditDatabaseInfo* b) {
         *(sbyte*)((nint)b + 1844) = 1;
-        cmf(cmi((CWnd*)b, 1036), 1);
-        cmf(cmi((CWnd*)b, 1023), 1);
+        EnableWindow(GetDlgItem((CWnd*)b, 1036), 1);
+        EnableWindow(GetDlgItem((CWnd*)b, 1023), 1);
         *(sbyte*)((nint)b + 1876) = 1;
     }
     internal static unsafe int AuditDatabaseInfoOnWizardNext(CAuditDatabaseInfo* b) {
-        CAddModif365Sheet* sheet = (CAddModif365Sheet*)cgm(GetParent(*(int*)((nint)b + 32)));
+        CAddModif365Sheet* sheet = (CAddModif365Sheet*)FromHandle(GetParent(*(int*)((nint)b + 32)));
         if (sheet != null) {
-            // This reads the mode field at offset 23892 of the sheet. Modes 0 and 1 both pass page
-            // 5 to cnb. Any other mode, or no sheet, takes the default path through cng.
+            // This reads the mode field at offset 23892 of the sheet. Modes 0 and 1 both pass 5
+            // (back and finish) to SetWizardButtons. Any other mode, or no sheet, takes the default
+            // path through PropertyPageOnWizardNext.
             int mode = *(int*)((nint)sheet + 23892);
             if (mode == 0) {
-                cnb((CPropertySheet*)sheet, 5);
-                return cmd((CBCGPPropertyPage*)b);
+                SetWizardButtons((CPropertySheet*)sheet, 5);
+                return BCGPPropertyPageOnWizardNext((CBCGPPropertyPage*)b);
             }
             if (mode == 1) {
-                cnb((CPropertySheet*)sheet, 5);
-                return cmd((CBCGPPropertyPage*)b);
+                SetWizardButtons((CPropertySheet*)sheet, 5);
+                return BCGPPropertyPageOnWizardNext((CBCGPPropertyPage*)b);
             }
         }
-        return cng((CPropertyPage*)b);
+        return PropertyPageOnWizardNext((CPropertyPage*)b);
     }
     internal static unsafe void FreeBstrData(_bstr_t.Data_t* b) {
         uint copy;
@@ -92,14 +93,14 @@ internal partial class Module1 {
         // The two pointers are freed and zeroed separately, so a second call frees nothing.
         copy = ((uint*)b)[1];
         if (copy != 0) {
-            cgy(copy);
+            free(copy);
             ((int*)b)[1] = 0;
         }
     }
     internal static unsafe void ReleaseBstr(_bstr_t* b) {
         uint data = *(uint*)b;
         if (data != 0) {
-            bru(data);
+            BstrDataRelease(data);
             *(int*)b = 0;
         }
     }
@@ -113,7 +114,7 @@ internal partial class Module1 {
         *(CStringList.CNode**)rPosition = *(CStringList.CNode**)node;
         return (ATL.aa*)((nint)node + 8);
     }
-    internal static unsafe void DestroyBanner(CBanner* b) => cec((CBCGPDialog*)b);
+    internal static unsafe void DestroyBanner(CBanner* b) => DestroyBCGPDialog((CBCGPDialog*)b);
     internal static unsafe AFX_MSGMAP* ChilyGIFGetMessageMap(CChilyGIF* b) => bsh();
     /// <summary>
     /// Skips one whole frame. That is the leading non-graphic blocks, an optional control extension
@@ -181,20 +182,20 @@ internal partial class Module1 {
     }
     internal static unsafe void DestroyChilyGIF(CChilyGIF* b) {
         bss(b);
-        cnw((CWnd*)b);
+        DestroyWnd((CWnd*)b);
     }
     internal static unsafe void DestroyVector(std.ey* b) {
         TidyVector(b);
     }
     internal static unsafe void ClearVector(std.ey* b) {
-        cnt((std._Container_base0*)b);
+        _Orphan_all((std._Container_base0*)b);
         *(int*)((nint)b + 4) = *(int*)b;
     }
     internal static unsafe void TidyVector(std.ey* b) {
         // Does nothing when no storage is held. Otherwise all three pointers are zeroed after
         // freeing, so a later call does nothing.
         if (*(int*)b != 0) {
-            cnt((std._Container_base0*)b);
+            _Orphan_all((std._Container_base0*)b);
             delete(*(int*)b);
             *(int*)((nint)b + 4) = 0;
             *(int*)b = 0;
@@ -205,10 +206,10 @@ internal partial class Module1 {
     /// Frees nothing, and both arguments are ignored.
     /// </summary>
     internal static unsafe void delete(void* pointer, void* place) { }
-    internal static unsafe CRuntimeClass* DialogHelpModernAuthGetBaseClass() => chd();
+    internal static unsafe CRuntimeClass* DialogHelpModernAuthGetBaseClass() => BCGPDialogGetThisClass();
     internal static unsafe void DialogHelpModernAuthDoDataExchange(CDialogHelpModernAuthSPO* b, CDataExchange* pDX) { }
     internal static unsafe AFX_MSGMAP* DialogHelpModernAuthGetMessageMap(CDialogHelpModernAuthSPO* b) => btm();
-    internal static unsafe CRuntimeClass* GlobalAdminInfoGetBaseClass() => cnj();
+    internal static unsafe CRuntimeClass* GlobalAdminInfoGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void GlobalAdminInfoDoDataExchange(CGlobalAdminInfo* b, CDataExchange* pDX) {
         DDX_Text(pDX, 1050, (ATL.aa*)((nint)b + 500));
         DDX_Text(pDX, 1051, (ATL.aa*)((nint)b + 504));
@@ -219,8 +220,8 @@ internal partial class Module1 {
         DDX_Control(pDX, 1070, (CWnd*)((nint)b + 3784));
     }
     internal static unsafe AFX_MSGMAP* GlobalAdminInfoGetMessageMap(CGlobalAdminInfo* b) => btv();
-    internal static unsafe int GlobalAdminInfoOnWizardNext(CGlobalAdminInfo* b) => cng((CPropertyPage*)b);
-    internal static unsafe void GlobalAdminInfoOnCancel(CGlobalAdminInfo* b) => coo((CPropertyPage*)b);
+    internal static unsafe int GlobalAdminInfoOnWizardNext(CGlobalAdminInfo* b) => PropertyPageOnWizardNext((CPropertyPage*)b);
+    internal static unsafe void GlobalAdminInfoOnCancel(CGlobalAdminInfo* b) => PropertyPageOnCancel((CPropertyPage*)b);
     internal static unsafe int GlobalAdminInfoPreTranslateMessage(CGlobalAdminInfo* b, tagMSG* pMsg) {
         // Same Enter/Escape filter as the other wizard pages.
         if (*(int*)((nint)pMsg + 4) == 256) {
@@ -228,7 +229,7 @@ internal partial class Module1 {
             if (key == 13u || key == 27u)
                 return 1;
         }
-        return clz((CBCGPPropertyPage*)b, pMsg);
+        return BCGPPropertyPagePreTranslateMessage((CBCGPPropertyPage*)b, pMsg);
     }
     internal static unsafe void GlobalAdminInfoIncrementSecondCounter(CGlobalAdminInfo* b) {
         *(int*)((nint)b + 532) = *(int*)((nint)b + 532) + 1;
@@ -256,13 +257,13 @@ internal partial class Module1 {
         *(short*)((nint)b + 8) = (short)value;
         return b;
     }
-    internal static unsafe void DestroyClassGridCheckItem(CBCGPClassGridCheckItem* b) => cpt((CBCGPGridCheckItem*)b);
-    internal static unsafe void GridClassSelectionDraw(CBCGPGridClassSelection* b, CDC* pDC) => cpi((CBCGPGridCtrl*)b, pDC);
+    internal static unsafe void DestroyClassGridCheckItem(CBCGPClassGridCheckItem* b) => DestroyBCGPGridCheckItem((CBCGPGridCheckItem*)b);
+    internal static unsafe void GridClassSelectionDraw(CBCGPGridClassSelection* b, CDC* pDC) => BCGPGridCtrlOnDraw((CBCGPGridCtrl*)b, pDC);
     internal static unsafe void GridClassSelectionSetColumnImage(CBCGPGridClassSelection* b, int iColIndex, int iImageIndex) {
-        ckm((CBCGPGridColumnsInfo*)((nint)b + 1532), iColIndex, iImageIndex);
+        SetColumnImage((CBCGPGridColumnsInfo*)((nint)b + 1532), iColIndex, iImageIndex);
     }
-    internal static unsafe void DestroyGridClassSelection(CBCGPGridClassSelection* b) => clh((CBCGPGridCtrl*)b);
-    internal static unsafe CRuntimeClass* MailboxesToAuditGetBaseClass() => cnj();
+    internal static unsafe void DestroyGridClassSelection(CBCGPGridClassSelection* b) => DestroyBCGPGridCtrl((CBCGPGridCtrl*)b);
+    internal static unsafe CRuntimeClass* MailboxesToAuditGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void MailboxesToAuditDoDataExchange(CMailboxesToAudit* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1006, (CWnd*)((nint)b + 504));
         DDX_Control(pDX, 1010, (CWnd*)((nint)b + 1848));
@@ -271,19 +272,19 @@ internal partial class Module1 {
     }
     internal static unsafe AFX_MSGMAP* MailboxesToAuditGetMessageMap(CMailboxesToAudit* b) => bvo();
     internal static unsafe int MailboxesToAuditOnWizardNext(CMailboxesToAudit* b) {
-        CAddModif365Sheet* sheet = (CAddModif365Sheet*)cgm(GetParent(*(int*)((nint)b + 32)));
+        CAddModif365Sheet* sheet = (CAddModif365Sheet*)FromHandle(GetParent(*(int*)((nint)b + 32)));
         if (sheet != null) {
-            // Whenever a sheet is found, page 1 is passed to cnb, whatever the mode.
-            cnb((CPropertySheet*)sheet, 1);
-            return cmd((CBCGPPropertyPage*)b);
+            // Whenever a sheet is found, 1 (back) is passed to SetWizardButtons, whatever the mode.
+            SetWizardButtons((CPropertySheet*)sheet, 1);
+            return BCGPPropertyPageOnWizardNext((CBCGPPropertyPage*)b);
         }
-        return cng((CPropertyPage*)b);
+        return PropertyPageOnWizardNext((CPropertyPage*)b);
     }
     internal static unsafe void MailboxesToAuditNoOpFirst(CMailboxesToAudit* b) { }
     internal static unsafe void MailboxesToAuditNoOpSecond(CMailboxesToAudit* b) { }
     internal static unsafe int MailboxesToAuditOnInitDialog(CMailboxesToAudit* b) {
-        cmj((CBCGPPropertyPage*)b);
-        CWnd* sheet = cgm(GetParent(*(int*)((nint)b + 32)));
+        BCGPPropertyPageOnInitDialog((CBCGPPropertyPage*)b);
+        CWnd* sheet = FromHandle(GetParent(*(int*)((nint)b + 32)));
         bvq(b);
         bwc(b);
         // bwa and bwf run only when the field at offset 23900 of the parent sheet is zero.
@@ -295,22 +296,22 @@ internal partial class Module1 {
         // must not be destroyed here.
         HICON__* firstIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 135, 1u, 16, 16, 32768u);
         if (firstIcon != null)
-            cnn((CBCGPButton*)((nint)b + 3800), firstIcon, 1, firstIcon, 0, 1);
+            SetImage((CBCGPButton*)((nint)b + 3800), firstIcon, 1, firstIcon, 0, 1);
         HICON__* secondIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 134, 1u, 16, 16, 32768u);
         CBCGPButton* secondButton = (CBCGPButton*)((nint)b + 1848);
-        cnn(secondButton, secondIcon, 1, secondIcon, 0, 1);
+        SetImage(secondButton, secondIcon, 1, secondIcon, 0, 1);
         CBCGPButton* firstButton = (CBCGPButton*)((nint)b + 3800);
-        cpe(firstButton, 16777215u);
+        SetTextColor(firstButton, 16777215u);
         *(int*)((nint)firstButton + 116) = 3;
         *(int*)((nint)firstButton + 168) = 1;
-        cpd(firstButton, 5585964u, 1);
+        SetFaceColor(firstButton, 5585964u, 1);
         *(int*)((nint)firstButton + 156) = 1;
         *(int*)((nint)firstButton + 132) = 1;
         // Same colours and settings as the first button; change both together.
-        cpe(secondButton, 16777215u);
+        SetTextColor(secondButton, 16777215u);
         *(int*)((nint)secondButton + 116) = 3;
         *(int*)((nint)secondButton + 168) = 1;
-        cpd(secondButton, 5585964u, 1);
+        SetFaceColor(secondButton, 5585964u, 1);
         *(int*)((nint)secondButton + 156) = 1;
         *(int*)((nint)secondButton + 132) = 1;
         return 1;
@@ -321,13 +322,13 @@ internal partial class Module1 {
             if (key == 13u || key == 27u)
                 return 1;
         }
-        return clz((CBCGPPropertyPage*)b, pMsg);
+        return BCGPPropertyPagePreTranslateMessage((CBCGPPropertyPage*)b, pMsg);
     }
     internal static unsafe void MailboxesToAuditNoOpThird(CMailboxesToAudit* b) { }
-    internal static unsafe CRuntimeClass* MainDlgGetBaseClass() => chd();
+    internal static unsafe CRuntimeClass* MainDlgGetBaseClass() => BCGPDialogGetThisClass();
     internal static unsafe void MainDlgDoDataExchange(CMainDlg* b, CDataExchange* pDX) { }
     internal static unsafe AFX_MSGMAP* MainDlgGetMessageMap(CMainDlg* b) => bww();
-    internal static unsafe CRuntimeClass* ObjectsToAuditGetBaseClass() => cnj();
+    internal static unsafe CRuntimeClass* ObjectsToAuditGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void ObjectsToAuditDoDataExchange(CObjectsToAudit* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1012, (CWnd*)((nint)b + 496));
         DDX_Control(pDX, 1013, (CWnd*)((nint)b + 2448));
@@ -335,18 +336,18 @@ internal partial class Module1 {
     }
     internal static unsafe AFX_MSGMAP* ObjectsToAuditGetMessageMap(CObjectsToAudit* b) => bxf();
     internal static unsafe int ObjectsToAuditOnWizardNext(CObjectsToAudit* b) {
-        CAddModif365Sheet* sheet = (CAddModif365Sheet*)cgm(GetParent(*(int*)((nint)b + 32)));
-        // Mode 0 passes page 3 to cnb and returns through cmd. Any other mode takes the default
-        // path.
+        CAddModif365Sheet* sheet = (CAddModif365Sheet*)FromHandle(GetParent(*(int*)((nint)b + 32)));
+        // Mode 0 passes 3 (back and next) to SetWizardButtons and returns through
+        // BCGPPropertyPageOnWizardNext. Any other mode takes the default path.
         if (*(int*)((nint)sheet + 23892) == 0) {
-            cnb((CPropertySheet*)sheet, 3);
-            return cmd((CBCGPPropertyPage*)b);
+            SetWizardButtons((CPropertySheet*)sheet, 3);
+            return BCGPPropertyPageOnWizardNext((CBCGPPropertyPage*)b);
         }
-        return cng((CPropertyPage*)b);
+        return PropertyPageOnWizardNext((CPropertyPage*)b);
     }
     internal static unsafe int ObjectsToAuditOnInitDialog(CObjectsToAudit* b) {
-        cmj((CBCGPPropertyPage*)b);
-        CWnd* sheet = cgm(GetParent(*(int*)((nint)b + 32)));
+        BCGPPropertyPageOnInitDialog((CBCGPPropertyPage*)b);
+        CWnd* sheet = FromHandle(GetParent(*(int*)((nint)b + 32)));
         m_bFromInit = 1;
         bxh(b);
         bxl(b);
@@ -356,9 +357,9 @@ internal partial class Module1 {
         }
         HICON__* firstIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 135, 1u, 16, 16, 32768u);
         if (firstIcon != null)
-            cnn((CBCGPButton*)((nint)b + 2448), firstIcon, 1, firstIcon, 0, 1);
+            SetImage((CBCGPButton*)((nint)b + 2448), firstIcon, 1, firstIcon, 0, 1);
         HICON__* secondIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 134, 1u, 16, 16, 32768u);
-        cnn((CBCGPButton*)((nint)b + 496), secondIcon, 1, secondIcon, 0, 1);
+        SetImage((CBCGPButton*)((nint)b + 496), secondIcon, 1, secondIcon, 0, 1);
         return 1;
     }
     internal static unsafe int ObjectsToAuditPreTranslateMessage(CObjectsToAudit* b, tagMSG* pMsg) {
@@ -367,7 +368,7 @@ internal partial class Module1 {
             if (key == 13u || key == 27u)
                 return 1;
         }
-        return clz((CBCGPPropertyPage*)b, pMsg);
+        return BCGPPropertyPagePreTranslateMessage((CBCGPPropertyPage*)b, pMsg);
     }
     internal static unsafe CRegistryHandling* ConstructRegistryHandling(CRegistryHandling* b) {
         *(int*)b = 0;
@@ -429,7 +430,7 @@ internal partial class Module1 {
             size = charCount << 1;
         else
             size = uint.MaxValue;
-        char* text = (char*)cgv(size);
+        char* text = (char*)malloc(size);
         uint index = 0u;
         if (0u < nBytes) {
             do {
@@ -444,7 +445,7 @@ internal partial class Module1 {
         // zero an empty string is written.
         text[index * 2u] = '\0';
         int written = WriteProfileString(b, lpszSection, lpszEntry, text);
-        cgy((void*)text);
+        free((void*)text);
         return written;
     }
     internal static unsafe void CloseRegKey(ATL.CRegKey* b) {
@@ -456,7 +457,7 @@ internal partial class Module1 {
         }
         ((int*)b)[1] = 0;
     }
-    internal static unsafe CRuntimeClass* SpObjectGetBaseClass() => cnj();
+    internal static unsafe CRuntimeClass* SpObjectGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void SpObjectDoDataExchange(CSpObject* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1062, (CWnd*)((nint)b + 496));
         DDX_Control(pDX, 1063, (CWnd*)((nint)b + 7936));
@@ -468,8 +469,8 @@ internal partial class Module1 {
     internal static unsafe void SpObjectNoOpFirst(CSpObject* b) { }
     internal static unsafe void SpObjectNoOpSecond(CSpObject* b) { }
     internal static unsafe int SpObjectOnInitDialog(CSpObject* b) {
-        cmj((CBCGPPropertyPage*)b);
-        CWnd* sheet = cgm(GetParent(*(int*)((nint)b + 32)));
+        BCGPPropertyPageOnInitDialog((CBCGPPropertyPage*)b);
+        CWnd* sheet = FromHandle(GetParent(*(int*)((nint)b + 32)));
         byz(b);
         bzg(b);
         if (*(int*)((nint)sheet + 23900) == 0) {
@@ -478,27 +479,27 @@ internal partial class Module1 {
         }
         HICON__* firstIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 135, 1u, 16, 16, 32768u);
         if (firstIcon != null)
-            cnn((CBCGPButton*)((nint)b + 9888), firstIcon, 1, firstIcon, 0, 1);
+            SetImage((CBCGPButton*)((nint)b + 9888), firstIcon, 1, firstIcon, 0, 1);
         HICON__* secondIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 134, 1u, 16, 16, 32768u);
-        cnn((CBCGPButton*)((nint)b + 7936), secondIcon, 1, secondIcon, 0, 1);
+        SetImage((CBCGPButton*)((nint)b + 7936), secondIcon, 1, secondIcon, 0, 1);
         return 1;
     }
     internal static unsafe int SpObjectOnWizardNext(CSpObject* b) {
-        CAddModif365Sheet* sheet = (CAddModif365Sheet*)cgm(GetParent(*(int*)((nint)b + 32)));
-        // Mode 0 passes 3 and any other mode passes 2. Unlike the other pages, cng runs afterwards
-        // in both cases.
+        CAddModif365Sheet* sheet = (CAddModif365Sheet*)FromHandle(GetParent(*(int*)((nint)b + 32)));
+        // Mode 0 passes 3 (back and next) and any other mode passes 2 (next). Unlike the other
+        // pages, PropertyPageOnWizardNext runs afterwards in both cases.
         if (*(int*)((nint)sheet + 23892) == 0) {
-            cnb((CPropertySheet*)sheet, 3);
+            SetWizardButtons((CPropertySheet*)sheet, 3);
         } else {
-            cnb((CPropertySheet*)sheet, 2);
+            SetWizardButtons((CPropertySheet*)sheet, 2);
         }
-        return cng((CPropertyPage*)b);
+        return PropertyPageOnWizardNext((CPropertyPage*)b);
     }
     /// <summary>
     /// cbb is run at module teardown through _atexit_m.
     /// </summary>
     internal static unsafe void RegisterStaticDestructor() => _atexit_m((delegate*<void>)(&cbb));
-    internal static unsafe CRuntimeClass* WaitProcessGetBaseClass() => chd();
+    internal static unsafe CRuntimeClass* WaitProcessGetBaseClass() => BCGPDialogGetThisClass();
     internal static unsafe void WaitProcessDoDataExchange(CWaitProcess* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1168, (CWnd*)((nint)b + 484));
     }
@@ -515,7 +516,7 @@ internal partial class Module1 {
                 return 1;
             }
         }
-        return cex((CBCGPDialog*)b, pMsg);
+        return BCGPDialogPreTranslateMessage((CBCGPDialog*)b, pMsg);
     }
     internal static unsafe CWebHookHandler* ConstructWebHookHandler(CWebHookHandler* b) => b;
     internal static unsafe void DestroyWebHookHandler(CWebHookHandler* b) { }

@@ -105,7 +105,7 @@ internal unsafe partial class Module1
     internal static void AfxThrowArchiveException(int cause, char* lpszArchiveName) =>
         throw (cause == 3 ? new EndOfStreamException() : new IOException($"archive error {cause}"));
 
-    internal static void cgw(CArchive* b, void* lpBuf, uint nMax)
+    internal static void ArchiveWrite(CArchive* b, void* lpBuf, uint nMax)
     {
         if (b->m_nPos + nMax > b->m_nBufSize)
             b->m_lpBuf = (byte*)NativeMemory.Realloc(b->m_lpBuf, (nuint)(b->m_nBufSize = (int)(b->m_nPos + nMax) * 2));
@@ -113,23 +113,23 @@ internal unsafe partial class Module1
         b->m_nPos += (int)nMax;
         b->m_nLen = Math.Max(b->m_nLen, b->m_nPos);
     }
-    internal static uint cgx(CArchive* b, void* lpBuf, uint nMax)
+    internal static uint ArchiveRead(CArchive* b, void* lpBuf, uint nMax)
     {
         uint n = Math.Min(nMax, (uint)(b->m_nLen - b->m_nPos));
         Buffer.MemoryCopy(b->m_lpBuf + b->m_nPos, lpBuf, nMax, n);
         b->m_nPos += (int)n;
         return n;
     }
-    internal static void cgt(CArchive* b, uint dwCount) => cgw(b, &dwCount, 4);
-    internal static uint cgu(CArchive* b)
+    internal static void ArchiveWriteCount(CArchive* b, uint dwCount) => ArchiveWrite(b, &dwCount, 4);
+    internal static uint ArchiveReadCount(CArchive* b)
     {
         uint n;
-        if (cgx(b, &n, 4) != 4) AfxThrowArchiveException(3, null);
+        if (ArchiveRead(b, &n, 4) != 4) AfxThrowArchiveException(3, null);
         return n;
     }
 
     /// <summary>CArray::SetSize: new elements are zeroed.</summary>
-    internal static void bfv(ab* b, int nNewSize, int nGrowBy)
+    internal static void WndArraySetSize(ab* b, int nNewSize, int nGrowBy)
     {
         b->m_pData = (CWnd**)NativeMemory.Realloc(b->m_pData, (nuint)(nNewSize * sizeof(CWnd*)));
         if (nNewSize > b->m_nSize) new Span<nint>(b->m_pData + b->m_nSize, nNewSize - b->m_nSize).Clear();
@@ -137,7 +137,7 @@ internal unsafe partial class Module1
         if (nGrowBy >= 0) b->m_nGrowBy = nGrowBy;
     }
     /// <summary>CPlex::FreeDataChain.</summary>
-    internal static void cjk(CPlex* p)
+    internal static void FreeDataChain(CPlex* p)
     {
         while (p != null)
         {
@@ -146,22 +146,22 @@ internal unsafe partial class Module1
             p = next;
         }
     }
-    internal static void* cgv(uint size) => NativeMemory.Alloc(size);
-    internal static void cgy(void* memblock) => NativeMemory.Free(memblock);
-    internal static void cgy(uint memblock) => FreeHandle(memblock);
+    internal static void* malloc(uint size) => NativeMemory.Alloc(size);
+    internal static void free(void* memblock) => NativeMemory.Free(memblock);
+    internal static void free(uint memblock) => FreeHandle(memblock);
     internal static void delete(void* p) => NativeMemory.Free(p);
     internal static void delete(int p) => FreeHandle((uint)p);
-    internal static void cnt(std._Container_base0* b) { }
+    internal static void _Orphan_all(std._Container_base0* b) { }
 
-    internal static int cho(ATL.aa* b, char* psz) => Math.Sign(string.CompareOrdinal(Str(b->m_pszData), new string(psz)));
-    internal static char* chg(ATL.bc* b) => b->m_pszData == 0 ? s_emptyString : (char*)Ptr((uint)b->m_pszData);
-    internal static void chb(ATL.aa* b)
+    internal static int StringCompare(ATL.aa* b, char* psz) => Math.Sign(string.CompareOrdinal(Str(b->m_pszData), new string(psz)));
+    internal static char* GetString(ATL.bc* b) => b->m_pszData == 0 ? s_emptyString : (char*)Ptr((uint)b->m_pszData);
+    internal static void DestroyString(ATL.aa* b)
     {
         if (b->m_pszData != 0) FreeHandle((uint)b->m_pszData);
         b->m_pszData = 0;
     }
     /// <summary>_bstr_t::Data_t::Release: at a count of 0 the data and the block go.</summary>
-    internal static void bru(uint data)
+    internal static void BstrDataRelease(uint data)
     {
         _bstr_t.Data_t* d = (_bstr_t.Data_t*)Ptr(data);
         if (--d->m_RefCount == 0)

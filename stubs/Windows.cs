@@ -30,7 +30,7 @@ internal unsafe partial class Module1
 
     internal static int NewHandle(object o) { Handles.Add(o); return Handles.Count - 1; }
     internal static void* Ptr(uint h) => h == 0 ? null : (void*)(nint)Handles[(int)h];
-    internal static Win W(HWND__* h) => Handles[(int)h] as Win;
+    internal static Win WindowOf(HWND__* h) => Handles[(int)h] as Win;
     internal static void FreeHandle(uint h)
     {
         if (Handles[(int)h] is nint p) NativeMemory.Free((void*)p);
@@ -60,7 +60,7 @@ internal unsafe partial class Module1
             OnWizardNext = onWizardNext, OnCancel = onCancel, PreSubclassWindow = preSubclassWindow, InitNavigationControl = initNavigationControl };
         return vt;
     }
-    static CWndVtbl Vt(void* obj) => ((CWnd*)obj)->vptr == null ? default : *((CWnd*)obj)->vptr;
+    static CWndVtbl ClassTableOf(void* obj) => ((CWnd*)obj)->vptr == null ? default : *((CWnd*)obj)->vptr;
 
     internal static AFX_MSGMAP_ENTRY ON_BN_CLICKED(uint id, void* pfn) => new() { nMessage = 273, nID = id, nLastID = id, nSig = AfxSig_vv, pfn = pfn };
     internal static AFX_MSGMAP_ENTRY ON_EN_CHANGE(uint id, void* pfn) => new() { nMessage = 273, nCode = 768, nID = id, nLastID = id, nSig = AfxSig_vv, pfn = pfn };
@@ -81,47 +81,47 @@ internal unsafe partial class Module1
         return h;
     }
     /// <summary>CWnd::GetDlgItem: the child with that id, made on first use (there are no dialog templates).</summary>
-    internal static CWnd* cmi<T>(T* b, int nID) where T : unmanaged
+    internal static CWnd* GetDlgItem<T>(T* b, int nID) where T : unmanaged
     {
         int parent = (int)((CWnd*)b)->m_hWnd;
         for (int i = 1; i < Handles.Count; i++)
             if (Handles[i] is Win w && w.Parent == parent && w.Id == nID)
-                return cgm((HWND__*)i);
-        return cgm(CreateWindow((HWND__*)parent, nID, null));
+                return FromHandle((HWND__*)i);
+        return FromHandle(CreateWindow((HWND__*)parent, nID, null));
     }
     /// <summary>CWnd::FromHandle: the attached object, else a temporary CWnd for the handle.</summary>
-    internal static CWnd* cgm(HWND__* h)
+    internal static CWnd* FromHandle(HWND__* h)
     {
-        Win w = W(h);
+        Win w = WindowOf(h);
         if (w == null) return null;
         if (w.Obj != 0) return (CWnd*)w.Obj;
         if (w.Temp == 0) ((CWnd*)(w.Temp = (nint)New<CWnd>(null)))->m_hWnd = h;
         return (CWnd*)w.Temp;
     }
-    internal static HWND__* GetParent(HWND__* hWnd) => (HWND__*)(W(hWnd)?.Parent ?? 0);
+    internal static HWND__* GetParent(HWND__* hWnd) => (HWND__*)(WindowOf(hWnd)?.Parent ?? 0);
     internal static HWND__* GetParent(int hWnd) => GetParent((HWND__*)hWnd);
     internal static HWND__* WindowFromPoint(tagPOINT pt) => null; // no window has a position here
     internal static int EnableWindow(HWND__* hWnd, int bEnable)
     {
-        Win w = W(hWnd);
+        Win w = WindowOf(hWnd);
         int wasDisabled = w.Enabled == 0 ? 1 : 0;
         w.Enabled = bEnable != 0 ? 1 : 0;
         return wasDisabled;
     }
-    internal static int cmf(CWnd* b, int bEnable) => EnableWindow(b->m_hWnd, bEnable);
-    internal static int GetWindowLongW(HWND__* hWnd, int nIndex) => nIndex == -16 ? W(hWnd).Style : 0;
+    internal static int EnableWindow(CWnd* b, int bEnable) => EnableWindow(b->m_hWnd, bEnable);
+    internal static int GetWindowLongW(HWND__* hWnd, int nIndex) => nIndex == -16 ? WindowOf(hWnd).Style : 0;
     internal static int SetWindowLongW(HWND__* hWnd, int nIndex, int dwNewLong)
     {
         int old = GetWindowLongW(hWnd, nIndex);
-        if (nIndex == -16) W(hWnd).Style = dwNewLong;
+        if (nIndex == -16) WindowOf(hWnd).Style = dwNewLong;
         return old;
     }
-    internal static void cnw(CWnd* b)
+    internal static void DestroyWnd(CWnd* b)
     {
         if (b->m_hWnd != null) Handles[(int)b->m_hWnd] = null;
         b->m_hWnd = null;
     }
-    internal static void cec(CBCGPDialog* b) => cnw((CWnd*)b);
+    internal static void DestroyBCGPDialog(CBCGPDialog* b) => DestroyWnd((CWnd*)b);
 
     internal static int SendMessageW(HWND__* hWnd, uint Msg, uint wParam, int lParam) => (int)Send(hWnd, Msg, wParam, lParam);
     internal static int SendMessageW(int hWnd, uint Msg, uint wParam, int lParam) => (int)Send((HWND__*)hWnd, Msg, wParam, lParam);
@@ -136,7 +136,7 @@ internal unsafe partial class Module1
 
     static nint Send(HWND__* hWnd, uint msg, nuint wParam, nint lParam)
     {
-        Win w = W(hWnd);
+        Win w = WindowOf(hWnd);
         if (w == null) return 0;
         switch (msg)
         {
@@ -150,7 +150,7 @@ internal unsafe partial class Module1
                 return next <= w.Items.Count ? next : 0;
         }
         uint id = msg == 273 ? (uint)wParam & 0xFFFF : 0, code = msg == 273 ? (uint)wParam >> 16 : 0;
-        void* getMap = w.Obj == 0 ? null : Vt((void*)w.Obj).GetMessageMap;
+        void* getMap = w.Obj == 0 ? null : ClassTableOf((void*)w.Obj).GetMessageMap;
         if (getMap != null)
             for (AFX_MSGMAP_ENTRY* e = ((delegate*<void*, AFX_MSGMAP*>)getMap)((void*)w.Obj)->lpEntries; e->nSig != 0; e++)
                 if (e->nMessage == msg && e->nCode == code && e->nID <= id && id <= e->nLastID)
@@ -168,18 +168,18 @@ internal unsafe partial class Module1
     {
         CWnd* control = (CWnd*)rControl;
         if (control->m_hWnd != null) return;
-        control->m_hWnd = cmi(pDX->m_pDlgWnd, nIDC)->m_hWnd;
-        W(control->m_hWnd).Obj = (nint)control;
+        control->m_hWnd = GetDlgItem(pDX->m_pDlgWnd, nIDC)->m_hWnd;
+        WindowOf(control->m_hWnd).Obj = (nint)control;
     }
     internal static void DDX_Text(CDataExchange* pDX, int nIDC, ATL.aa* value)
     {
-        Win w = W(cmi(pDX->m_pDlgWnd, nIDC)->m_hWnd);
+        Win w = WindowOf(GetDlgItem(pDX->m_pDlgWnd, nIDC)->m_hWnd);
         if (pDX->m_bSaveAndValidate == 0)
         {
             w.Text = Str(value->m_pszData);
             return;
         }
-        chb(value);
+        DestroyString(value);
         value->m_pszData = NewString(w.Text);
         Console.WriteLine($"DDX_Text {nIDC} saves \"{w.Text}\"");
     }
@@ -187,24 +187,24 @@ internal unsafe partial class Module1
     static void UpdateData(void* obj, int bSaveAndValidate)
     {
         CDataExchange dx = new() { m_bSaveAndValidate = bSaveAndValidate, m_pDlgWnd = (CWnd*)obj };
-        void* ddx = Vt(obj).DoDataExchange;
+        void* ddx = ClassTableOf(obj).DoDataExchange;
         if (ddx != null) ((delegate*<void*, CDataExchange*, void>)ddx)(obj, &dx);
     }
 
     // Base class behaviour the program falls back on.
-    internal static int cmj(CBCGPPropertyPage* b) { UpdateData(b, 0); return 1; }
-    internal static int cng(CPropertyPage* b) => 0;
-    internal static int cmd(CBCGPPropertyPage* b) => 0;
+    internal static int BCGPPropertyPageOnInitDialog(CBCGPPropertyPage* b) { UpdateData(b, 0); return 1; }
+    internal static int PropertyPageOnWizardNext(CPropertyPage* b) => 0;
+    internal static int BCGPPropertyPageOnWizardNext(CBCGPPropertyPage* b) => 0;
     internal static int cmc(CPropertyPage* b) => 0;
-    internal static int clz(CBCGPPropertyPage* b, tagMSG* pMsg) => 0;
-    internal static int cex(CBCGPDialog* b, tagMSG* pMsg) => 0;
-    internal static int ckg(CBCGPGridCtrl* b, tagMSG* pMsg) => 0;
-    internal static void coo(CPropertyPage* b) => s_modalResult = 2;
-    internal static void cmh(CPropertyPage* b, int bChanged) { }
-    internal static void cmb(CPropertyPage* b, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct) { }
-    internal static void cgc(CWnd* b) { }
-    internal static void cnb(CPropertySheet* b, int dwFlags) => b->m_nWizButtons = dwFlags;
-    internal static int bnd(CDialog* b, char* lpszTemplateName, CWnd* pParentWnd)
+    internal static int BCGPPropertyPagePreTranslateMessage(CBCGPPropertyPage* b, tagMSG* pMsg) => 0;
+    internal static int BCGPDialogPreTranslateMessage(CBCGPDialog* b, tagMSG* pMsg) => 0;
+    internal static int BCGPGridCtrlPreTranslateMessage(CBCGPGridCtrl* b, tagMSG* pMsg) => 0;
+    internal static void PropertyPageOnCancel(CPropertyPage* b) => s_modalResult = 2;
+    internal static void SetModified(CPropertyPage* b, int bChanged) { }
+    internal static void PropertyPageOnDrawItem(CPropertyPage* b, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct) { }
+    internal static void WndPreSubclassWindow(CWnd* b) { }
+    internal static void SetWizardButtons(CPropertySheet* b, int dwFlags) => b->m_nWizButtons = dwFlags;
+    internal static int DialogCreate(CDialog* b, char* lpszTemplateName, CWnd* pParentWnd)
     {
         CreateDialogWindow(b, pParentWnd == null ? null : pParentWnd->m_hWnd);
         return 1;
@@ -212,10 +212,10 @@ internal unsafe partial class Module1
     static void CreateDialogWindow(void* obj, HWND__* parent)
     {
         CreateWindow(parent, 0, obj);
-        CWndVtbl vt = Vt(obj);
+        CWndVtbl vt = ClassTableOf(obj);
         if (vt.PreSubclassWindow != null) ((delegate*<void*, void>)vt.PreSubclassWindow)(obj);
         if (vt.OnInitDialog != null) ((delegate*<void*, int>)vt.OnInitDialog)(obj);
-        else cmj((CBCGPPropertyPage*)obj);
+        else BCGPPropertyPageOnInitDialog((CBCGPPropertyPage*)obj);
     }
 
     static CRuntimeClass* RuntimeClass(string name)
@@ -224,58 +224,58 @@ internal unsafe partial class Module1
             ((CRuntimeClass*)(s_classes[name] = p = (nint)New<CRuntimeClass>(null)))->m_lpszClassName = NewString(name);
         return (CRuntimeClass*)p;
     }
-    internal static CRuntimeClass* chd() => RuntimeClass("CBCGPDialog");
-    internal static CRuntimeClass* cnj() => RuntimeClass("CBCGPPropertyPage");
-    internal static CRuntimeClass* cnq() => RuntimeClass("CDialog");
-    internal static CRuntimeClass* cje() => RuntimeClass("CBCGPPropertySheet");
-    internal static CRuntimeClass* cjp() => RuntimeClass("CBCGPVisualManager2013");
-    internal static CRuntimeClass* cle() => RuntimeClass("CBCGPGridCtrl");
+    internal static CRuntimeClass* BCGPDialogGetThisClass() => RuntimeClass("CBCGPDialog");
+    internal static CRuntimeClass* BCGPPropertyPageGetThisClass() => RuntimeClass("CBCGPPropertyPage");
+    internal static CRuntimeClass* DialogGetThisClass() => RuntimeClass("CDialog");
+    internal static CRuntimeClass* BCGPPropertySheetGetThisClass() => RuntimeClass("CBCGPPropertySheet");
+    internal static CRuntimeClass* BCGPVisualManager2013GetThisClass() => RuntimeClass("CBCGPVisualManager2013");
+    internal static CRuntimeClass* BCGPGridCtrlGetThisClass() => RuntimeClass("CBCGPGridCtrl");
 
     internal static AFX_MODULE_STATE* AfxGetModuleState() => s_moduleState;
     internal static void* LoadImageW(int hInst, int name, uint type, int cx, int cy, uint fuLoad) => (void*)NewHandle(new Icon(name));
     static int IconId(nint h) => h != 0 && Handles[(int)h] is Icon icon ? icon.Id : 0;
 
     // BCGControlBar controls.
-    internal static void cnn(CBCGPButton* b, HICON__* hIcon, int bAutoDestroy, HICON__* hIconHot, nint hIconDisabled, int bAlphaBlend) => W(b->m_hWnd).Icon = (nint)hIcon;
-    internal static void cpe(CBCGPButton* b, uint clrText) => W(b->m_hWnd).TextColor = clrText;
-    internal static void cpd(CBCGPButton* b, uint crFace, int bRedraw) => W(b->m_hWnd).FaceColor = crFace;
-    internal static CWnd* cmq(CBCGPPropertySheet* b)
+    internal static void SetImage(CBCGPButton* b, HICON__* hIcon, int bAutoDestroy, HICON__* hIconHot, nint hIconDisabled, int bAlphaBlend) => WindowOf(b->m_hWnd).Icon = (nint)hIcon;
+    internal static void SetTextColor(CBCGPButton* b, uint clrText) => WindowOf(b->m_hWnd).TextColor = clrText;
+    internal static void SetFaceColor(CBCGPButton* b, uint crFace, int bRedraw) => WindowOf(b->m_hWnd).FaceColor = crFace;
+    internal static CWnd* BCGPPropertySheetInitNavigationControl(CBCGPPropertySheet* b)
     {
         CreateWindow(b->m_hWnd, 0, &b->m_tree_wnd);
-        for (int i = 0; i < b->baseCPropertySheet.m_nPages; i++) W(b->m_tree_wnd.m_hWnd).Items.Add((0, 0));
+        for (int i = 0; i < b->baseCPropertySheet.m_nPages; i++) WindowOf(b->m_tree_wnd.m_hWnd).Items.Add((0, 0));
         return (CWnd*)&b->m_tree_wnd;
     }
-    internal static int cmp(CTreeCtrl* b, _TREEITEM* hItem) => 1;
-    internal static int cmo(CTreeCtrl* b, _TREEITEM* hItem, uint nMask, int lpszItem, int nImage, int nSelectedImage, uint nState, uint nStateMask, int lParam)
+    internal static int EnsureVisible(CTreeCtrl* b, _TREEITEM* hItem) => 1;
+    internal static int SetItem(CTreeCtrl* b, _TREEITEM* hItem, uint nMask, int lpszItem, int nImage, int nSelectedImage, uint nState, uint nStateMask, int lParam)
     {
-        W(b->m_hWnd).Items[(int)hItem - 1] = (nImage, nSelectedImage);
+        WindowOf(b->m_hWnd).Items[(int)hItem - 1] = (nImage, nSelectedImage);
         return 1;
     }
-    internal static int cjv(CBCGPGridCtrl* b, int bCalcVisibleOnly) => b->m_nRowCount;
-    internal static CBCGPGridRow* ckn(CBCGPGridCtrl* b) => b->m_pSelRow;
-    internal static void clg(CBCGPGridCtrl* b, int nWidth, int bRedraw) => b->m_nRowHeaderWidth = nWidth;
-    internal static void clf(CBCGPGridCtrl* b) { }
-    internal static void cko(CBCGPGridCtrl* b, uint nFlags, CPoint point) { }
-    internal static void cpi(CBCGPGridCtrl* b, CDC* pDC) { }
-    internal static void clh(CBCGPGridCtrl* b) => cnw((CWnd*)b);
-    internal static void cpt(CBCGPGridCheckItem* b) { }
-    internal static void ckm(CBCGPGridColumnsInfo* b, int iColumn, int iImage)
+    internal static int GetRowCount(CBCGPGridCtrl* b, int bCalcVisibleOnly) => b->m_nRowCount;
+    internal static CBCGPGridRow* GetCurSel(CBCGPGridCtrl* b) => b->m_pSelRow;
+    internal static void SetRowHeaderWidth(CBCGPGridCtrl* b, int nWidth, int bRedraw) => b->m_nRowHeaderWidth = nWidth;
+    internal static void AdjustLayout(CBCGPGridCtrl* b) { }
+    internal static void BCGPGridCtrlOnLButtonDown(CBCGPGridCtrl* b, uint nFlags, CPoint point) { }
+    internal static void BCGPGridCtrlOnDraw(CBCGPGridCtrl* b, CDC* pDC) { }
+    internal static void DestroyBCGPGridCtrl(CBCGPGridCtrl* b) => DestroyWnd((CWnd*)b);
+    internal static void DestroyBCGPGridCheckItem(CBCGPGridCheckItem* b) { }
+    internal static void SetColumnImage(CBCGPGridColumnsInfo* b, int iColumn, int iImage)
     {
         b->m_iImageColumn = iColumn;
         b->m_iImage = iImage;
     }
     // Drawing: nothing is drawn here.
-    internal static void chw(CBCGPVisualManagerVS2012* b, CBCGPHeaderCtrl* pCtrl, CDC* pDC, CRect* rect, int bIsPressed, int bIsHighlighted) { }
-    internal static int chv(CBCGPVisualManager2013* b, CBCGPGridCtrl* pCtrl, CDC* pDC, CRect rect, int bPressed) => 0;
-    internal static void bgw(CDC* pDC, CRect rect, uint refColor) { }
+    internal static void VisualManagerVS2012OnDrawHeaderCtrlBorder(CBCGPVisualManagerVS2012* b, CBCGPHeaderCtrl* pCtrl, CDC* pDC, CRect* rect, int bIsPressed, int bIsHighlighted) { }
+    internal static int VisualManager2013OnDrawGridHeaderItemBorder(CBCGPVisualManager2013* b, CBCGPGridCtrl* pCtrl, CDC* pDC, CRect rect, int bPressed) => 0;
+    internal static void FillSheetBackground(CDC* pDC, CRect rect, uint refColor) { }
 
     internal static void AddPage(CPropertySheet* b, void* page) => b->m_pages[b->m_nPages++] = (long)page;
     internal static int DoModal(CPropertySheet* b)
     {
         CreateWindow(null, 0, b);
-        void* nav = Vt(b).InitNavigationControl;
+        void* nav = ClassTableOf(b).InitNavigationControl;
         if (nav != null) ((delegate*<void*, CWnd*>)nav)(b);
-        else cmq((CBCGPPropertySheet*)b);
+        else BCGPPropertySheetInitNavigationControl((CBCGPPropertySheet*)b);
         return RunModal(b, b->m_pages, b->m_nPages);
     }
     internal static int DoModal(CDialog* b)
@@ -299,18 +299,18 @@ internal unsafe partial class Module1
             HWND__* hPage = ((CWnd*)page)->m_hWnd;
             string[] a = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             int n = a.Length > 1 ? int.Parse(a[1]) : 0;
-            CWndVtbl vt = Vt(page);
+            CWndVtbl vt = ClassTableOf(page);
             switch (a.Length == 0 ? "" : a[0])
             {
                 case "check":
                 case "click":
                 case "text":
-                    HWND__* hControl = cmi((CWnd*)page, n)->m_hWnd;
+                    HWND__* hControl = GetDlgItem((CWnd*)page, n)->m_hWnd;
                     uint code = 0; // BN_CLICKED, or EN_CHANGE (768) after a text
-                    if (a[0] == "check") W(hControl).Check = int.Parse(a[2]);
+                    if (a[0] == "check") WindowOf(hControl).Check = int.Parse(a[2]);
                     if (a[0] == "text")
                     {
-                        W(hControl).Text = a.Length > 2 ? a[2] : "";
+                        WindowOf(hControl).Text = a.Length > 2 ? a[2] : "";
                         code = 768;
                     }
                     Send(hPage, 273, code << 16 | (uint)n, (nint)hControl);
@@ -328,7 +328,7 @@ internal unsafe partial class Module1
                     break;
                 case "cancel":
                     if (vt.OnCancel != null) ((delegate*<void*, void>)vt.OnCancel)(page);
-                    else coo((CPropertyPage*)page);
+                    else PropertyPageOnCancel((CPropertyPage*)page);
                     break;
             }
             while (s_posted.Count > 0)

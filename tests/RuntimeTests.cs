@@ -15,7 +15,7 @@ public unsafe class ArchiveTests
     public void ArrayRoundTrip()
     {
         ab* a = Module1.New<ab>(null);
-        Module1.bfv(a, 3, -1);
+        Module1.WndArraySetSize(a, 3, -1);
         a->m_pData[0] = (CWnd*)1;
         a->m_pData[2] = (CWnd*)0x123456789;
         CArchive* ar = Module1.New<CArchive>(null);
@@ -114,7 +114,7 @@ public unsafe class CollectionTests
         Assert.Throws<ArgumentException>(() => { __POSITION* end = null; Module1.StringListGetNext(null, &end); });
 
         ab* a = Module1.New<ab>(null);
-        Module1.bfv(a, 2, -1);
+        Module1.WndArraySetSize(a, 2, -1);
         Assert.True(Module1.bfg(a, 1) == &a->m_pData[1]);
         Assert.Throws<ArgumentException>(() => Module1.bfg(a, 2));
         Assert.Throws<ArgumentException>(() => Module1.bfg(a, -1));

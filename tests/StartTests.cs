@@ -16,7 +16,7 @@ public unsafe class StartTests
     static string Run(CAddModif365Sheet* sheet, string input) => Run(input, () => Module1.DoModal(&sheet->baseCBCGPPropertySheet.baseCPropertySheet));
     static string Run(CDialog* dialog, string input) => Run(input, () => Module1.DoModal(dialog));
     static byte* Page(CAddModif365Sheet* s, int i) => (byte*)s->baseCBCGPPropertySheet.baseCPropertySheet.m_pages[i];
-    static Win Control(void* page, int id) => Module1.W(Module1.cmi((CWnd*)page, id)->m_hWnd);
+    static Win Control(void* page, int id) => Module1.WindowOf(Module1.GetDlgItem((CWnd*)page, id)->m_hWnd);
     static CAddModif365Sheet* Wizard(int mode)
     {
         CAddModif365Sheet* s = Module1.NewWizard();
@@ -38,7 +38,7 @@ public unsafe class StartTests
     {
         CAddModif365Sheet* s = Wizard(0);
         Assert.Contains("1000: check 1", Run(s, ""));
-        Assert.Equal(Enumerable.Range(0, 7).Select(i => (i, i)), Module1.W(s->m_tree_wnd.m_hWnd).Items);
+        Assert.Equal(Enumerable.Range(0, 7).Select(i => (i, i)), Module1.WindowOf(s->m_tree_wnd.m_hWnd).Items);
         Assert.Equal(0, ((CAddModfication365Dlg*)Page(s, 0))->m_bFromArchive);
 
         s = Wizard(0);
@@ -164,8 +164,8 @@ public unsafe class StartTests
 
         CDialog* weekly = Module1.NewDialog("CArchiveScheduleWeekly");
         Run(weekly, "");
-        Assert.Equal(1041, Module1.W(((CWnd*)((byte*)weekly + 488))->m_hWnd).Id);
-        Assert.Equal(1047, Module1.W(((CWnd*)((byte*)weekly + 1832))->m_hWnd).Id);
+        Assert.Equal(1041, Module1.WindowOf(((CWnd*)((byte*)weekly + 488))->m_hWnd).Id);
+        Assert.Equal(1047, Module1.WindowOf(((CWnd*)((byte*)weekly + 1832))->m_hWnd).Id);
     }
 
     [Fact]
@@ -175,11 +175,11 @@ public unsafe class StartTests
         Assert.Contains("key 27 swallowed", Run(wait, "key 27"));
         tagMSG move = new tagMSG { message = 0x200, wParam = 13 };
         Assert.Equal(0, ((delegate*<void*, tagMSG*, int>)wait->baseCWnd.vptr->PreTranslateMessage)(wait, &move));
-        Assert.Equal(1168, Module1.W(((CWnd*)((byte*)wait + 484))->m_hWnd).Id);
+        Assert.Equal(1168, Module1.WindowOf(((CWnd*)((byte*)wait + 484))->m_hWnd).Id);
 
         CDialog* box = Module1.NewDialog("CSysazoMessageBox");
-        Module1.W(Module1.CreateWindow(null, 0, box)).Style = 0x10C80000;
+        Module1.WindowOf(Module1.CreateWindow(null, 0, box)).Style = 0x10C80000;
         ((delegate*<void*, void>)box->baseCWnd.vptr->PreSubclassWindow)(box);
-        Assert.Equal(0x10C80000, Module1.W(box->m_hWnd).Style);
+        Assert.Equal(0x10C80000, Module1.WindowOf(box->m_hWnd).Style);
     }
 }
