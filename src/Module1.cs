@@ -22,7 +22,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Index must lie in [0, m_nSize). Anything else throws an invalid-argument exception.
     /// </summary>
-    internal static CWnd** bfg(ab* b, int nIndex)
+    internal static CWnd** bfg(CWndArray* b, int nIndex)
     {
         if (nIndex >= 0 && nIndex < b->m_nSize)
         {
@@ -181,7 +181,7 @@ internal unsafe partial class Module1
     /// The count must be written or read before the elements. On load the array is resized to the
     /// stored count first, so m_pData has room before bfw fills it.
     /// </summary>
-    internal static void bfx(ab* b, CArchive* A_0)
+    internal static void bfx(CWndArray* b, CArchive* A_0)
     {
         if ((A_0->m_nMode & 1) == 0)
         {
@@ -249,7 +249,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// True only when StringCompare reports the strings equal, that is, returns 0.
     /// </summary>
-    internal static bool bhq(aa* str1, char* psz2)
+    internal static bool bhq(CStringT* str1, char* psz2)
     {
         return (byte)(StringCompare(str1, psz2) == 0 ? 1 : 0) != 0;
     }
@@ -322,9 +322,9 @@ internal unsafe partial class Module1
     /// Empties the list. The walk does no per-node work, and the fields are reset before the node
     /// blocks are released through FreeDataChain, so no pointer into freed blocks is left behind.
     /// </summary>
-    internal static void bic(bt* b)
+    internal static void bic(CBCGPButtonList* b)
     {
-        bt.CNode* pNode = b->m_pNodeHead;
+        CBCGPButtonList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
         {
             do
@@ -468,16 +468,16 @@ internal unsafe partial class Module1
     /// Returns the first node after startAfter whose value equals searchValue, or null when none
     /// matches. A null startAfter searches from the head.
     /// </summary>
-    internal static __POSITION* bjf(cu* b, int searchValue, __POSITION* startAfter)
+    internal static __POSITION* bjf(CIntList* b, int searchValue, __POSITION* startAfter)
     {
-        cu.CNode* pNode;
+        CIntList.CNode* pNode;
         if (startAfter == null)
         {
             pNode = b->m_pNodeHead;
         }
         else
         {
-            pNode = ((cu.CNode*)startAfter)->pNext;
+            pNode = ((CIntList.CNode*)startAfter)->pNext;
         }
         while (pNode != null)
         {
@@ -560,9 +560,9 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void bjl(cu* b)
+    internal static void bjl(CIntList* b)
     {
-        cu.CNode* pNode = b->m_pNodeHead;
+        CIntList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
         {
             do
@@ -642,9 +642,9 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void bjs(cv* b)
+    internal static void bjs(CButtonCheckExList* b)
     {
-        cv.CNode* pNode = b->m_pNodeHead;
+        CButtonCheckExList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
         {
             do
@@ -742,9 +742,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// Returns the address of the tail's data. An empty list throws an invalid-argument exception.
     /// </summary>
-    internal static HWND__** blc(dn* b)
+    internal static HWND__** blc(CHwndList* b)
     {
-        dn.CNode* pTail = b->m_pNodeTail;
+        CHwndList.CNode* pTail = b->m_pNodeTail;
         if (pTail == null)
         {
             AfxThrowInvalidArgException();
@@ -755,9 +755,9 @@ internal unsafe partial class Module1
     /// Unlike the other clear routines, this one runs DestroyString on each node's data before the
     /// blocks are released. Keep that call ahead of FreeDataChain.
     /// </summary>
-    internal static void bli(dp* b)
+    internal static void bli(CStringTList* b)
     {
-        dp.CNode* pNode = b->m_pNodeHead;
+        CStringTList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
         {
             do
@@ -878,9 +878,9 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void bmh(dn* b)
+    internal static void bmh(CHwndList* b)
     {
-        dn.CNode* pNode = b->m_pNodeHead;
+        CHwndList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
         {
             do

@@ -18,12 +18,12 @@ internal partial class Module1 {
         for (int id = 1048; id <= 1078; id++)
             SendMessageW(*(int*)((nint)GetDlgItem((CWnd*)b, id) + 32), 241u, 0u, 0);
     }
-    internal static unsafe int CompareStringElements(ATL.aa* pElement1, ATL.aa* pElement2) {
+    internal static unsafe int CompareStringElements(ATL.CStringT* pElement1, ATL.CStringT* pElement2) {
         if (pElement1 == null || pElement2 == null)
             AfxThrowInvalidArgException();
         // Returns 1 when StringCompare reports 0, which is equality, not an ordering. A null
         // argument throws before any compare.
-        return StringCompare(pElement1, GetString((ATL.bc*)pElement2)) == 0 ? 1 : 0;
+        return StringCompare(pElement1, GetString((ATL.CSimpleStringT*)pElement2)) == 0 ? 1 : 0;
     }
     internal static unsafe CRuntimeClass* ArchiveScheduleWeeklyGetBaseClass() => DialogGetThisClass();
     internal static unsafe void ArchiveScheduleWeeklyDoDataExchange(CArchiveScheduleWeekly* b, CDataExchange* pDX) {
@@ -34,12 +34,12 @@ internal partial class Module1 {
     internal static unsafe CRuntimeClass* AuditDatabaseInfoGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void AuditDatabaseInfoDoDataExchange(CAuditDatabaseInfo* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1041, (CWnd*)((nint)b + 496));
-        DDX_Text(pDX, 1033, (ATL.aa*)((nint)b + 1856));
-        DDX_Text(pDX, 1036, (ATL.aa*)((nint)b + 1860));
-        DDX_Text(pDX, 1023, (ATL.aa*)((nint)b + 1864));
+        DDX_Text(pDX, 1033, (ATL.CStringT*)((nint)b + 1856));
+        DDX_Text(pDX, 1036, (ATL.CStringT*)((nint)b + 1860));
+        DDX_Text(pDX, 1023, (ATL.CStringT*)((nint)b + 1864));
         // Control 1041 is bound twice: as a control object and, here, as a combo-box string.
-        DDX_CBString(pDX, 1041, (ATL.aa*)((nint)b + 1868));
-        DDX_Text(pDX, 1068, (ATL.aa*)((nint)b + 1884));
+        DDX_CBString(pDX, 1041, (ATL.CStringT*)((nint)b + 1868));
+        DDX_Text(pDX, 1068, (ATL.CStringT*)((nint)b + 1884));
     }
     internal static unsafe AFX_MSGMAP* AuditDatabaseInfoGetMessageMap(CAuditDatabaseInfo* b) => bqr();
     internal static unsafe int AuditDatabaseInfoPreTranslateMessage(CAuditDatabaseInfo* b, tagMSG* pMsg) {
@@ -104,7 +104,7 @@ internal partial class Module1 {
             *(int*)b = 0;
         }
     }
-    internal static unsafe ATL.aa* StringListGetNext(CStringList* b, __POSITION** rPosition) {
+    internal static unsafe ATL.CStringT* StringListGetNext(CStringList* b, __POSITION** rPosition) {
         CStringList.CNode* node = *(CStringList.CNode**)rPosition;
         // A null position means the list is exhausted, and the call throws. Otherwise the position
         // moves to the node's next link, which is null after the last element, and the element at
@@ -112,7 +112,7 @@ internal partial class Module1 {
         if (node == null)
             AfxThrowInvalidArgException();
         *(CStringList.CNode**)rPosition = *(CStringList.CNode**)node;
-        return (ATL.aa*)((nint)node + 8);
+        return (ATL.CStringT*)((nint)node + 8);
     }
     internal static unsafe void DestroyBanner(CBanner* b) => DestroyBCGPDialog((CBCGPDialog*)b);
     internal static unsafe AFX_MSGMAP* ChilyGIFGetMessageMap(CChilyGIF* b) => bsh();
@@ -184,14 +184,14 @@ internal partial class Module1 {
         bss(b);
         DestroyWnd((CWnd*)b);
     }
-    internal static unsafe void DestroyVector(std.ey* b) {
+    internal static unsafe void DestroyVector(std.vector* b) {
         TidyVector(b);
     }
-    internal static unsafe void ClearVector(std.ey* b) {
+    internal static unsafe void ClearVector(std.vector* b) {
         _Orphan_all((std._Container_base0*)b);
         *(int*)((nint)b + 4) = *(int*)b;
     }
-    internal static unsafe void TidyVector(std.ey* b) {
+    internal static unsafe void TidyVector(std.vector* b) {
         // Does nothing when no storage is held. Otherwise all three pointers are zeroed after
         // freeing, so a later call does nothing.
         if (*(int*)b != 0) {
@@ -211,10 +211,10 @@ internal partial class Module1 {
     internal static unsafe AFX_MSGMAP* DialogHelpModernAuthGetMessageMap(CDialogHelpModernAuthSPO* b) => btm();
     internal static unsafe CRuntimeClass* GlobalAdminInfoGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void GlobalAdminInfoDoDataExchange(CGlobalAdminInfo* b, CDataExchange* pDX) {
-        DDX_Text(pDX, 1050, (ATL.aa*)((nint)b + 500));
-        DDX_Text(pDX, 1051, (ATL.aa*)((nint)b + 504));
-        DDX_Text(pDX, 1061, (ATL.aa*)((nint)b + 524));
-        DDX_Text(pDX, 1067, (ATL.aa*)((nint)b + 540));
+        DDX_Text(pDX, 1050, (ATL.CStringT*)((nint)b + 500));
+        DDX_Text(pDX, 1051, (ATL.CStringT*)((nint)b + 504));
+        DDX_Text(pDX, 1061, (ATL.CStringT*)((nint)b + 524));
+        DDX_Text(pDX, 1067, (ATL.CStringT*)((nint)b + 540));
         DDX_Control(pDX, 1069, (CWnd*)((nint)b + 544));
         DDX_Control(pDX, 1071, (CWnd*)((nint)b + 2440));
         DDX_Control(pDX, 1070, (CWnd*)((nint)b + 3784));
@@ -522,9 +522,9 @@ internal partial class Module1 {
     internal static unsafe void DestroyWebHookHandler(CWebHookHandler* b) { }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSafeForManagedCode() => __native_dllmain_reason == uint.MaxValue || (__native_dllmain_reason != 1u && __native_dllmain_reason != 0u);
-    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException) { throw new c.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException); }
-    internal static void ThrowModuleLoadException(string errorMessage) { throw new c.ModuleLoadException(errorMessage); }
-    internal static void ThrowModuleLoadException(string errorMessage, Exception innerException) { throw new c.ModuleLoadException(errorMessage, innerException); }
-    internal static void RegisterModuleUninitializer(EventHandler handler) { c.ModuleUninitializer._ModuleUninitializer.AddHandler(handler); }
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException) { throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException); }
+    internal static void ThrowModuleLoadException(string errorMessage) { throw new CrtImplementationDetails.ModuleLoadException(errorMessage); }
+    internal static void ThrowModuleLoadException(string errorMessage, Exception innerException) { throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException); }
+    internal static void RegisterModuleUninitializer(EventHandler handler) { CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler); }
 }
 #nullable restore

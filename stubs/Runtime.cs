@@ -129,7 +129,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>CArray::SetSize: new elements are zeroed.</summary>
-    internal static void WndArraySetSize(ab* b, int nNewSize, int nGrowBy)
+    internal static void WndArraySetSize(CWndArray* b, int nNewSize, int nGrowBy)
     {
         b->m_pData = (CWnd**)NativeMemory.Realloc(b->m_pData, (nuint)(nNewSize * sizeof(CWnd*)));
         if (nNewSize > b->m_nSize) new Span<nint>(b->m_pData + b->m_nSize, nNewSize - b->m_nSize).Clear();
@@ -153,9 +153,9 @@ internal unsafe partial class Module1
     internal static void delete(int p) => FreeHandle((uint)p);
     internal static void _Orphan_all(std._Container_base0* b) { }
 
-    internal static int StringCompare(ATL.aa* b, char* psz) => Math.Sign(string.CompareOrdinal(Str(b->m_pszData), new string(psz)));
-    internal static char* GetString(ATL.bc* b) => b->m_pszData == 0 ? s_emptyString : (char*)Ptr((uint)b->m_pszData);
-    internal static void DestroyString(ATL.aa* b)
+    internal static int StringCompare(ATL.CStringT* b, char* psz) => Math.Sign(string.CompareOrdinal(Str(b->m_pszData), new string(psz)));
+    internal static char* GetString(ATL.CSimpleStringT* b) => b->m_pszData == 0 ? s_emptyString : (char*)Ptr((uint)b->m_pszData);
+    internal static void DestroyString(ATL.CStringT* b)
     {
         if (b->m_pszData != 0) FreeHandle((uint)b->m_pszData);
         b->m_pszData = 0;
@@ -190,7 +190,7 @@ internal unsafe partial class Module1
     }
 }
 
-namespace c
+namespace CrtImplementationDetails
 {
     internal class ModuleLoadException : Exception
     {

@@ -117,44 +117,44 @@ internal struct _bstr_t
     internal struct Data_t { internal uint m_wstr, m_str; internal int m_RefCount; }
 }
 
-internal unsafe struct ab { internal void* vptr; internal CWnd** m_pData; internal int m_nSize, m_nMaxSize, m_nGrowBy; }
-internal unsafe struct bt
+internal unsafe struct CWndArray { internal void* vptr; internal CWnd** m_pData; internal int m_nSize, m_nMaxSize, m_nGrowBy; }
+internal unsafe struct CBCGPButtonList
 {
     internal void* vptr; internal CNode* m_pNodeHead, m_pNodeTail; internal int m_nCount; internal CNode* m_pNodeFree; internal CPlex* m_pBlocks;
     internal struct CNode { internal CNode* pNext, pPrev; internal void* data; }
 }
-internal unsafe struct cu
+internal unsafe struct CIntList
 {
     internal void* vptr; internal CNode* m_pNodeHead, m_pNodeTail; internal int m_nCount; internal CNode* m_pNodeFree; internal CPlex* m_pBlocks;
     internal struct CNode { internal CNode* pNext, pPrev; internal int data; }
 }
-internal unsafe struct cv
+internal unsafe struct CButtonCheckExList
 {
     internal void* vptr; internal CNode* m_pNodeHead, m_pNodeTail; internal int m_nCount; internal CNode* m_pNodeFree; internal CPlex* m_pBlocks;
     internal struct CNode { internal CNode* pNext, pPrev; internal void* data; }
 }
-internal unsafe struct dn
+internal unsafe struct CHwndList
 {
     internal void* vptr; internal CNode* m_pNodeHead, m_pNodeTail; internal int m_nCount; internal CNode* m_pNodeFree; internal CPlex* m_pBlocks;
     internal struct CNode { internal CNode* pNext, pPrev; internal HWND__* data; }
 }
-internal unsafe struct dp
+internal unsafe struct CStringTList
 {
     internal void* vptr; internal CNode* m_pNodeHead, m_pNodeTail; internal int m_nCount; internal CNode* m_pNodeFree; internal CPlex* m_pBlocks;
-    internal struct CNode { internal CNode* pNext, pPrev; internal ATL.aa data; }
+    internal struct CNode { internal CNode* pNext, pPrev; internal ATL.CStringT data; }
 }
 internal unsafe struct CStringList
 {
     internal void* vptr; internal CNode* m_pNodeHead, m_pNodeTail; internal int m_nCount; internal CNode* m_pNodeFree; internal CPlex* m_pBlocks;
     [StructLayout(LayoutKind.Explicit, Size = 24)]
-    internal struct CNode { [FieldOffset(0)] internal CNode* pNext; [FieldOffset(8)] internal ATL.aa data; [FieldOffset(16)] internal CNode* pPrev; }
+    internal struct CNode { [FieldOffset(0)] internal CNode* pNext; [FieldOffset(8)] internal ATL.CStringT data; [FieldOffset(16)] internal CNode* pPrev; }
 }
 
 namespace ATL
 {
     /// <summary>CString: a handle to a zero-terminated UTF-16 buffer; 0 is the empty string.</summary>
-    internal struct aa { internal int m_pszData; }
-    internal struct bc { internal int m_pszData; }
+    internal struct CStringT { internal int m_pszData; }
+    internal struct CSimpleStringT { internal int m_pszData; }
     internal struct CRegKey { internal uint m_hKey; internal int m_pTM; }
 }
 
@@ -162,5 +162,5 @@ namespace std
 {
     internal struct _Container_base0 { }
     /// <summary>A vector: handles of its first, last and end positions.</summary>
-    internal struct ey { internal int _Myfirst, _Mylast, _Myend; }
+    internal struct vector { internal int _Myfirst, _Mylast, _Myend; }
 }

@@ -171,7 +171,7 @@ internal unsafe partial class Module1
         control->m_hWnd = GetDlgItem(pDX->m_pDlgWnd, nIDC)->m_hWnd;
         WindowOf(control->m_hWnd).Obj = (nint)control;
     }
-    internal static void DDX_Text(CDataExchange* pDX, int nIDC, ATL.aa* value)
+    internal static void DDX_Text(CDataExchange* pDX, int nIDC, ATL.CStringT* value)
     {
         Win w = WindowOf(GetDlgItem(pDX->m_pDlgWnd, nIDC)->m_hWnd);
         if (pDX->m_bSaveAndValidate == 0)
@@ -183,7 +183,7 @@ internal unsafe partial class Module1
         value->m_pszData = NewString(w.Text);
         Console.WriteLine($"DDX_Text {nIDC} saves \"{w.Text}\"");
     }
-    internal static void DDX_CBString(CDataExchange* pDX, int nIDC, ATL.aa* value) => DDX_Text(pDX, nIDC, value);
+    internal static void DDX_CBString(CDataExchange* pDX, int nIDC, ATL.CStringT* value) => DDX_Text(pDX, nIDC, value);
     static void UpdateData(void* obj, int bSaveAndValidate)
     {
         CDataExchange dx = new() { m_bSaveAndValidate = bSaveAndValidate, m_pDlgWnd = (CWnd*)obj };

@@ -14,7 +14,7 @@ public unsafe class ArchiveTests
     [Fact]
     public void ArrayRoundTrip()
     {
-        ab* a = Module1.New<ab>(null);
+        CWndArray* a = Module1.New<CWndArray>(null);
         Module1.WndArraySetSize(a, 3, -1);
         a->m_pData[0] = (CWnd*)1;
         a->m_pData[2] = (CWnd*)0x123456789;
@@ -22,7 +22,7 @@ public unsafe class ArchiveTests
         Module1.bfx(a, ar);
         Assert.Equal(4 + 3 * 8, ar->m_nLen);
         Load(ar);
-        ab* b = Module1.New<ab>(null);
+        CWndArray* b = Module1.New<CWndArray>(null);
         Module1.bfx(b, ar);
         Assert.Equal(3, b->m_nSize);
         Assert.True(b->m_pData[0] == (CWnd*)1 && b->m_pData[1] == null && b->m_pData[2] == (CWnd*)0x123456789);
@@ -71,9 +71,9 @@ public unsafe class CollectionTests
     [Fact]
     public void RemoveAllResetsTheListAndDestroysStrings()
     {
-        dp list = default;
-        CPlex* block = (CPlex*)NativeMemory.AllocZeroed((nuint)(sizeof(CPlex) + 2 * sizeof(dp.CNode)));
-        dp.CNode* nodes = (dp.CNode*)(block + 1);
+        CStringTList list = default;
+        CPlex* block = (CPlex*)NativeMemory.AllocZeroed((nuint)(sizeof(CPlex) + 2 * sizeof(CStringTList.CNode)));
+        CStringTList.CNode* nodes = (CStringTList.CNode*)(block + 1);
         nodes[0] = new() { pNext = &nodes[1], data = new() { m_pszData = Module1.NewString("a") } };
         nodes[1] = new() { pPrev = &nodes[0], data = new() { m_pszData = Module1.NewString("b") } };
         int first = nodes[0].data.m_pszData, second = nodes[1].data.m_pszData;
@@ -83,10 +83,10 @@ public unsafe class CollectionTests
         Assert.Null(Module1.Handles[second]);
         Assert.True(list.m_pNodeHead == null && list.m_pNodeTail == null && list.m_pBlocks == null && list.m_nCount == 0);
 
-        dn* empty = Module1.New<dn>(null);
+        CHwndList* empty = Module1.New<CHwndList>(null);
         Assert.Throws<ArgumentException>(() => Module1.blc(empty));
-        dn.CNode node = default;
-        dn one = new() { m_pNodeHead = &node, m_pNodeTail = &node, m_nCount = 1 };
+        CHwndList.CNode node = default;
+        CHwndList one = new() { m_pNodeHead = &node, m_pNodeTail = &node, m_nCount = 1 };
         Assert.True(Module1.blc(&one) == &node.data);
         Module1.bmh(&one);
         Assert.True(one.m_pNodeHead == null && one.m_nCount == 0);
@@ -95,11 +95,11 @@ public unsafe class CollectionTests
     [Fact]
     public void FindAndWalk()
     {
-        cu.CNode* n = stackalloc cu.CNode[3];
+        CIntList.CNode* n = stackalloc CIntList.CNode[3];
         n[0] = new() { pNext = &n[1], data = 5 };
         n[1] = new() { pNext = &n[2], data = 7 };
         n[2] = new() { data = 5 };
-        cu list = new() { m_pNodeHead = n, m_pNodeTail = &n[2], m_nCount = 3 };
+        CIntList list = new() { m_pNodeHead = n, m_pNodeTail = &n[2], m_nCount = 3 };
         Assert.True(Module1.bjf(&list, 5, null) == (__POSITION*)n);
         Assert.True(Module1.bjf(&list, 5, (__POSITION*)n) == (__POSITION*)&n[2]);
         Assert.True(Module1.bjf(&list, 9, null) == null);
@@ -113,7 +113,7 @@ public unsafe class CollectionTests
         Assert.True(pos == null);
         Assert.Throws<ArgumentException>(() => { __POSITION* end = null; Module1.StringListGetNext(null, &end); });
 
-        ab* a = Module1.New<ab>(null);
+        CWndArray* a = Module1.New<CWndArray>(null);
         Module1.WndArraySetSize(a, 2, -1);
         Assert.True(Module1.bfg(a, 1) == &a->m_pData[1]);
         Assert.Throws<ArgumentException>(() => Module1.bfg(a, 2));
@@ -124,7 +124,7 @@ public unsafe class CollectionTests
     public void VectorsClearAndTidy()
     {
         int storage = Module1.NewHandle((nint)NativeMemory.Alloc(16));
-        std.ey v = new() { _Myfirst = storage, _Mylast = storage + 8, _Myend = storage + 16 };
+        std.vector v = new() { _Myfirst = storage, _Mylast = storage + 8, _Myend = storage + 16 };
         Module1.ClearVector(&v);
         Assert.Equal(storage, v._Mylast);
         Module1.TidyVector(&v);
@@ -136,8 +136,8 @@ public unsafe class CollectionTests
     [Fact]
     public void StringComparisons()
     {
-        ATL.aa* a = Module1.New<ATL.aa>(null);
-        ATL.aa b = new() { m_pszData = Module1.NewString("Audit") }, c = default;
+        ATL.CStringT* a = Module1.New<ATL.CStringT>(null);
+        ATL.CStringT b = new() { m_pszData = Module1.NewString("Audit") }, c = default;
         a->m_pszData = Module1.NewString("Audit");
         Assert.Equal(1, Module1.CompareStringElements(a, &b));
         Assert.Equal(0, Module1.CompareStringElements(a, &c));
@@ -218,9 +218,9 @@ public unsafe class SupportTests
         }
         Module1.__native_dllmain_reason = uint.MaxValue;
         Exception inner = new("inner"), nested = new("nested");
-        Assert.Same(inner, Assert.Throws<c.ModuleLoadException>(() => Module1.ThrowModuleLoadException("m", inner)).InnerException);
-        Assert.Equal("m", Assert.Throws<c.ModuleLoadException>(() => Module1.ThrowModuleLoadException("m")).Message);
-        Assert.Same(nested, Assert.Throws<c.ModuleLoadExceptionHandlerException>(() => Module1.ThrowNestedModuleLoadException(inner, nested)).NestedException);
+        Assert.Same(inner, Assert.Throws<CrtImplementationDetails.ModuleLoadException>(() => Module1.ThrowModuleLoadException("m", inner)).InnerException);
+        Assert.Equal("m", Assert.Throws<CrtImplementationDetails.ModuleLoadException>(() => Module1.ThrowModuleLoadException("m")).Message);
+        Assert.Same(nested, Assert.Throws<CrtImplementationDetails.ModuleLoadExceptionHandlerException>(() => Module1.ThrowNestedModuleLoadException(inner, nested)).NestedException);
 
         bool unloaded = false;
         Module1.RegisterModuleUninitializer((_, _) => unloaded = true);
