@@ -14,20 +14,20 @@ internal unsafe partial class Module1
     /// <summary>
     /// Enables the page's two bound controls, 1026 and 1020, when on, and disables them otherwise.
     /// </summary>
-    internal static void bmy(CAddModfication365Dlg* b, bool on)
+    internal static void AddModfication365DlgEnableControls(CAddModfication365Dlg* b, bool on)
     {
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1026), on ? 1 : 0);
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1020), on ? 1 : 0);
     }
     /// <summary>
     /// The follow-up after a dispatched in-place message: the window under the cursor is only looked
-    /// up, as in bja.
+    /// up, as in SysazoGridCtrlAfterInPlaceClick.
     /// </summary>
-    internal static bool biz(CSysazoGridCtrl* b, tagMSG* pMsg)
+    internal static bool SysazoGridCtrlAfterInPlaceKey(CSysazoGridCtrl* b, tagMSG* pMsg)
     {
-        return bja(b, pMsg);
+        return SysazoGridCtrlAfterInPlaceClick(b, pMsg);
     }
-    internal static bool bkf(CNucleusGridCtrl* b, tagMSG* pMsg)
+    internal static bool NucleusGridCtrlAfterInPlaceMessage(CNucleusGridCtrl* b, tagMSG* pMsg)
     {
         FromHandle(WindowFromPoint(pMsg->pt));
         return false;
@@ -36,7 +36,7 @@ internal unsafe partial class Module1
     /// The type of the GIF block at the read position. Anything outside the data, or not a known
     /// block or extension, is BLOCK_UNKNOWN.
     /// </summary>
-    internal static CChilyGIF.GIFBlockTypes bsn(CChilyGIF* b)
+    internal static CChilyGIF.GIFBlockTypes GetNextBlock(CChilyGIF* b)
     {
         byte* data = (byte*)Ptr((uint)b->m_pRawData);
         int pos = b->m_nCurrOffset;
@@ -66,11 +66,11 @@ internal unsafe partial class Module1
     /// an extension's 2 bytes and sub-blocks; 1 for the trailer. 0 for an unknown block or one that
     /// runs past the data.
     /// </summary>
-    internal static int bsp(CChilyGIF* b)
+    internal static int GetNextBlockLen(CChilyGIF* b)
     {
         byte* data = (byte*)Ptr((uint)b->m_pRawData);
         int pos = b->m_nCurrOffset, end = b->m_nDataSize;
-        switch (bsn(b))
+        switch (GetNextBlock(b))
         {
             case CChilyGIF.GIFBlockTypes.BLOCK_UNKNOWN:
                 return 0;
@@ -94,7 +94,7 @@ internal unsafe partial class Module1
     /// The animation loop: walks the frames from the read position until the data ends or Stop sets
     /// the exit flag. Drawing a frame is the renderer's and is left out.
     /// </summary>
-    internal static void bsr(CChilyGIF* b)
+    internal static void AnimationLoop(CChilyGIF* b)
     {
         while (b->m_bExitThread == 0 && SkipNextGraphicBlock(b) != 0)
         {
@@ -103,7 +103,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Stop: sets the exit flag and waits while the animation thread is still playing.
     /// </summary>
-    internal static void bss(CChilyGIF* b)
+    internal static void StopAnimation(CChilyGIF* b)
     {
         b->m_bExitThread = 1;
         while (b->m_bPlaying != 0)
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
     /// GetAppRegistryKey: HKCU\Software\&lt;registry key&gt;\&lt;profile name&gt;, created where
     /// missing. Null on failure.
     /// </summary>
-    internal static HKEY__* byd(CRegistryHandling* b)
+    internal static HKEY__* GetAppRegistryKey(CRegistryHandling* b)
     {
         HKEY__* hSoftKey = null;
         HKEY__* hCompanyKey = null;
@@ -137,11 +137,11 @@ internal unsafe partial class Module1
     /// GetSectionKey: the app key's subkey named by the section, created where missing. Null on
     /// failure.
     /// </summary>
-    internal static HKEY__* bye(CRegistryHandling* b, char* lpszSection)
+    internal static HKEY__* GetSectionKey(CRegistryHandling* b, char* lpszSection)
     {
         HKEY__* hSectionKey = null;
         uint dw;
-        HKEY__* hAppKey = byd(b);
+        HKEY__* hAppKey = GetAppRegistryKey(b);
         if (hAppKey == null)
             return null;
         RegCreateKeyExW(hAppKey, lpszSection, 0u, null, 0u, 983103u, null, &hSectionKey, &dw);
@@ -151,7 +151,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Frees the app object at exit.
     /// </summary>
-    internal static void cbb()
+    internal static void DestroyTheApp()
     {
         delete(theApp);
         theApp = null;

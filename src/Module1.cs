@@ -3,15 +3,15 @@ using ATL;
 
 internal unsafe partial class Module1
 {
-    internal static CRuntimeClass* bdx()
+    internal static CRuntimeClass* SysazoMessageBoxGetBaseClass()
     {
         return BCGPDialogGetThisClass();
     }
-    internal static AFX_MSGMAP* bee(CSysazoMessageBox* b)
+    internal static AFX_MSGMAP* SysazoMessageBoxGetMessageMap(CSysazoMessageBox* b)
     {
-        return bef();
+        return SysazoMessageBoxGetThisMessageMap();
     }
-    internal static void beg(CSysazoMessageBox* b)
+    internal static void SysazoMessageBoxPreSubclassWindow(CSysazoMessageBox* b)
     {
         // -16 is GWL_STYLE. The style read here is written back unchanged before
         // WndPreSubclassWindow runs.
@@ -22,7 +22,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Index must lie in [0, m_nSize). Anything else throws an invalid-argument exception.
     /// </summary>
-    internal static CWnd** bfg(CWndArray* b, int nIndex)
+    internal static CWnd** WndArrayElementAt(CWndArray* b, int nIndex)
     {
         if (nIndex >= 0 && nIndex < b->m_nSize)
         {
@@ -31,34 +31,34 @@ internal unsafe partial class Module1
         AfxThrowInvalidArgException();
         return null;
     }
-    internal static void bfh(CWnd* b)
+    internal static void EnableWnd(CWnd* b)
     {
         EnableWindow(b->m_hWnd, 1);
     }
-    internal static void bfi(CWnd* b)
+    internal static void DisableWnd(CWnd* b)
     {
         EnableWindow(b->m_hWnd, 0);
     }
-    internal static void bfj(CWnd* b, CDataExchange* pDX)
+    internal static void WndDoDataExchange(CWnd* b, CDataExchange* pDX)
     {
     }
     /// <summary>
     /// Grows the rectangle outward by each side of lpRect. {10,10,50,50} grown by {2,3,4,5} gives
     /// {8,7,54,55}.
     /// </summary>
-    internal static void bfk(CRect* b, tagRECT* lpRect)
+    internal static void InflateRect(CRect* b, tagRECT* lpRect)
     {
         b->left -= lpRect->left;
         b->top -= lpRect->top;
         b->right += lpRect->right;
         b->bottom += lpRect->bottom;
     }
-    internal static void bfl(CButton* b, int nCheck)
+    internal static void ButtonSetCheck(CButton* b, int nCheck)
     {
         // 241 is BM_SETCHECK, with nCheck as the new check state.
         SendMessageW(b->m_hWnd, 241u, (uint)nCheck, 0);
     }
-    internal static void bfm(CWnd* b, CFont* pFont, int bRedraw)
+    internal static void WndSetFont(CWnd* b, CFont* pFont, int bRedraw)
     {
         void* l;
         if (pFont == null)
@@ -73,26 +73,26 @@ internal unsafe partial class Module1
         // system default font.
         SendMessageW(b->m_hWnd, 48u, l, bRedraw);
     }
-    internal static int bfo(CRect* b)
+    internal static int RectHeight(CRect* b)
     {
         return b->bottom - b->top;
     }
-    internal static int bfp(CRect* b)
+    internal static int RectWidth(CRect* b)
     {
         return b->right - b->left;
     }
     /// <summary>
-    /// Shrinks the rectangle inward by each side of lpRect, the reverse of bfk. {8,7,54,55} shrunk
-    /// by {2,3,4,5} gives {10,10,50,50}.
+    /// Shrinks the rectangle inward by each side of lpRect, the reverse of InflateRect. {8,7,54,55}
+    /// shrunk by {2,3,4,5} gives {10,10,50,50}.
     /// </summary>
-    internal static void bfr(CRect* b, tagRECT* lpRect)
+    internal static void DeflateRect(CRect* b, tagRECT* lpRect)
     {
         b->left += lpRect->left;
         b->top += lpRect->top;
         b->right -= lpRect->right;
         b->bottom -= lpRect->bottom;
     }
-    internal static CRect* bfs(CRect* p, int l, int t, int r, int b)
+    internal static CRect* ConstructRect(CRect* p, int l, int t, int r, int b)
     {
         p->left = l;
         p->top = t;
@@ -100,7 +100,7 @@ internal unsafe partial class Module1
         p->bottom = b;
         return p;
     }
-    internal static CSize* bft(CSize* b, int initCX, int initCY)
+    internal static CSize* ConstructSize(CSize* b, int initCX, int initCY)
     {
         b->cx = initCX;
         b->cy = initCY;
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
     /// 600,000,000 elements go as 536870911 and then 63129089. A null array is rejected only when
     /// nCount is nonzero, and a count of zero does nothing.
     /// </summary>
-    internal static void bfw(CArchive* ar, CWnd** pElements, int nCount)
+    internal static void SerializeElements(CArchive* ar, CWnd** pElements, int nCount)
     {
         if (nCount != 0 && pElements == null)
         {
@@ -179,9 +179,9 @@ internal unsafe partial class Module1
     }
     /// <summary>
     /// The count must be written or read before the elements. On load the array is resized to the
-    /// stored count first, so m_pData has room before bfw fills it.
+    /// stored count first, so m_pData has room before SerializeElements fills it.
     /// </summary>
-    internal static void bfx(CWndArray* b, CArchive* A_0)
+    internal static void WndArraySerialize(CWndArray* b, CArchive* A_0)
     {
         if ((A_0->m_nMode & 1) == 0)
         {
@@ -192,22 +192,22 @@ internal unsafe partial class Module1
             uint l = ArchiveReadCount(A_0);
             WndArraySetSize(b, (int)l, -1);
         }
-        bfw(A_0, b->m_pData, b->m_nSize);
+        SerializeElements(A_0, b->m_pData, b->m_nSize);
     }
-    internal static void bgb(CObject* b)
+    internal static void DestroyObject(CObject* b)
     {
     }
-    internal static void bge(void* p)
+    internal static void ObjectDelete(void* p)
     {
         delete(p);
     }
-    internal static void bgg(CObject* b, CArchive* ar)
+    internal static void ObjectSerialize(CObject* b, CArchive* ar)
     {
     }
-    internal static void bgh(CObject* b)
+    internal static void ObjectAssertValid(CObject* b)
     {
     }
-    internal static void bgi(CObject* b, CDumpContext* dc)
+    internal static void ObjectDump(CObject* b, CDumpContext* dc)
     {
     }
     internal static int SendMessage(HWND__* hWnd, uint Msg, uint wParam, int lParam)
@@ -218,20 +218,20 @@ internal unsafe partial class Module1
     {
         return 0U;
     }
-    internal static CRuntimeClass* bgm()
+    internal static CRuntimeClass* SysazoVisualManagerGetBaseClass()
     {
         return BCGPVisualManager2013GetThisClass();
     }
-    internal static int bgz(CSysazoVisualManager* b, CBCGPToolTipParams* @params, uint nType)
+    internal static int SysazoVisualManagerGetToolTipInfo(CSysazoVisualManager* b, CBCGPToolTipParams* @params, uint nType)
     {
         @params->m_bRoundedCorners = 0;
         return 1;
     }
-    internal static void bhj(CSysazoVisualManager* b, CBCGPHeaderCtrl* pCtrl, CDC* pDC, CRect* rect, int bIsPressed, int bIsHighlighted)
+    internal static void SysazoVisualManagerOnDrawHeaderCtrlBorder(CSysazoVisualManager* b, CBCGPHeaderCtrl* pCtrl, CDC* pDC, CRect* rect, int bIsPressed, int bIsHighlighted)
     {
         VisualManagerVS2012OnDrawHeaderCtrlBorder(&b->baseCBCGPVisualManagerVS2012, pCtrl, pDC, rect, bIsPressed, bIsHighlighted);
     }
-    internal static int bhk(CSysazoVisualManager* b, CBCGPGridCtrl* pCtrl, CDC* pDC, CRect rect, int bPressed)
+    internal static int SysazoVisualManagerOnDrawGridHeaderItemBorder(CSysazoVisualManager* b, CBCGPGridCtrl* pCtrl, CDC* pDC, CRect rect, int bPressed)
     {
         return VisualManager2013OnDrawGridHeaderItemBorder(&b->baseCBCGPVisualManager2013, pCtrl, pDC, rect, bPressed);
     }
@@ -242,21 +242,21 @@ internal unsafe partial class Module1
     /// <summary>
     /// 327 is CB_GETCURSEL, which returns -1 when nothing is selected.
     /// </summary>
-    internal static int bhp(CComboBox* b)
+    internal static int ComboBoxGetCurSel(CComboBox* b)
     {
         return SendMessageW(b->m_hWnd, 327u, 0U, 0);
     }
     /// <summary>
     /// True only when StringCompare reports the strings equal, that is, returns 0.
     /// </summary>
-    internal static bool bhq(CStringT* str1, char* psz2)
+    internal static bool StringEquals(CStringT* str1, char* psz2)
     {
         return (byte)(StringCompare(str1, psz2) == 0 ? 1 : 0) != 0;
     }
     /// <summary>
-    /// Same chunked transfer as bfw, sizeof the element each, for a button pointer array.
+    /// Same chunked transfer as SerializeElements for CWnd pointers, for a button pointer array.
     /// </summary>
-    internal static void bhy(CArchive* ar, CBCGPButton** pElements, int nCount)
+    internal static void SerializeElements(CArchive* ar, CBCGPButton** pElements, int nCount)
     {
         if (nCount != 0 && pElements == null)
         {
@@ -322,7 +322,7 @@ internal unsafe partial class Module1
     /// Empties the list. The walk does no per-node work, and the fields are reset before the node
     /// blocks are released through FreeDataChain, so no pointer into freed blocks is left behind.
     /// </summary>
-    internal static void bic(CBCGPButtonList* b)
+    internal static void ListRemoveAll(CBCGPButtonList* b)
     {
         CBCGPButtonList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
@@ -339,11 +339,11 @@ internal unsafe partial class Module1
         FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
-    internal static void bii(_variant_t* b)
+    internal static void DestroyVariant(_variant_t* b)
     {
         VariantClear((tagVARIANT*)b);
     }
-    internal static void bij(COleVariant* b)
+    internal static void DestroyOleVariant(COleVariant* b)
     {
         VariantClear((tagVARIANT*)b);
     }
@@ -351,7 +351,7 @@ internal unsafe partial class Module1
     /// -2147024882 is E_OUTOFMEMORY. It is raised as a memory exception, and every other HRESULT as
     /// an OLE exception.
     /// </summary>
-    internal static void bik(int hr)
+    internal static void ThrowHResultException(int hr)
     {
         if (hr == -2147024882)
         {
@@ -363,19 +363,19 @@ internal unsafe partial class Module1
     {
         return CreateDirectoryW(lpPathName, lpSecurityAttributes);
     }
-    internal static CRuntimeClass* bil()
+    internal static CRuntimeClass* SysazoGridCtrlGetBaseClass()
     {
         return BCGPGridCtrlGetThisClass();
     }
-    internal static AFX_MSGMAP* biq(CSysazoGridCtrl* b)
+    internal static AFX_MSGMAP* SysazoGridCtrlGetMessageMap(CSysazoGridCtrl* b)
     {
-        return bir();
+        return SysazoGridCtrlGetThisMessageMap();
     }
-    internal static void bis(CSysazoGridCtrl* b)
+    internal static void SysazoGridCtrlAdjustLayout(CSysazoGridCtrl* b)
     {
-        bkc(&b->baseCNucleusGridCtrl);
+        NucleusGridCtrlAdjustLayout(&b->baseCNucleusGridCtrl);
     }
-    internal static void biw(CSysazoGridCtrl* b, uint nFlags, CPoint point)
+    internal static void SysazoGridCtrlOnLButtonDown(CSysazoGridCtrl* b, uint nFlags, CPoint point)
     {
         BCGPGridCtrlOnLButtonDown(&b->baseCBCGPGridCtrl, nFlags, point);
     }
@@ -384,7 +384,7 @@ internal unsafe partial class Module1
     /// 1125 is sent only for a row that differs from m_hPreSelectedRow, so reselecting the same row
     /// sends nothing, and nothing is sent without a command window.
     /// </summary>
-    internal static void bix(CSysazoGridCtrl* b, CBCGPGridRange* range, int bSelect)
+    internal static void SysazoGridCtrlOnSelChanged(CSysazoGridCtrl* b, CBCGPGridRange* range, int bSelect)
     {
         if (bSelect == 1)
         {
@@ -418,7 +418,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Always returns false. The window under the cursor is only looked up.
     /// </summary>
-    internal static bool bja(CSysazoGridCtrl* b, tagMSG* pMsg)
+    internal static bool SysazoGridCtrlAfterInPlaceClick(CSysazoGridCtrl* b, tagMSG* pMsg)
     {
         tagPOINT pt = pMsg->pt;
         FromHandle(WindowFromPoint(pt));
@@ -429,7 +429,7 @@ internal unsafe partial class Module1
     /// window is active, the message is dispatched first and the follow-up runs after it. Returning
     /// -1 marks the message as handled, so the base grid never sees it.
     /// </summary>
-    internal static int bjb(CSysazoGridCtrl* b, tagMSG* pMsg)
+    internal static int SysazoGridCtrlPreTranslateMessage(CSysazoGridCtrl* b, tagMSG* pMsg)
     {
         uint msg = pMsg->message;
         if (msg == 514)
@@ -437,7 +437,7 @@ internal unsafe partial class Module1
             if (b->m_hInPlaceNW_HWND > 0)
             {
                 DispatchMessageW(pMsg);
-                bja(b, pMsg);
+                SysazoGridCtrlAfterInPlaceClick(b, pMsg);
                 return -1;
             }
         }
@@ -446,7 +446,7 @@ internal unsafe partial class Module1
             if (pMsg->wParam == 32 && b->m_hInPlaceNW_HWND > 0)
             {
                 DispatchMessageW(pMsg);
-                biz(b, pMsg);
+                SysazoGridCtrlAfterInPlaceKey(b, pMsg);
                 return -1;
             }
         }
@@ -456,7 +456,7 @@ internal unsafe partial class Module1
     /// Sends 1186 to the command window whenever an item changes. With no command window this does
     /// nothing.
     /// </summary>
-    internal static void bjc(CSysazoGridCtrl* b, CBCGPGridItem* pItem, int nRow, int nColumn)
+    internal static void SysazoGridCtrlOnItemChanged(CSysazoGridCtrl* b, CBCGPGridItem* pItem, int nRow, int nColumn)
     {
         HWND__* hCommandWnd = b->m_hCommandWndGridCtrl;
         if (hCommandWnd != null)
@@ -468,7 +468,7 @@ internal unsafe partial class Module1
     /// Returns the first node after startAfter whose value equals searchValue, or null when none
     /// matches. A null startAfter searches from the head.
     /// </summary>
-    internal static __POSITION* bjf(CIntList* b, int searchValue, __POSITION* startAfter)
+    internal static __POSITION* ListFind(CIntList* b, int searchValue, __POSITION* startAfter)
     {
         CIntList.CNode* pNode;
         if (startAfter == null)
@@ -496,9 +496,9 @@ internal unsafe partial class Module1
         return null;
     }
     /// <summary>
-    /// Same chunked transfer as bfw, for plain ints.
+    /// Same chunked transfer as SerializeElements for CWnd pointers, for plain ints.
     /// </summary>
-    internal static void bjh(CArchive* ar, int* pElements, int nCount)
+    internal static void SerializeElements(CArchive* ar, int* pElements, int nCount)
     {
         if (nCount != 0 && pElements == null)
         {
@@ -560,7 +560,7 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void bjl(CIntList* b)
+    internal static void ListRemoveAll(CIntList* b)
     {
         CIntList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
@@ -578,9 +578,9 @@ internal unsafe partial class Module1
         b->m_pBlocks = null;
     }
     /// <summary>
-    /// Same chunked transfer as bfw, sizeof the element each, for check-button pointers.
+    /// Same chunked transfer as SerializeElements for CWnd pointers, for check-button pointers.
     /// </summary>
-    internal static void bjo(CArchive* ar, CButtonCheckEx** pElements, int nCount)
+    internal static void SerializeElements(CArchive* ar, CButtonCheckEx** pElements, int nCount)
     {
         if (nCount != 0 && pElements == null)
         {
@@ -642,7 +642,7 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void bjs(CButtonCheckExList* b)
+    internal static void ListRemoveAll(CButtonCheckExList* b)
     {
         CButtonCheckExList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
@@ -659,22 +659,22 @@ internal unsafe partial class Module1
         FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
-    internal static CRuntimeClass* bju()
+    internal static CRuntimeClass* NucleusGridCtrlGetBaseClass()
     {
         return BCGPGridCtrlGetThisClass();
     }
-    internal static AFX_MSGMAP* bjz(CNucleusGridCtrl* b)
+    internal static AFX_MSGMAP* NucleusGridCtrlGetMessageMap(CNucleusGridCtrl* b)
     {
-        return bka();
+        return NucleusGridCtrlGetThisMessageMap();
     }
-    internal static void bkb(CNucleusGridCtrl* b, CWnd* pWnd, CPoint point)
+    internal static void NucleusGridCtrlOnContextMenu(CNucleusGridCtrl* b, CWnd* pWnd, CPoint point)
     {
     }
     /// <summary>
     /// Row counts from 9999 to 99998 pass 40 to SetRowHeaderWidth, and 99999 or more pass 60.
     /// Below 9999, SetRowHeaderWidth is not called. AdjustLayout always runs.
     /// </summary>
-    internal static void bkc(CNucleusGridCtrl* b)
+    internal static void NucleusGridCtrlAdjustLayout(CNucleusGridCtrl* b)
     {
         int nRowCount = GetRowCount(&b->baseCBCGPGridCtrl, 0);
         if (nRowCount > 0 && nRowCount >= 9999)
@@ -691,9 +691,10 @@ internal unsafe partial class Module1
         AdjustLayout(&b->baseCBCGPGridCtrl);
     }
     /// <summary>
-    /// Same filtering as the grid above, but both branches run bkf after dispatching.
+    /// Same filtering as the grid above, but both branches run NucleusGridCtrlAfterInPlaceMessage
+    /// after dispatching.
     /// </summary>
-    internal static int bkd(CNucleusGridCtrl* b, tagMSG* pMsg)
+    internal static int NucleusGridCtrlPreTranslateMessage(CNucleusGridCtrl* b, tagMSG* pMsg)
     {
         uint msg = pMsg->message;
         if (msg == 514)
@@ -701,7 +702,7 @@ internal unsafe partial class Module1
             if (b->m_hInPlaceNW_HWND > 0)
             {
                 DispatchMessageW(pMsg);
-                bkf(b, pMsg);
+                NucleusGridCtrlAfterInPlaceMessage(b, pMsg);
                 return -1;
             }
         }
@@ -710,7 +711,7 @@ internal unsafe partial class Module1
             if (pMsg->wParam == 32 && b->m_hInPlaceNW_HWND > 0)
             {
                 DispatchMessageW(pMsg);
-                bkf(b, pMsg);
+                NucleusGridCtrlAfterInPlaceMessage(b, pMsg);
                 return -1;
             }
         }
@@ -719,7 +720,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Only selection sends a notice here. Deselecting leaves m_hPreSelectedRow as it was.
     /// </summary>
-    internal static void bke(CNucleusGridCtrl* b, CBCGPGridRange* range, int bSelect)
+    internal static void NucleusGridCtrlOnSelChanged(CNucleusGridCtrl* b, CBCGPGridRange* range, int bSelect)
     {
         if (bSelect == 1)
         {
@@ -731,18 +732,18 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static AFX_MSGMAP* bkk(CAddModfication365App* b)
+    internal static AFX_MSGMAP* AddModfication365AppGetMessageMap(CAddModfication365App* b)
     {
-        return bkl();
+        return AddModfication365AppGetThisMessageMap();
     }
-    internal static void bkz(CAddModfication365App* b, CDC* pDCSheet, CRect rectSheetClient, uint refColor)
+    internal static void AddModfication365AppFillSheetBackground(CAddModfication365App* b, CDC* pDCSheet, CRect rectSheetClient, uint refColor)
     {
         FillSheetBackground(pDCSheet, rectSheetClient, refColor);
     }
     /// <summary>
     /// Returns the address of the tail's data. An empty list throws an invalid-argument exception.
     /// </summary>
-    internal static HWND__** blc(CHwndList* b)
+    internal static HWND__** ListGetTail(CHwndList* b)
     {
         CHwndList.CNode* pTail = b->m_pNodeTail;
         if (pTail == null)
@@ -755,7 +756,7 @@ internal unsafe partial class Module1
     /// Unlike the other clear routines, this one runs DestroyString on each node's data before the
     /// blocks are released. Keep that call ahead of FreeDataChain.
     /// </summary>
-    internal static void bli(CStringTList* b)
+    internal static void ListRemoveAll(CStringTList* b)
     {
         CStringTList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
@@ -773,15 +774,15 @@ internal unsafe partial class Module1
         FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
-    internal static uint bll(CWinApp* b)
+    internal static uint GetApplicationRecoveryPingInterval(CWinApp* b)
     {
         return 5000U;
     }
-    internal static void* blm(CWinApp* b)
+    internal static void* GetApplicationRecoveryParameter(CWinApp* b)
     {
         return null;
     }
-    internal static uint bln(CWinApp* b)
+    internal static uint GetApplicationRestartFlags(CWinApp* b)
     {
         return 0U;
     }
@@ -789,34 +790,34 @@ internal unsafe partial class Module1
     /// Each of these returns the masked bit, 32, 16, 8, 4, 2 or 1, rather than 1. Callers must test
     /// for nonzero, not compare with 1.
     /// </summary>
-    internal static int blo(CWinApp* b)
+    internal static int RestoreAutosavedFilesAtRestart(CWinApp* b)
     {
         return b->m_dwRestartManagerSupported & 32;
     }
-    internal static int blp(CWinApp* b)
+    internal static int ReopenPreviousFilesAtRestart(CWinApp* b)
     {
         return b->m_dwRestartManagerSupported & 16;
     }
-    internal static int blq(CWinApp* b)
+    internal static int SupportsAutosaveAtInterval(CWinApp* b)
     {
         return b->m_dwRestartManagerSupported & 8;
     }
-    internal static int blr(CWinApp* b)
+    internal static int SupportsAutosaveAtRestart(CWinApp* b)
     {
         return b->m_dwRestartManagerSupported & 4;
     }
-    internal static int bls(CWinApp* b)
+    internal static int SupportsApplicationRecovery(CWinApp* b)
     {
         return b->m_dwRestartManagerSupported & 2;
     }
-    internal static int blt(CWinApp* b)
+    internal static int SupportsRestartManager(CWinApp* b)
     {
         return b->m_dwRestartManagerSupported & 1;
     }
     /// <summary>
-    /// Same chunked transfer as bfw, sizeof the element each, for window handles.
+    /// Same chunked transfer as SerializeElements for CWnd pointers, for window handles.
     /// </summary>
-    internal static void bmf(CArchive* ar, HWND__** pElements, int nCount)
+    internal static void SerializeElements(CArchive* ar, HWND__** pElements, int nCount)
     {
         if (nCount != 0 && pElements == null)
         {
@@ -878,7 +879,7 @@ internal unsafe partial class Module1
             }
         }
     }
-    internal static void bmh(CHwndList* b)
+    internal static void ListRemoveAll(CHwndList* b)
     {
         CHwndList.CNode* pNode = b->m_pNodeHead;
         if (pNode != null)
@@ -895,21 +896,21 @@ internal unsafe partial class Module1
         FreeDataChain(b->m_pBlocks);
         b->m_pBlocks = null;
     }
-    internal static void bmo(CAddModfication365Dlg* b, CDataExchange* pDX)
+    internal static void AddModfication365DlgDoDataExchange(CAddModfication365Dlg* b, CDataExchange* pDX)
     {
         DDX_Control(pDX, 1026, &b->m_propList);
         DDX_Control(pDX, 1020, &b->m_page_managebtn);
     }
-    internal static AFX_MSGMAP* bmp(CAddModfication365Dlg* b)
+    internal static AFX_MSGMAP* AddModfication365DlgGetMessageMap(CAddModfication365Dlg* b)
     {
-        return bmq();
+        return AddModfication365DlgGetThisMessageMap();
     }
     /// <summary>
     /// The radio button that starts checked follows the sheet's m_bPDBFound: 1000 when it is zero,
     /// 1001 otherwise. m_bFromArchive is set to match, so page and sheet agree before the user
     /// acts.
     /// </summary>
-    internal static int bmr(CAddModfication365Dlg* b)
+    internal static int AddModfication365DlgOnInitDialog(CAddModfication365Dlg* b)
     {
         BCGPPropertyPageOnInitDialog(&b->baseCBCGPPropertyPage);
         if (((CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd)))->m_bPDBFound == 0)
@@ -929,7 +930,7 @@ internal unsafe partial class Module1
         // Returning 1 leaves focus to the default control.
         return 1;
     }
-    internal static HICON__* bmt(CAddModfication365Dlg* b)
+    internal static HICON__* AddModfication365DlgOnQueryDragIcon(CAddModfication365Dlg* b)
     {
         return b->m_hIcon;
     }
@@ -937,7 +938,7 @@ internal unsafe partial class Module1
     /// Copies the page's choice back to the sheet when leaving the page. Without a parent sheet,
     /// nothing is copied and the other handler runs instead.
     /// </summary>
-    internal static int bmv(CAddModfication365Dlg* b)
+    internal static int AddModfication365DlgOnWizardNext(CAddModfication365Dlg* b)
     {
         CAddModif365Sheet* pSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
         if (pSheet != null)
@@ -954,7 +955,7 @@ internal unsafe partial class Module1
     /// Handlers for the two source radios. They keep m_bFromArchive and the sheet's m_bPDBFound
     /// equal, so leaving the page later stores the same value.
     /// </summary>
-    internal static void bmw(CAddModfication365Dlg* b)
+    internal static void AddModfication365DlgOnNotFromArchive(CAddModfication365Dlg* b)
     {
         SetModified(&b->baseCPropertyPage, 0);
         CAddModif365Sheet* pSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
@@ -963,9 +964,9 @@ internal unsafe partial class Module1
         {
             pSheet->m_bPDBFound = 0;
         }
-        bmy(b, false);
+        AddModfication365DlgEnableControls(b, false);
     }
-    internal static void bmx(CAddModfication365Dlg* b)
+    internal static void AddModfication365DlgOnFromArchive(CAddModfication365Dlg* b)
     {
         CAddModif365Sheet* pSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
         b->m_bFromArchive = 1;
@@ -973,9 +974,9 @@ internal unsafe partial class Module1
         {
             pSheet->m_bPDBFound = 1;
         }
-        bmy(b, true);
+        AddModfication365DlgEnableControls(b, true);
     }
-    internal static void bna(CAddModfication365Dlg* b, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
+    internal static void AddModfication365DlgOnDrawItem(CAddModfication365Dlg* b, int nIDCtl, tagDRAWITEMSTRUCT* lpDrawItemStruct)
     {
         PropertyPageOnDrawItem(&b->baseCPropertyPage, nIDCtl, lpDrawItemStruct);
     }
@@ -983,7 +984,7 @@ internal unsafe partial class Module1
     /// 256 is WM_KEYDOWN. Enter (13) and Escape (27) are swallowed, so pressing them on this page
     /// does not pass them on to the base page handling.
     /// </summary>
-    internal static int bnc(CAddModfication365Dlg* b, tagMSG* pMsg)
+    internal static int AddModfication365DlgPreTranslateMessage(CAddModfication365Dlg* b, tagMSG* pMsg)
     {
         if (pMsg->message == 256)
         {
@@ -1003,24 +1004,24 @@ internal unsafe partial class Module1
     {
         return DialogCreate(b, (char*)(ushort)nIDTemplate, pParentWnd);
     }
-    internal static CWnd* bng(CWnd* b)
+    internal static CWnd* WndGetParent(CWnd* b)
     {
         return FromHandle(GetParent(b->m_hWnd));
     }
-    internal static CRuntimeClass* bnh()
+    internal static CRuntimeClass* AddModif365SheetGetBaseClass()
     {
         return BCGPPropertySheetGetThisClass();
     }
-    internal static AFX_MSGMAP* bnn(CAddModif365Sheet* b)
+    internal static AFX_MSGMAP* AddModif365SheetGetMessageMap(CAddModif365Sheet* b)
     {
-        return bno();
+        return AddModif365SheetGetThisMessageMap();
     }
     /// <summary>
     /// 4362 is TVM_GETNEXTITEM. Flag 5 fetches the first visible item and 6 the next visible one,
     /// so items under collapsed nodes are skipped. The running index is passed twice with mask 34
     /// (TVIF_IMAGE | TVIF_SELECTEDIMAGE), giving visible items 0, 1, 2 and so on in display order.
     /// </summary>
-    internal static CWnd* bnq(CAddModif365Sheet* b)
+    internal static CWnd* AddModif365SheetInitNavigationControl(CAddModif365Sheet* b)
     {
         _TREEITEM* pItem;
         int nIndex = 0;
@@ -1043,7 +1044,7 @@ internal unsafe partial class Module1
         }
         return pRet;
     }
-    internal static CRuntimeClass* bnu()
+    internal static CRuntimeClass* ArchiveDatabaseInfoGetBaseClass()
     {
         return BCGPPropertyPageGetThisClass();
     }
@@ -1051,7 +1052,7 @@ internal unsafe partial class Module1
     /// Controls 1041, 1047 and 1057 are bound both as control objects and as value fields, so their
     /// member strings are exchanged along with the controls.
     /// </summary>
-    internal static void bnz(CArchiveDatabaseInfo* b, CDataExchange* pDX)
+    internal static void ArchiveDatabaseInfoDoDataExchange(CArchiveDatabaseInfo* b, CDataExchange* pDX)
     {
         DDX_Control(pDX, 1041, &b->ftpInfoCombo);
         DDX_Control(pDX, 1047, &b->m_tstatusinfobybtns);
@@ -1064,14 +1065,15 @@ internal unsafe partial class Module1
         DDX_CBString(pDX, 1047, &b->m_schedule_info_msg);
         DDX_Control(pDX, 1057, &b->m_port_txtBox);
     }
-    internal static AFX_MSGMAP* boa(CArchiveDatabaseInfo* b)
+    internal static AFX_MSGMAP* ArchiveDatabaseInfoGetMessageMap(CArchiveDatabaseInfo* b)
     {
-        return bob();
+        return ArchiveDatabaseInfoGetThisMessageMap();
     }
     /// <summary>
-    /// Same Enter and Escape swallowing as bnc, for the archive page.
+    /// Same Enter and Escape swallowing as AddModfication365DlgPreTranslateMessage, for the archive
+    /// page.
     /// </summary>
-    internal static int boh(CArchiveDatabaseInfo* b, tagMSG* pMsg)
+    internal static int ArchiveDatabaseInfoPreTranslateMessage(CArchiveDatabaseInfo* b, tagMSG* pMsg)
     {
         if (pMsg->message == 256)
         {
@@ -1087,7 +1089,7 @@ internal unsafe partial class Module1
     /// The message to the sheet is posted, not sent, so it is handled only after this method
     /// returns.
     /// </summary>
-    internal static int boi(CArchiveDatabaseInfo* b)
+    internal static int ArchiveDatabaseInfoOnWizardNext(CArchiveDatabaseInfo* b)
     {
         CAddModif365Sheet* parentSheet = (CAddModif365Sheet*)FromHandle(GetParent(b->baseCPropertyPage.m_hWnd));
         SetWizardButtons(&parentSheet->baseCBCGPPropertySheet.baseCPropertySheet, 3);
@@ -1098,14 +1100,14 @@ internal unsafe partial class Module1
     /// These two handlers set controls 1036 and 1023 with 0 or 1, and set m_bManualETLScheduler to
     /// the same value.
     /// </summary>
-    internal static void bow(CArchiveDatabaseInfo* b)
+    internal static void ArchiveDatabaseInfoDisableCredentials(CArchiveDatabaseInfo* b)
     {
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1036), 0);
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1023), 0);
         b->m_bManualETLScheduler = 0;
         SetModified(&b->baseCPropertyPage, 1);
     }
-    internal static void box(CArchiveDatabaseInfo* b)
+    internal static void ArchiveDatabaseInfoEnableCredentials(CArchiveDatabaseInfo* b)
     {
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1036), 1);
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1023), 1);
@@ -1117,7 +1119,7 @@ internal unsafe partial class Module1
     /// while checkbox 1035 is checked, read with 240 (BM_GETCHECK). When 1035 is clear, they keep
     /// whatever state they had.
     /// </summary>
-    internal static void boy(CArchiveDatabaseInfo* b, bool bValue)
+    internal static void ArchiveDatabaseInfoEnableControls(CArchiveDatabaseInfo* b, bool bValue)
     {
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1033), bValue ? 1 : 0);
         EnableWindow(GetDlgItem(&b->baseCPropertyPage, 1034), bValue ? 1 : 0);
@@ -1140,32 +1142,32 @@ internal unsafe partial class Module1
     /// Only a check state of exactly 1 counts as on. An indeterminate state (2) is treated as off,
     /// but is still stored raw in m_bsettingsFoundInDB.
     /// </summary>
-    internal static void boz(CArchiveDatabaseInfo* b)
+    internal static void ArchiveDatabaseInfoOnSettingsFoundInDB(CArchiveDatabaseInfo* b)
     {
         int nCheck = SendMessageW(GetDlgItem(&b->baseCPropertyPage, 1049)->m_hWnd, 240u, 0U, 0);
         b->m_bsettingsFoundInDB = nCheck;
         if (nCheck == 1)
         {
-            boy(b, true);
+            ArchiveDatabaseInfoEnableControls(b, true);
         }
         else
         {
-            boy(b, false);
+            ArchiveDatabaseInfoEnableControls(b, false);
         }
         SetModified(&b->baseCPropertyPage, 1);
     }
-    internal static void bpc(CArchiveDatabaseInfo* b)
+    internal static void ArchiveDatabaseInfoOnScheduleFrequency(CArchiveDatabaseInfo* b)
     {
         HWND__* hwnd = GetDlgItem(&b->baseCPropertyPage, 1048)->m_hWnd;
         // Stores the raw check state, 0, 1 or 2, not a count or an interval.
         b->m_ScheduleFrequency = SendMessageW(hwnd, 240u, 0U, 0);
         SetModified(&b->baseCPropertyPage, 1);
     }
-    internal static CRuntimeClass* bph()
+    internal static CRuntimeClass* ArchiveScheduleMonthlyGetBaseClass()
     {
         return BCGPDialogGetThisClass();
     }
-    internal static void bpm(CArchiveScheduleMonthly* b, CDataExchange* pDX)
+    internal static void ArchiveScheduleMonthlyDoDataExchange(CArchiveScheduleMonthly* b, CDataExchange* pDX)
     {
         DDX_Control(pDX, 1041, &b->m_mthHourCtrl);
         DDX_Control(pDX, 1042, &b->m_day_number_msg);

@@ -6,7 +6,7 @@ using System.Security;
 #nullable enable
 
 internal partial class Module1 {
-    internal static unsafe AFX_MSGMAP* ArchiveScheduleMonthlyGetMessageMap(CArchiveScheduleMonthly* b) => bpo();
+    internal static unsafe AFX_MSGMAP* ArchiveScheduleMonthlyGetMessageMap(CArchiveScheduleMonthly* b) => ArchiveScheduleMonthlyGetThisMessageMap();
     internal static unsafe void ArchiveScheduleMonthlyCheckAllDays(CArchiveScheduleMonthly* b) {
         // Ids 1048 to 1078 inclusive give 31 checkboxes. 241 is BM_SETCHECK, and wParam 1 checks
         // the box.
@@ -30,7 +30,7 @@ internal partial class Module1 {
         DDX_Control(pDX, 1041, (CWnd*)((nint)b + 488));
         DDX_Control(pDX, 1047, (CWnd*)((nint)b + 1832));
     }
-    internal static unsafe AFX_MSGMAP* ArchiveScheduleWeeklyGetMessageMap(CArchiveScheduleWeekly* b) => bqe();
+    internal static unsafe AFX_MSGMAP* ArchiveScheduleWeeklyGetMessageMap(CArchiveScheduleWeekly* b) => ArchiveScheduleWeeklyGetThisMessageMap();
     internal static unsafe CRuntimeClass* AuditDatabaseInfoGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void AuditDatabaseInfoDoDataExchange(CAuditDatabaseInfo* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1041, (CWnd*)((nint)b + 496));
@@ -41,7 +41,7 @@ internal partial class Module1 {
         DDX_CBString(pDX, 1041, (ATL.CStringT*)((nint)b + 1868));
         DDX_Text(pDX, 1068, (ATL.CStringT*)((nint)b + 1884));
     }
-    internal static unsafe AFX_MSGMAP* AuditDatabaseInfoGetMessageMap(CAuditDatabaseInfo* b) => bqr();
+    internal static unsafe AFX_MSGMAP* AuditDatabaseInfoGetMessageMap(CAuditDatabaseInfo* b) => AuditDatabaseInfoGetThisMessageMap();
     internal static unsafe int AuditDatabaseInfoPreTranslateMessage(CAuditDatabaseInfo* b, tagMSG* pMsg) {
         // 256 is WM_KEYDOWN, and 13 and 27 are Enter and Escape. Swallowing them stops the dialog
         // manager from treating them as the default and cancel buttons, which would move on or
@@ -115,7 +115,7 @@ internal partial class Module1 {
         return (ATL.CStringT*)((nint)node + 8);
     }
     internal static unsafe void DestroyBanner(CBanner* b) => DestroyBCGPDialog((CBCGPDialog*)b);
-    internal static unsafe AFX_MSGMAP* ChilyGIFGetMessageMap(CChilyGIF* b) => bsh();
+    internal static unsafe AFX_MSGMAP* ChilyGIFGetMessageMap(CChilyGIF* b) => ChilyGIFGetThisMessageMap();
     /// <summary>
     /// Skips one whole frame. That is the leading non-graphic blocks, an optional control extension
     /// and anything between it and its image or plain-text block, then that block itself. An
@@ -124,7 +124,7 @@ internal partial class Module1 {
     internal static unsafe int SkipNextGraphicBlock(CChilyGIF* b) {
         if (*(int*)((nint)b + 216) == 0)
             return 0;
-        CChilyGIF.GIFBlockTypes block = bsn(b);
+        CChilyGIF.GIFBlockTypes block = GetNextBlock(b);
         while (block != CChilyGIF.GIFBlockTypes.BLOCK_CONTROLEXT
             && block != CChilyGIF.GIFBlockTypes.BLOCK_IMAGE
             && block != CChilyGIF.GIFBlockTypes.BLOCK_PLAINTEXT) {
@@ -132,23 +132,23 @@ internal partial class Module1 {
                 return 0;
             if (SkipNextBlock(b) == 0)
                 return 0;
-            block = bsn(b);
+            block = GetNextBlock(b);
         }
         // A zero or negative length here aborts before the control extension or graphic block is
         // skipped.
-        if (bsp(b) <= 0)
+        if (GetNextBlockLen(b) <= 0)
             return 0;
         if (block == CChilyGIF.GIFBlockTypes.BLOCK_CONTROLEXT) {
             if (SkipNextBlock(b) == 0)
                 return 0;
-            block = bsn(b);
+            block = GetNextBlock(b);
             while (block != CChilyGIF.GIFBlockTypes.BLOCK_IMAGE
                 && block != CChilyGIF.GIFBlockTypes.BLOCK_PLAINTEXT) {
                 if (block == CChilyGIF.GIFBlockTypes.BLOCK_UNKNOWN || block == CChilyGIF.GIFBlockTypes.BLOCK_TRAILER)
                     return 0;
                 if (SkipNextBlock(b) == 0)
                     return 0;
-                block = bsn(b);
+                block = GetNextBlock(b);
             }
         }
         // Returns 1 only if the final image or plain-text block fits within the data.
@@ -158,7 +158,7 @@ internal partial class Module1 {
         // Returns 0 while the field at offset 216 is zero, and no block is consumed.
         if (*(int*)((nint)b + 216) == 0)
             return 0;
-        int length = bsp(b);
+        int length = GetNextBlockLen(b);
         if (length > 0) {
             int offset = length + *(int*)((nint)b + 152);
             // The comparison is unsigned, so an offset that overflowed to a negative value reads
@@ -173,7 +173,7 @@ internal partial class Module1 {
     }
     internal static unsafe uint AnimationThreadProc(void* pParam) {
         *(int*)((nint)pParam + 164) = 1;
-        bsr((CChilyGIF*)pParam);
+        AnimationLoop((CChilyGIF*)pParam);
         *(int*)((nint)pParam + 164) = 0;
         // The handle is zeroed after closing so it is never closed twice by this path.
         CloseHandle(*(int*)((nint)pParam + 200));
@@ -181,7 +181,7 @@ internal partial class Module1 {
         return 0;
     }
     internal static unsafe void DestroyChilyGIF(CChilyGIF* b) {
-        bss(b);
+        StopAnimation(b);
         DestroyWnd((CWnd*)b);
     }
     internal static unsafe void DestroyVector(std.vector* b) {
@@ -208,7 +208,7 @@ internal partial class Module1 {
     internal static unsafe void delete(void* pointer, void* place) { }
     internal static unsafe CRuntimeClass* DialogHelpModernAuthGetBaseClass() => BCGPDialogGetThisClass();
     internal static unsafe void DialogHelpModernAuthDoDataExchange(CDialogHelpModernAuthSPO* b, CDataExchange* pDX) { }
-    internal static unsafe AFX_MSGMAP* DialogHelpModernAuthGetMessageMap(CDialogHelpModernAuthSPO* b) => btm();
+    internal static unsafe AFX_MSGMAP* DialogHelpModernAuthGetMessageMap(CDialogHelpModernAuthSPO* b) => DialogHelpModernAuthGetThisMessageMap();
     internal static unsafe CRuntimeClass* GlobalAdminInfoGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void GlobalAdminInfoDoDataExchange(CGlobalAdminInfo* b, CDataExchange* pDX) {
         DDX_Text(pDX, 1050, (ATL.CStringT*)((nint)b + 500));
@@ -219,7 +219,7 @@ internal partial class Module1 {
         DDX_Control(pDX, 1071, (CWnd*)((nint)b + 2440));
         DDX_Control(pDX, 1070, (CWnd*)((nint)b + 3784));
     }
-    internal static unsafe AFX_MSGMAP* GlobalAdminInfoGetMessageMap(CGlobalAdminInfo* b) => btv();
+    internal static unsafe AFX_MSGMAP* GlobalAdminInfoGetMessageMap(CGlobalAdminInfo* b) => GlobalAdminInfoGetThisMessageMap();
     internal static unsafe int GlobalAdminInfoOnWizardNext(CGlobalAdminInfo* b) => PropertyPageOnWizardNext((CPropertyPage*)b);
     internal static unsafe void GlobalAdminInfoOnCancel(CGlobalAdminInfo* b) => PropertyPageOnCancel((CPropertyPage*)b);
     internal static unsafe int GlobalAdminInfoPreTranslateMessage(CGlobalAdminInfo* b, tagMSG* pMsg) {
@@ -270,7 +270,7 @@ internal partial class Module1 {
         DDX_Control(pDX, 1011, (CWnd*)((nint)b + 3800));
         DDX_Control(pDX, 1024, (CWnd*)((nint)b + 18704));
     }
-    internal static unsafe AFX_MSGMAP* MailboxesToAuditGetMessageMap(CMailboxesToAudit* b) => bvo();
+    internal static unsafe AFX_MSGMAP* MailboxesToAuditGetMessageMap(CMailboxesToAudit* b) => MailboxesToAuditGetThisMessageMap();
     internal static unsafe int MailboxesToAuditOnWizardNext(CMailboxesToAudit* b) {
         CAddModif365Sheet* sheet = (CAddModif365Sheet*)FromHandle(GetParent(*(int*)((nint)b + 32)));
         if (sheet != null) {
@@ -327,14 +327,14 @@ internal partial class Module1 {
     internal static unsafe void MailboxesToAuditNoOpThird(CMailboxesToAudit* b) { }
     internal static unsafe CRuntimeClass* MainDlgGetBaseClass() => BCGPDialogGetThisClass();
     internal static unsafe void MainDlgDoDataExchange(CMainDlg* b, CDataExchange* pDX) { }
-    internal static unsafe AFX_MSGMAP* MainDlgGetMessageMap(CMainDlg* b) => bww();
+    internal static unsafe AFX_MSGMAP* MainDlgGetMessageMap(CMainDlg* b) => MainDlgGetThisMessageMap();
     internal static unsafe CRuntimeClass* ObjectsToAuditGetBaseClass() => BCGPPropertyPageGetThisClass();
     internal static unsafe void ObjectsToAuditDoDataExchange(CObjectsToAudit* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1012, (CWnd*)((nint)b + 496));
         DDX_Control(pDX, 1013, (CWnd*)((nint)b + 2448));
         DDX_Control(pDX, 1008, (CWnd*)((nint)b + 4400));
     }
-    internal static unsafe AFX_MSGMAP* ObjectsToAuditGetMessageMap(CObjectsToAudit* b) => bxf();
+    internal static unsafe AFX_MSGMAP* ObjectsToAuditGetMessageMap(CObjectsToAudit* b) => ObjectsToAuditGetThisMessageMap();
     internal static unsafe int ObjectsToAuditOnWizardNext(CObjectsToAudit* b) {
         CAddModif365Sheet* sheet = (CAddModif365Sheet*)FromHandle(GetParent(*(int*)((nint)b + 32)));
         // Mode 0 passes 3 (back and next) to SetWizardButtons and returns through
@@ -385,19 +385,19 @@ internal partial class Module1 {
             // A null entry deletes the whole section key and a null value deletes one value,
             // following the WritePrivateProfileString conventions.
             if (lpszEntry == null) {
-                HKEY__* appKey = byd(b);
+                HKEY__* appKey = GetAppRegistryKey(b);
                 if (appKey == null)
                     return 0;
                 result = RegDeleteKeyW(appKey, lpszSection);
                 RegCloseKey(appKey);
             } else if (lpszValue == null) {
-                HKEY__* sectionKey = bye(b, lpszSection);
+                HKEY__* sectionKey = GetSectionKey(b, lpszSection);
                 if (sectionKey == null)
                     return 0;
                 result = RegDeleteValueW(sectionKey, lpszEntry);
                 RegCloseKey(sectionKey);
             } else {
-                HKEY__* sectionKey = bye(b, lpszSection);
+                HKEY__* sectionKey = GetSectionKey(b, lpszSection);
                 if (sectionKey == null)
                     return 0;
                 // Type 1 is REG_SZ. The byte count includes the terminating null, so "abc" is
@@ -412,7 +412,7 @@ internal partial class Module1 {
     }
     internal static unsafe int WriteProfileBinary(CRegistryHandling* b, char* lpszSection, char* lpszEntry, byte* pData, uint nBytes) {
         if (((int*)b)[1] != 0) {
-            HKEY__* sectionKey = bye(b, lpszSection);
+            HKEY__* sectionKey = GetSectionKey(b, lpszSection);
             if (sectionKey == null)
                 return 0;
             // In registry mode the bytes are stored unchanged as REG_BINARY.
@@ -463,7 +463,7 @@ internal partial class Module1 {
         DDX_Control(pDX, 1063, (CWnd*)((nint)b + 7936));
         DDX_Control(pDX, 1064, (CWnd*)((nint)b + 9888));
     }
-    internal static unsafe AFX_MSGMAP* SpObjectGetMessageMap(CSpObject* b) => byt();
+    internal static unsafe AFX_MSGMAP* SpObjectGetMessageMap(CSpObject* b) => SpObjectGetThisMessageMap();
     internal static unsafe CBCGPComboBox* SpObjectGetComboBox(CSpObject* b) => (CBCGPComboBox*)((nint)b + 496);
     internal static unsafe CBCGPGridClassSelection* SpObjectGetGrid(CSpObject* b) => (CBCGPGridClassSelection*)((nint)b + 11848);
     internal static unsafe void SpObjectNoOpFirst(CSpObject* b) { }
@@ -496,14 +496,14 @@ internal partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage*)b);
     }
     /// <summary>
-    /// cbb is run at module teardown through _atexit_m.
+    /// DestroyTheApp is run at module teardown through _atexit_m.
     /// </summary>
-    internal static unsafe void RegisterStaticDestructor() => _atexit_m((delegate*<void>)(&cbb));
+    internal static unsafe void RegisterStaticDestructor() => _atexit_m((delegate*<void>)(&DestroyTheApp));
     internal static unsafe CRuntimeClass* WaitProcessGetBaseClass() => BCGPDialogGetThisClass();
     internal static unsafe void WaitProcessDoDataExchange(CWaitProcess* b, CDataExchange* pDX) {
         DDX_Control(pDX, 1168, (CWnd*)((nint)b + 484));
     }
-    internal static unsafe AFX_MSGMAP* WaitProcessGetMessageMap(CWaitProcess* b) => cbn();
+    internal static unsafe AFX_MSGMAP* WaitProcessGetMessageMap(CWaitProcess* b) => WaitProcessGetThisMessageMap();
     internal static unsafe void WaitProcessNoOp(CWaitProcess* b) { }
     internal static unsafe int WaitProcessPreTranslateMessage(CWaitProcess* b, tagMSG* pMsg) {
         // Only a WM_KEYDOWN (256) of Enter or Escape is consumed; other messages whose wParam is

@@ -4,15 +4,15 @@ internal unsafe partial class Module1
 {
     // Message maps.
     static readonly AFX_MSGMAP* s_sourcePageMap = MessageMap(
-        ON_BN_CLICKED(1000, (delegate*<CAddModfication365Dlg*, void>)&bmw),
-        ON_BN_CLICKED(1001, (delegate*<CAddModfication365Dlg*, void>)&bmx),
-        ON_WM_DRAWITEM((delegate*<CAddModfication365Dlg*, int, tagDRAWITEMSTRUCT*, void>)&bna),
-        ON_WM_QUERYDRAGICON((delegate*<CAddModfication365Dlg*, HICON__*>)&bmt));
+        ON_BN_CLICKED(1000, (delegate*<CAddModfication365Dlg*, void>)&AddModfication365DlgOnNotFromArchive),
+        ON_BN_CLICKED(1001, (delegate*<CAddModfication365Dlg*, void>)&AddModfication365DlgOnFromArchive),
+        ON_WM_DRAWITEM((delegate*<CAddModfication365Dlg*, int, tagDRAWITEMSTRUCT*, void>)&AddModfication365DlgOnDrawItem),
+        ON_WM_QUERYDRAGICON((delegate*<CAddModfication365Dlg*, HICON__*>)&AddModfication365DlgOnQueryDragIcon));
     static readonly AFX_MSGMAP* s_archivePageMap = MessageMap(
-        ON_BN_CLICKED(1034, (delegate*<CArchiveDatabaseInfo*, void>)&bow),
-        ON_BN_CLICKED(1035, (delegate*<CArchiveDatabaseInfo*, void>)&box),
-        ON_BN_CLICKED(1049, (delegate*<CArchiveDatabaseInfo*, void>)&boz),
-        ON_BN_CLICKED(1048, (delegate*<CArchiveDatabaseInfo*, void>)&bpc));
+        ON_BN_CLICKED(1034, (delegate*<CArchiveDatabaseInfo*, void>)&ArchiveDatabaseInfoDisableCredentials),
+        ON_BN_CLICKED(1035, (delegate*<CArchiveDatabaseInfo*, void>)&ArchiveDatabaseInfoEnableCredentials),
+        ON_BN_CLICKED(1049, (delegate*<CArchiveDatabaseInfo*, void>)&ArchiveDatabaseInfoOnSettingsFoundInDB),
+        ON_BN_CLICKED(1048, (delegate*<CArchiveDatabaseInfo*, void>)&ArchiveDatabaseInfoOnScheduleFrequency));
     static readonly AFX_MSGMAP* s_auditDatabasePageMap = MessageMap(
         ON_BN_CLICKED(1034, (delegate*<CAuditDatabaseInfo*, void>)&AuditDatabaseInfoDisableCredentials),
         ON_BN_CLICKED(1035, (delegate*<CAuditDatabaseInfo*, void>)&AuditDatabaseInfoEnableCredentials));
@@ -26,33 +26,33 @@ internal unsafe partial class Module1
         ON_BN_CLICKED(1080, (delegate*<CArchiveScheduleMonthly*, void>)&ArchiveScheduleMonthlyUncheckAllDays));
     static readonly AFX_MSGMAP* s_emptyMap = MessageMap();
 
-    internal static AFX_MSGMAP* bef() => s_emptyMap;
-    internal static AFX_MSGMAP* bir() => s_emptyMap;
-    internal static AFX_MSGMAP* bka() => s_emptyMap;
-    internal static AFX_MSGMAP* bkl() => s_emptyMap;
-    internal static AFX_MSGMAP* bmq() => s_sourcePageMap;
-    internal static AFX_MSGMAP* bno() => s_emptyMap;
-    internal static AFX_MSGMAP* bob() => s_archivePageMap;
-    internal static AFX_MSGMAP* bpo() => s_monthlyScheduleMap;
-    internal static AFX_MSGMAP* bqe() => s_emptyMap;
-    internal static AFX_MSGMAP* bqr() => s_auditDatabasePageMap;
-    internal static AFX_MSGMAP* bsh() => s_emptyMap;
-    internal static AFX_MSGMAP* btm() => s_emptyMap;
-    internal static AFX_MSGMAP* btv() => s_globalAdminPageMap;
-    internal static AFX_MSGMAP* bvo() => s_emptyMap;
-    internal static AFX_MSGMAP* bww() => s_emptyMap;
-    internal static AFX_MSGMAP* bxf() => s_emptyMap;
-    internal static AFX_MSGMAP* byt() => s_emptyMap;
-    internal static AFX_MSGMAP* cbn() => s_emptyMap;
+    internal static AFX_MSGMAP* SysazoMessageBoxGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* SysazoGridCtrlGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* NucleusGridCtrlGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* AddModfication365AppGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* AddModfication365DlgGetThisMessageMap() => s_sourcePageMap;
+    internal static AFX_MSGMAP* AddModif365SheetGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* ArchiveDatabaseInfoGetThisMessageMap() => s_archivePageMap;
+    internal static AFX_MSGMAP* ArchiveScheduleMonthlyGetThisMessageMap() => s_monthlyScheduleMap;
+    internal static AFX_MSGMAP* ArchiveScheduleWeeklyGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* AuditDatabaseInfoGetThisMessageMap() => s_auditDatabasePageMap;
+    internal static AFX_MSGMAP* ChilyGIFGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* DialogHelpModernAuthGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* GlobalAdminInfoGetThisMessageMap() => s_globalAdminPageMap;
+    internal static AFX_MSGMAP* MailboxesToAuditGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* MainDlgGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* ObjectsToAuditGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* SpObjectGetThisMessageMap() => s_emptyMap;
+    internal static AFX_MSGMAP* WaitProcessGetThisMessageMap() => s_emptyMap;
 
     // Class tables.
-    static readonly CWndVtbl* s_sheetTable = ClassTable((delegate*<CAddModif365Sheet*, AFX_MSGMAP*>)&bnn,
-        initNavigationControl: (delegate*<CAddModif365Sheet*, CWnd*>)&bnq);
-    static readonly CWndVtbl* s_sourcePageTable = ClassTable((delegate*<CAddModfication365Dlg*, AFX_MSGMAP*>)&bmp,
-        (delegate*<CAddModfication365Dlg*, CDataExchange*, void>)&bmo,
-        (delegate*<CAddModfication365Dlg*, int>)&bmr,
-        (delegate*<CAddModfication365Dlg*, tagMSG*, int>)&bnc,
-        (delegate*<CAddModfication365Dlg*, int>)&bmv);
+    static readonly CWndVtbl* s_sheetTable = ClassTable((delegate*<CAddModif365Sheet*, AFX_MSGMAP*>)&AddModif365SheetGetMessageMap,
+        initNavigationControl: (delegate*<CAddModif365Sheet*, CWnd*>)&AddModif365SheetInitNavigationControl);
+    static readonly CWndVtbl* s_sourcePageTable = ClassTable((delegate*<CAddModfication365Dlg*, AFX_MSGMAP*>)&AddModfication365DlgGetMessageMap,
+        (delegate*<CAddModfication365Dlg*, CDataExchange*, void>)&AddModfication365DlgDoDataExchange,
+        (delegate*<CAddModfication365Dlg*, int>)&AddModfication365DlgOnInitDialog,
+        (delegate*<CAddModfication365Dlg*, tagMSG*, int>)&AddModfication365DlgPreTranslateMessage,
+        (delegate*<CAddModfication365Dlg*, int>)&AddModfication365DlgOnWizardNext);
     static readonly CWndVtbl* s_globalAdminPageTable = ClassTable((delegate*<CGlobalAdminInfo*, AFX_MSGMAP*>)&GlobalAdminInfoGetMessageMap,
         (delegate*<CGlobalAdminInfo*, CDataExchange*, void>)&GlobalAdminInfoDoDataExchange, null,
         (delegate*<CGlobalAdminInfo*, tagMSG*, int>)&GlobalAdminInfoPreTranslateMessage,
@@ -76,14 +76,14 @@ internal unsafe partial class Module1
         (delegate*<CAuditDatabaseInfo*, CDataExchange*, void>)&AuditDatabaseInfoDoDataExchange, null,
         (delegate*<CAuditDatabaseInfo*, tagMSG*, int>)&AuditDatabaseInfoPreTranslateMessage,
         (delegate*<CAuditDatabaseInfo*, int>)&AuditDatabaseInfoOnWizardNext);
-    static readonly CWndVtbl* s_archivePageTable = ClassTable((delegate*<CArchiveDatabaseInfo*, AFX_MSGMAP*>)&boa,
-        (delegate*<CArchiveDatabaseInfo*, CDataExchange*, void>)&bnz, null,
-        (delegate*<CArchiveDatabaseInfo*, tagMSG*, int>)&boh,
-        (delegate*<CArchiveDatabaseInfo*, int>)&boi);
+    static readonly CWndVtbl* s_archivePageTable = ClassTable((delegate*<CArchiveDatabaseInfo*, AFX_MSGMAP*>)&ArchiveDatabaseInfoGetMessageMap,
+        (delegate*<CArchiveDatabaseInfo*, CDataExchange*, void>)&ArchiveDatabaseInfoDoDataExchange, null,
+        (delegate*<CArchiveDatabaseInfo*, tagMSG*, int>)&ArchiveDatabaseInfoPreTranslateMessage,
+        (delegate*<CArchiveDatabaseInfo*, int>)&ArchiveDatabaseInfoOnWizardNext);
     static readonly CWndVtbl* s_mainDlgTable = ClassTable((delegate*<CMainDlg*, AFX_MSGMAP*>)&MainDlgGetMessageMap,
         (delegate*<CMainDlg*, CDataExchange*, void>)&MainDlgDoDataExchange);
     static readonly CWndVtbl* s_monthlyScheduleTable = ClassTable((delegate*<CArchiveScheduleMonthly*, AFX_MSGMAP*>)&ArchiveScheduleMonthlyGetMessageMap,
-        (delegate*<CArchiveScheduleMonthly*, CDataExchange*, void>)&bpm);
+        (delegate*<CArchiveScheduleMonthly*, CDataExchange*, void>)&ArchiveScheduleMonthlyDoDataExchange);
     static readonly CWndVtbl* s_weeklyScheduleTable = ClassTable((delegate*<CArchiveScheduleWeekly*, AFX_MSGMAP*>)&ArchiveScheduleWeeklyGetMessageMap,
         (delegate*<CArchiveScheduleWeekly*, CDataExchange*, void>)&ArchiveScheduleWeeklyDoDataExchange);
     static readonly CWndVtbl* s_waitProcessTable = ClassTable((delegate*<CWaitProcess*, AFX_MSGMAP*>)&WaitProcessGetMessageMap,
@@ -91,8 +91,8 @@ internal unsafe partial class Module1
         (delegate*<CWaitProcess*, tagMSG*, int>)&WaitProcessPreTranslateMessage);
     static readonly CWndVtbl* s_helpModernAuthTable = ClassTable((delegate*<CDialogHelpModernAuthSPO*, AFX_MSGMAP*>)&DialogHelpModernAuthGetMessageMap,
         (delegate*<CDialogHelpModernAuthSPO*, CDataExchange*, void>)&DialogHelpModernAuthDoDataExchange);
-    static readonly CWndVtbl* s_messageBoxTable = ClassTable((delegate*<CSysazoMessageBox*, AFX_MSGMAP*>)&bee,
-        preSubclassWindow: (delegate*<CSysazoMessageBox*, void>)&beg);
+    static readonly CWndVtbl* s_messageBoxTable = ClassTable((delegate*<CSysazoMessageBox*, AFX_MSGMAP*>)&SysazoMessageBoxGetMessageMap,
+        preSubclassWindow: (delegate*<CSysazoMessageBox*, void>)&SysazoMessageBoxPreSubclassWindow);
 
     /// <summary>The wizard: the sheet and its seven pages, in order.</summary>
     internal static CAddModif365Sheet* NewWizard()

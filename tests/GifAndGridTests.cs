@@ -96,25 +96,25 @@ public unsafe class GridTests
     public void SelectionNoticesFollowTheMouseMode()
     {
         CSysazoGridCtrl* g = Grid(1201);
-        string o = Output(() => { Module1.bix(g, null, 1); Module1.bix(g, null, 1); });
+        string o = Output(() => { Module1.SysazoGridCtrlOnSelChanged(g, null, 1); Module1.SysazoGridCtrlOnSelChanged(g, null, 1); });
         Assert.Single(o.Split("1124", StringSplitOptions.None)[1..]);
         Assert.Contains("wParam 1125, lParam 16", o);
-        Assert.Contains("wParam 1185", Output(() => Module1.bix(g, null, 0)));
+        Assert.Contains("wParam 1185", Output(() => Module1.SysazoGridCtrlOnSelChanged(g, null, 0)));
         Assert.True(g->m_hPreSelectedRow == null);
 
         g = Grid(1203);
-        Assert.Contains("wParam 1125", Output(() => Module1.bix(g, null, 0)));
+        Assert.Contains("wParam 1125", Output(() => Module1.SysazoGridCtrlOnSelChanged(g, null, 0)));
         Assert.True(g->m_hPreSelectedRow == (CBCGPGridRow*)0x10);
         g = Grid(1200);
-        Assert.Equal("", Output(() => Module1.bix(g, null, 0)));
+        Assert.Equal("", Output(() => Module1.SysazoGridCtrlOnSelChanged(g, null, 0)));
 
         CNucleusGridCtrl* n = &Grid(1201)->baseCNucleusGridCtrl;
-        Assert.Contains("wParam 1125", Output(() => Module1.bke(n, null, 1)));
-        Assert.Equal("", Output(() => Module1.bke(n, null, 0)));
+        Assert.Contains("wParam 1125", Output(() => Module1.NucleusGridCtrlOnSelChanged(n, null, 1)));
+        Assert.Equal("", Output(() => Module1.NucleusGridCtrlOnSelChanged(n, null, 0)));
         Assert.True(n->m_hPreSelectedRow == (CBCGPGridRow*)0x10);
-        Assert.Contains("message 1186", Output(() => Module1.bjc(g, null, 0, 0)));
+        Assert.Contains("message 1186", Output(() => Module1.SysazoGridCtrlOnItemChanged(g, null, 0, 0)));
         g->m_hCommandWndGridCtrl = null;
-        Assert.Equal("", Output(() => Module1.bjc(g, null, 0, 0)));
+        Assert.Equal("", Output(() => Module1.SysazoGridCtrlOnItemChanged(g, null, 0, 0)));
     }
 
     [Fact]
@@ -124,12 +124,12 @@ public unsafe class GridTests
         tagMSG* up = Module1.New<tagMSG>(null), space = Module1.New<tagMSG>(null);
         *up = new() { hwnd = (int)g->m_hCommandWndGridCtrl, message = 514 };
         *space = new() { hwnd = up->hwnd, message = 257, wParam = 32 };
-        Assert.Equal(0, Module1.bjb(g, up));
+        Assert.Equal(0, Module1.SysazoGridCtrlPreTranslateMessage(g, up));
         g->m_hInPlaceNW_HWND = 5;
-        Assert.Contains("message 514", Output(() => Assert.Equal(-1, Module1.bjb(g, up))));
-        Assert.Contains("message 257", Output(() => Assert.Equal(-1, Module1.bkd(&g->baseCNucleusGridCtrl, space))));
+        Assert.Contains("message 514", Output(() => Assert.Equal(-1, Module1.SysazoGridCtrlPreTranslateMessage(g, up))));
+        Assert.Contains("message 257", Output(() => Assert.Equal(-1, Module1.NucleusGridCtrlPreTranslateMessage(&g->baseCNucleusGridCtrl, space))));
         space->wParam = 13;
-        Assert.Equal(0, Module1.bjb(g, space));
+        Assert.Equal(0, Module1.SysazoGridCtrlPreTranslateMessage(g, space));
     }
 
     [Fact]
@@ -140,7 +140,7 @@ public unsafe class GridTests
         {
             g->baseCBCGPGridCtrl.m_nRowCount = rows;
             g->baseCBCGPGridCtrl.m_nRowHeaderWidth = 0;
-            Module1.bis(g);
+            Module1.SysazoGridCtrlAdjustLayout(g);
             Assert.Equal(width, g->baseCBCGPGridCtrl.m_nRowHeaderWidth);
         }
     }

@@ -19,19 +19,19 @@ public unsafe class ArchiveTests
         a->m_pData[0] = (CWnd*)1;
         a->m_pData[2] = (CWnd*)0x123456789;
         CArchive* ar = Module1.New<CArchive>(null);
-        Module1.bfx(a, ar);
+        Module1.WndArraySerialize(a, ar);
         Assert.Equal(4 + 3 * 8, ar->m_nLen);
         Load(ar);
         CWndArray* b = Module1.New<CWndArray>(null);
-        Module1.bfx(b, ar);
+        Module1.WndArraySerialize(b, ar);
         Assert.Equal(3, b->m_nSize);
         Assert.True(b->m_pData[0] == (CWnd*)1 && b->m_pData[1] == null && b->m_pData[2] == (CWnd*)0x123456789);
 
         Load(ar);
         ar->m_nLen--;
-        Assert.Throws<EndOfStreamException>(() => Module1.bfx(b, ar));
-        Assert.Throws<ArgumentException>(() => Module1.bfw(ar, null, 2));
-        Module1.bfw(ar, null, 0);
+        Assert.Throws<EndOfStreamException>(() => Module1.WndArraySerialize(b, ar));
+        Assert.Throws<ArgumentException>(() => Module1.SerializeElements(ar, (CWnd**)null, 2));
+        Module1.SerializeElements(ar, (CWnd**)null, 0);
     }
 
     [Fact]
@@ -43,10 +43,10 @@ public unsafe class ArchiveTests
         fixed (long* p = pointers)
         fixed (int* i = ints)
         {
-            Module1.bhy(ar, (CBCGPButton**)p, 2);
-            Module1.bjh(ar, i, 2);
-            Module1.bjo(ar, (CButtonCheckEx**)p, 2);
-            Module1.bmf(ar, (HWND__**)p, 2);
+            Module1.SerializeElements(ar, (CBCGPButton**)p, 2);
+            Module1.SerializeElements(ar, i, 2);
+            Module1.SerializeElements(ar, (CButtonCheckEx**)p, 2);
+            Module1.SerializeElements(ar, (HWND__**)p, 2);
             Assert.Equal(3 * 16 + 8, ar->m_nLen);
             long[] back = new long[6];
             int[] backInts = new int[2];
@@ -54,14 +54,14 @@ public unsafe class ArchiveTests
             fixed (long* q = back)
             fixed (int* j = backInts)
             {
-                Module1.bhy(ar, (CBCGPButton**)q, 2);
-                Module1.bjh(ar, j, 2);
-                Module1.bjo(ar, (CButtonCheckEx**)(q + 2), 2);
-                Module1.bmf(ar, (HWND__**)(q + 4), 2);
+                Module1.SerializeElements(ar, (CBCGPButton**)q, 2);
+                Module1.SerializeElements(ar, j, 2);
+                Module1.SerializeElements(ar, (CButtonCheckEx**)(q + 2), 2);
+                Module1.SerializeElements(ar, (HWND__**)(q + 4), 2);
             }
             Assert.Equal(new long[] { 0x100000001, 0x200000002, 0x100000001, 0x200000002, 0x100000001, 0x200000002 }, back);
             Assert.Equal(ints, backInts);
-            Assert.Throws<EndOfStreamException>(() => Module1.bjh(ar, Module1.New<int>(null), 1));
+            Assert.Throws<EndOfStreamException>(() => Module1.SerializeElements(ar, Module1.New<int>(null), 1));
         }
     }
 }
@@ -78,17 +78,17 @@ public unsafe class CollectionTests
         nodes[1] = new() { pPrev = &nodes[0], data = new() { m_pszData = Module1.NewString("b") } };
         int first = nodes[0].data.m_pszData, second = nodes[1].data.m_pszData;
         list = new() { m_pNodeHead = &nodes[0], m_pNodeTail = &nodes[1], m_nCount = 2, m_pBlocks = block };
-        Module1.bli(&list);
+        Module1.ListRemoveAll(&list);
         Assert.Null(Module1.Handles[first]);
         Assert.Null(Module1.Handles[second]);
         Assert.True(list.m_pNodeHead == null && list.m_pNodeTail == null && list.m_pBlocks == null && list.m_nCount == 0);
 
         CHwndList* empty = Module1.New<CHwndList>(null);
-        Assert.Throws<ArgumentException>(() => Module1.blc(empty));
+        Assert.Throws<ArgumentException>(() => Module1.ListGetTail(empty));
         CHwndList.CNode node = default;
         CHwndList one = new() { m_pNodeHead = &node, m_pNodeTail = &node, m_nCount = 1 };
-        Assert.True(Module1.blc(&one) == &node.data);
-        Module1.bmh(&one);
+        Assert.True(Module1.ListGetTail(&one) == &node.data);
+        Module1.ListRemoveAll(&one);
         Assert.True(one.m_pNodeHead == null && one.m_nCount == 0);
     }
 
@@ -100,9 +100,9 @@ public unsafe class CollectionTests
         n[1] = new() { pNext = &n[2], data = 7 };
         n[2] = new() { data = 5 };
         CIntList list = new() { m_pNodeHead = n, m_pNodeTail = &n[2], m_nCount = 3 };
-        Assert.True(Module1.bjf(&list, 5, null) == (__POSITION*)n);
-        Assert.True(Module1.bjf(&list, 5, (__POSITION*)n) == (__POSITION*)&n[2]);
-        Assert.True(Module1.bjf(&list, 9, null) == null);
+        Assert.True(Module1.ListFind(&list, 5, null) == (__POSITION*)n);
+        Assert.True(Module1.ListFind(&list, 5, (__POSITION*)n) == (__POSITION*)&n[2]);
+        Assert.True(Module1.ListFind(&list, 9, null) == null);
 
         CStringList.CNode* s = stackalloc CStringList.CNode[2];
         s[0] = new() { pNext = &s[1], data = new() { m_pszData = Module1.NewString("x") } };
@@ -115,9 +115,9 @@ public unsafe class CollectionTests
 
         CWndArray* a = Module1.New<CWndArray>(null);
         Module1.WndArraySetSize(a, 2, -1);
-        Assert.True(Module1.bfg(a, 1) == &a->m_pData[1]);
-        Assert.Throws<ArgumentException>(() => Module1.bfg(a, 2));
-        Assert.Throws<ArgumentException>(() => Module1.bfg(a, -1));
+        Assert.True(Module1.WndArrayElementAt(a, 1) == &a->m_pData[1]);
+        Assert.Throws<ArgumentException>(() => Module1.WndArrayElementAt(a, 2));
+        Assert.Throws<ArgumentException>(() => Module1.WndArrayElementAt(a, -1));
     }
 
     [Fact]
@@ -144,8 +144,8 @@ public unsafe class CollectionTests
         Assert.Throws<ArgumentException>(() => Module1.CompareStringElements(a, null));
         fixed (char* audit = "Audit", other = "audit")
         {
-            Assert.True(Module1.bhq(a, audit));
-            Assert.False(Module1.bhq(a, other));
+            Assert.True(Module1.StringEquals(a, audit));
+            Assert.False(Module1.StringEquals(a, other));
         }
     }
 }
@@ -180,8 +180,8 @@ public unsafe class ComTests
         Module1.FreeBstrData(&twice);
         Assert.Equal(0u, twice.m_wstr);
 
-        Assert.Throws<OutOfMemoryException>(() => Module1.bik(-2147024882));
-        Assert.Equal(-2147467259, Assert.Throws<COMException>(() => Module1.bik(-2147467259)).HResult);
+        Assert.Throws<OutOfMemoryException>(() => Module1.ThrowHResultException(-2147024882));
+        Assert.Equal(-2147467259, Assert.Throws<COMException>(() => Module1.ThrowHResultException(-2147467259)).HResult);
     }
 }
 
@@ -192,20 +192,20 @@ public unsafe class SupportTests
     {
         CRect r;
         tagRECT by = new() { left = 2, top = 3, right = 4, bottom = 5 };
-        Module1.bfs(&r, 10, 10, 50, 50);
-        Module1.bfk(&r, &by);
+        Module1.ConstructRect(&r, 10, 10, 50, 50);
+        Module1.InflateRect(&r, &by);
         Assert.Equal((8, 7, 54, 55), (r.left, r.top, r.right, r.bottom));
-        Assert.Equal((46, 48), (Module1.bfp(&r), Module1.bfo(&r)));
-        Module1.bfr(&r, &by);
+        Assert.Equal((46, 48), (Module1.RectWidth(&r), Module1.RectHeight(&r)));
+        Module1.DeflateRect(&r, &by);
         Assert.Equal((10, 10, 50, 50), (r.left, r.top, r.right, r.bottom));
 
         CBCGPToolTipParams tip = new() { m_bRoundedCorners = 1 };
-        Assert.Equal(1, Module1.bgz(null, &tip, 0));
+        Assert.Equal(1, Module1.SysazoVisualManagerGetToolTipInfo(null, &tip, 0));
         Assert.Equal(0, tip.m_bRoundedCorners);
 
         CWinApp app = new() { m_dwRestartManagerSupported = 32 | 8 | 2 };
         Assert.Equal(new[] { 32, 0, 8, 0, 2, 0 },
-            new[] { Module1.blo(&app), Module1.blp(&app), Module1.blq(&app), Module1.blr(&app), Module1.bls(&app), Module1.blt(&app) });
+            new[] { Module1.RestoreAutosavedFilesAtRestart(&app), Module1.ReopenPreviousFilesAtRestart(&app), Module1.SupportsAutosaveAtInterval(&app), Module1.SupportsAutosaveAtRestart(&app), Module1.SupportsApplicationRecovery(&app), Module1.SupportsRestartManager(&app) });
     }
 
     [Fact]
