@@ -15,8 +15,8 @@ internal unsafe partial class Module1
     {
         // -16 is GWL_STYLE. The style read here is written back unchanged before
         // WndPreSubclassWindow runs.
-        int l = GetWindowLongW(b->m_hWnd, -16);
-        SetWindowLongW(b->m_hWnd, -16, l);
+        int style = GetWindowLongW(b->m_hWnd, -16);
+        SetWindowLongW(b->m_hWnd, -16, style);
         WndPreSubclassWindow((CWnd*)b);
     }
     /// <summary>
@@ -60,18 +60,18 @@ internal unsafe partial class Module1
     }
     internal static void WndSetFont(CWnd* b, CFont* pFont, int bRedraw)
     {
-        void* l;
+        void* hFont;
         if (pFont == null)
         {
-            l = null;
+            hFont = null;
         }
         else
         {
-            l = pFont->m_hObject;
+            hFont = pFont->m_hObject;
         }
         // 48 is WM_SETFONT. A null font sends a null handle, which makes the control use the
         // system default font.
-        SendMessageW(b->m_hWnd, 48u, l, bRedraw);
+        SendMessageW(b->m_hWnd, 48u, hFont, bRedraw);
     }
     internal static int RectHeight(CRect* b)
     {
@@ -138,7 +138,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(CWnd*));
+                    ArchiveWrite(ar, pWrite, chunk * (uint)sizeof(CWnd*));
                     remaining = remaining - chunk;
                     pWrite = (CWnd**)((int)(chunk * (uint)sizeof(CWnd*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -166,7 +166,7 @@ internal unsafe partial class Module1
                     uint bytes = chunk * (uint)sizeof(CWnd*);
                     // A short read means the archive ended before all elements arrived, and code 3
                     // reports that as end of file.
-                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -181,18 +181,17 @@ internal unsafe partial class Module1
     /// The count must be written or read before the elements. On load the array is resized to the
     /// stored count first, so m_pData has room before SerializeElements fills it.
     /// </summary>
-    internal static void WndArraySerialize(CWndArray* b, CArchive* A_0)
+    internal static void WndArraySerialize(CWndArray* b, CArchive* ar)
     {
-        if ((A_0->m_nMode & 1) == 0)
+        if ((ar->m_nMode & 1) == 0)
         {
-            ArchiveWriteCount(A_0, (uint)b->m_nSize);
+            ArchiveWriteCount(ar, (uint)b->m_nSize);
         }
         else
         {
-            uint l = ArchiveReadCount(A_0);
-            WndArraySetSize(b, (int)l, -1);
+            WndArraySetSize(b, (int)ArchiveReadCount(ar), -1);
         }
-        SerializeElements(A_0, b->m_pData, b->m_nSize);
+        SerializeElements(ar, b->m_pData, b->m_nSize);
     }
     internal static void DestroyObject(CObject* b)
     {
@@ -251,7 +250,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool StringEquals(CStringT* str1, char* psz2)
     {
-        return (byte)(StringCompare(str1, psz2) == 0 ? 1 : 0) != 0;
+        return StringCompare(str1, psz2) == 0;
     }
     /// <summary>
     /// Same chunked transfer as SerializeElements for CWnd pointers, for a button pointer array.
@@ -281,7 +280,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(CBCGPButton*));
+                    ArchiveWrite(ar, pWrite, chunk * (uint)sizeof(CBCGPButton*));
                     remaining = remaining - chunk;
                     pWrite = (CBCGPButton**)((int)(chunk * (uint)sizeof(CBCGPButton*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -307,7 +306,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * (uint)sizeof(CBCGPButton*);
-                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -523,7 +522,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    ArchiveWrite(ar, (void*)pWrite, chunk * 4U);
+                    ArchiveWrite(ar, pWrite, chunk * 4U);
                     remaining = remaining - chunk;
                     pWrite = (int*)((int)(chunk * 4U) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -549,7 +548,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * 4U;
-                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -605,7 +604,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(CButtonCheckEx*));
+                    ArchiveWrite(ar, pWrite, chunk * (uint)sizeof(CButtonCheckEx*));
                     remaining = remaining - chunk;
                     pWrite = (CButtonCheckEx**)((int)(chunk * (uint)sizeof(CButtonCheckEx*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -631,7 +630,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * (uint)sizeof(CButtonCheckEx*);
-                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;
@@ -842,7 +841,7 @@ internal unsafe partial class Module1
                         chunkSize = (int)remaining;
                     }
                     chunk = (uint)chunkSize;
-                    ArchiveWrite(ar, (void*)pWrite, chunk * (uint)sizeof(HWND__*));
+                    ArchiveWrite(ar, pWrite, chunk * (uint)sizeof(HWND__*));
                     remaining = remaining - chunk;
                     pWrite = (HWND__**)((int)(chunk * (uint)sizeof(HWND__*)) + (nint)pWrite);
                 } while (remaining > 0U);
@@ -868,7 +867,7 @@ internal unsafe partial class Module1
                     }
                     chunk = (uint)chunkSize;
                     uint bytes = chunk * (uint)sizeof(HWND__*);
-                    if (ArchiveRead(ar, (void*)pRead, bytes) != bytes)
+                    if (ArchiveRead(ar, pRead, bytes) != bytes)
                     {
                         AfxThrowArchiveException(3, null);
                         break;

@@ -445,7 +445,7 @@ internal partial class Module1 {
         // zero an empty string is written.
         text[index * 2u] = '\0';
         int written = WriteProfileString(b, lpszSection, lpszEntry, text);
-        free((void*)text);
+        free(text);
         return written;
     }
     internal static unsafe void CloseRegKey(ATL.CRegKey* b) {
