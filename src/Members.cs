@@ -8,7 +8,7 @@ internal unsafe partial class Module1
     /// <summary>The source page's constructor: the page's icon is the app icon, resource 128.</summary>
     internal static CAddModfication365Dlg* ConstructAddModfication365Dlg(CAddModfication365Dlg* b)
     {
-        b->m_hIcon = (HICON__*)LoadImageW(*(int*)((nint)AfxGetModuleState() + 8), 128, 1u, 0, 0, 32768u);
+        b->m_hIcon = (HICON__*)LoadImageW(AfxGetModuleState()->m_hCurrentInstanceHandle, 128, 1u, 0, 0, 32768u);
         return b;
     }
     /// <summary>

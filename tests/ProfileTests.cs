@@ -14,7 +14,7 @@ public unsafe class ProfileTests
             byte data = 0x3C;
             Assert.Equal(1, Module1.WriteProfileString(&r, section, entry, value));
             Assert.Equal(1, Module1.WriteProfileBinary(&r, section, bin, &data, 1));
-            RegKey app = ((RegKey)Module1.Handles[1]).Keys["Software"].Keys["Sysazo"].Keys["Wizard"];
+            RegKey app = ((RegKey)Module1.Handles[(int)Module1.HKEY_CURRENT_USER]).Keys["Software"].Keys["Sysazo"].Keys["Wizard"];
             Assert.Equal(1u, app.Keys["Audit"].Values["Server"].Type);
             Assert.Equal(new byte[] { 97, 0, 98, 0, 99, 0, 0, 0 }, app.Keys["Audit"].Values["Server"].Data);
             Assert.Equal(3u, app.Keys["Audit"].Values["Bin"].Type);
