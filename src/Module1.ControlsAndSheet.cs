@@ -943,7 +943,7 @@ internal unsafe partial class Module1
         if (pSheet != null)
         {
             pSheet->m_bPDBFound = b->m_bFromArchive;
-            return cmc(&b->baseCPropertyPage);
+            return PropertyPageOnWizardNext(&b->baseCPropertyPage);
         }
         else
         {

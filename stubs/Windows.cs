@@ -195,7 +195,6 @@ internal unsafe partial class Module1
     internal static int BCGPPropertyPageOnInitDialog(CBCGPPropertyPage* b) { UpdateData(b, 0); return 1; }
     internal static int PropertyPageOnWizardNext(CPropertyPage* b) => 0;
     internal static int BCGPPropertyPageOnWizardNext(CBCGPPropertyPage* b) => 0;
-    internal static int cmc(CPropertyPage* b) => 0;
     internal static int BCGPPropertyPagePreTranslateMessage(CBCGPPropertyPage* b, tagMSG* pMsg) => 0;
     internal static int BCGPDialogPreTranslateMessage(CBCGPDialog* b, tagMSG* pMsg) => 0;
     internal static int BCGPGridCtrlPreTranslateMessage(CBCGPGridCtrl* b, tagMSG* pMsg) => 0;
